@@ -1,0 +1,31 @@
+using UnityEngine;
+using ICSharpCode.SharpZipLib.Zip;
+
+public class PageCityBuild : PageManager
+{
+	// Use this for initialization
+	void Start ()
+	{
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+	}
+	
+	public override void willAppear ()
+	{
+	}
+	
+	public override void appear ()
+	{
+	}
+	
+	public override void disappear ()
+	{
+	}
+	
+	public override void updatePage ()
+	{
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class PopChangename : PopManager
+{
+	private void Start()
+	{
+	}
+
+	private void Update()
+	{
+	}
+}
