@@ -208,7 +208,7 @@ public class PageMapAttackBuff : PageManager
 				":",
 				PageMapVolunteer.SelectSum[7].ToString()
 			});
-			string url = Util.Post(new string[12]
+			WWWForm url = Util.Post(new string[12]
 			{
 				"do",
 				"map",
@@ -249,7 +249,7 @@ public class PageMapAttackBuff : PageManager
 			":",
 			PageMapAttack.SelectArmySum[5].ToString()
 		});
-		string url2 = Util.Post(new string[8]
+		WWWForm url2 = Util.Post(new string[8]
 		{
 			"do",
 			"map",
@@ -278,7 +278,7 @@ public class PageMapAttackBuff : PageManager
 			kind,
 			":"
 		});
-		text = Util.SB(new string[19]
+		text = Util.SB(new string[20]
 		{
 			text,
 			PageMapCityList.Selected_CityNumber,
@@ -301,7 +301,7 @@ public class PageMapAttackBuff : PageManager
 			":",
 			PageMapAttack.SelectArmySum[5].ToString()
 		});
-		string url = Util.Post(new string[8] { "do", "map", "cmd", text, "request", "bbI:r2:aL", "buff", Buff_String() });
+		WWWForm url = Util.Post(new string[8] { "do", "map", "cmd", text, "request", "bbI:r2:aL", "buff", Buff_String() });
 		if (gm.URL(url))
 		{
 			HeroData.update("army_update_time", "0", false);

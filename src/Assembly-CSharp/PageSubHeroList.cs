@@ -1,4 +1,3 @@
-using StructData;
 using UnityEngine;
 
 public class PageSubHeroList : PageManager

@@ -1,4 +1,3 @@
-using StructData;
 using System;
 using UnityEngine;
 

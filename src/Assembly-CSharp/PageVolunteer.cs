@@ -1,4 +1,3 @@
-using StructData;
 using System.Collections.Generic;
 using UnityEngine;
 

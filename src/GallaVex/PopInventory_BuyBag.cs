@@ -1,4 +1,3 @@
-using net.block8.json;
 using UnityEngine;
 
 public class PopInventory_BuyBag : PopManager

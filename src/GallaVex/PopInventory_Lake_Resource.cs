@@ -1,4 +1,3 @@
-using net.block8.json;
 
 public class PopInventory_Lake_Resource : PopManager
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using net.block8.json;
 using UnityEngine;
 
 public class PopConscript : PopManager

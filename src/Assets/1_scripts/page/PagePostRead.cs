@@ -1098,7 +1098,7 @@ public class PagePostRead : PageManager
 	//注 : 占领城池	
 	string Parse_Content_26 ()
 	{
-		List<string> detail = Util.Explude(HeroData.select(key:Util.SB("mail_content/",ID),is_string:true), 
+		List<string> detail = Util.Explude(HeroData.select(key:Util.SB("mail_content/",ID),is_from_file:true), 
 										   del:"/");
 
 		if ( detail  != null )

@@ -1,5 +1,4 @@
 using System;
-using com.ixlarel.alsatra.alsatra_class;
 
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using com.ixlarel.alsatra.alsatra_class;
 
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using com.ixlarel.alsatra.alsatra_class;
 
 using UnityEngine;
 

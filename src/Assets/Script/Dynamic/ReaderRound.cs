@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using com.ixlarel.alsatra.alsatra_class;
 
 [ExecuteInEditMode]
 [AddComponentMenu("NGUI/UI/Label")]

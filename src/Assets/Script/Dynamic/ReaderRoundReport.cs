@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Text;
 
-using com.ixlarel.alsatra.alsatra_class;
 
 using UnityEngine;
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class PageHeroInfo_Detail : PageManager
+public class PageHeroInfo : PageManager
 {
     //--------------------------------------------------------------------------------------------------
     #region ....:::::: Declaration

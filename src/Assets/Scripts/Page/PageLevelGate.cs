@@ -1,4 +1,3 @@
-using net.gree.asset;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -1527,7 +1526,7 @@ public class PageLevelGate : PageManager
 
         LevelGate_buy = true;
 
-        WWWForm form = net.gree.asset.Util.Post("do", "inapp", "cmd", gold_mana_Key , "request" , "r2:se");
+        WWWForm form = Util.Post("do", "inapp", "cmd", gold_mana_Key , "request" , "r2:se");
         gm.URL(form);
 
         gm.HidePopUp();

@@ -3,7 +3,6 @@ using System.Text;
 using System.Collections.Generic;
 using System.Net.Json;
 
-using SERVER.CMN;
 
 using UnityEngine;
 

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GM;
+using static GM;
 
 public class AchAward : PageManager 
 {

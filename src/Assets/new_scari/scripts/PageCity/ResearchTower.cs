@@ -278,7 +278,7 @@ public class ResearchTower : MonoBehaviour
 			EventManager.Change_TextMesh(m_Text_WaitResearch, "建设待机");
 			if (num >= ulong.Parse(m_NextResearchTowerCost))
 			{
-				EventManager.Change_TextMesh_Grade(m_Text_ResearchResearchCost, int.Parse(m_NextResearchTowerCost).ToString("###,###,###"));
+				EventManager.Change_TextMesh_Grade(m_Text_ResearchResearchCost, int.Parse(m_NextResearchTowerCost).ToString("###,###,###"), 1);
 				m_Button_ExecutionResearch.SetActiveRecursively(true);
 				m_Button_ExecutionResearch_Compleate.SetActiveRecursively(false);
 				m_Button_ExecutionResearch_LackMana.SetActiveRecursively(false);

@@ -43,6 +43,7 @@ public class PageSkillBuffAlly : PageManager
 	private GameObject Dumy_TouchArea;
 	public CameraControl Camera_Control;
 	private GameObject m_TopInfo;
+	private GameObject m_ScrollList;
 	public string HeroName
 	{
 		get

@@ -616,10 +616,10 @@ public class PageHeroLobby : PageManager
         PopNormal pop	                    = (PopNormal)GMPop.Get( "PopNormal" );
         pop.title                           = "评分提示";
         pop.content                         = " 如果这款游戏你用得得心应手，麻烦给个好评,是对游戏制作组的最大支持.\n\n,是否需要现在评分?";
-        pop.cancel                          =  "稍后再说";
+        pop.cancelLabel                     =  "稍后再说";
         pop.confirm                         =  "确认";
-        pop.okDelegate 					    =  this.delegate_confirm;
-        pop.cancelDelegate				    =  this.delegate_ReviewCancle;
+        pop.confirm_delegate 					    =  this.delegate_confirm;
+        pop.cancel_delegate				    =  this.delegate_ReviewCancle;
 
         pop.SetBlueButton();
         gm.ShowPopUp( "PopNormal", false, null );

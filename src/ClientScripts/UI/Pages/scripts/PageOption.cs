@@ -30,6 +30,7 @@ public class PageOption : PageManager
 	public static string SOUND_ENVIR_KEY = "qwe23";
 	public static string SOUND_EFFECT_KEY = "asd32";
 	public static string GRAPHIC_KEY = "zxc32";
+	public enum GRAPHIC { HIGH = 0, LOW = 1 }
 
 	private int Envir_Status = 0;
 	private int Effect_Status = 0;

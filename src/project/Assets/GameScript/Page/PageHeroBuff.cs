@@ -496,7 +496,7 @@ public class PageSkillBuff : PageManager
 	/// </param>
 	private void Skill_RemainTime(tk2dTextMesh skillTimer, int indexNumber)
 	{
-		int timeSetp = HeroData.select_time(Util.SB("buff/remain_time/", indexNumber.ToString()), true, false);
+		int timeSetp = (int)HeroData.select_time(Util.SB("buff/remain_time/", indexNumber.ToString()), true, false);
 		string time = Util.Time_hms(timeSetp, false, false, true);
 
 		EventManager.Change_TextMesh(skillTimer, time);

@@ -1,0 +1,7 @@
+public class PopName
+{
+	public const string PopAlert = "PopAlert";
+	public const string PopQuit = "PopQuit";
+	public const string PopUpdate = "PopUpdate";
+	public const string PopUpdateClient = "PopUpdateClient";
+}

@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using GameServer;
+
+namespace Tests
+{
+	// One run of the program as the player starts it: the server stand-in serving the test's own
+	// reply folder (tests/data/NAME) and the player reading the test's commands.
+	public sealed class GameRun : IDisposable
+	{
+		public Server Server { get; }
+		public string Port { get; }
+		public string DataFolder { get; }
+		public string Output { get; private set; }
+		public string Errors { get; private set; }
+
+		public GameRun(string replies = null)
+		{
+			DataFolder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(DataFolder);
+			string folder = Path.Combine(AppContext.BaseDirectory, "data", replies ?? "start");
+			Server = new Server(folder) { Echo = false };
+			Port = Server.Start(0).ToString();
+		}
+
+		// Runs the player with these commands; returns what it printed.
+		public string Play(string commands, string startPage = null)
+		{
+			string player = typeof(Player.Program).Assembly.Location;
+			var info = new ProcessStartInfo("dotnet")
+			{
+				RedirectStandardInput = true,
+				RedirectStandardOutput = true,
+				RedirectStandardError = true,
+				UseShellExecute = false,
+			};
+			foreach (string a in new[] { player, "--url", "127.0.0.1:" + Port, "--data", DataFolder }) info.ArgumentList.Add(a);
+			if (startPage != null) { info.ArgumentList.Add("--start"); info.ArgumentList.Add(startPage); }
+			using (Process p = Process.Start(info))
+			{
+				var err = p.StandardError.ReadToEndAsync();
+				p.StandardInput.Write(commands.Replace("\r", ""));
+				p.StandardInput.Close();
+				Output = p.StandardOutput.ReadToEnd();
+				if (!p.WaitForExit(120000)) p.Kill();
+				Errors = err.Result;
+			}
+			return Output;
+		}
+
+		// The texts of one `show`: path = text, for the n-th show (0-based; -1 the last).
+		public List<string> Shown(int n = -1)
+		{
+			var shows = new List<List<string>>();
+			foreach (string line in Output.Split('\n').Select(l => l.TrimEnd()))
+			{
+				if (line.Length == 0) continue;
+				if (!line.Contains(" = ") && !line.EndsWith("[button]") && !line.StartsWith("!")) shows.Add(new List<string>());
+				if (shows.Count > 0) shows[shows.Count - 1].Add(line);
+			}
+			return shows[n < 0 ? shows.Count + n : n];
+		}
+
+		public List<Posted> Posts(string field, string value)
+		{
+			return Server.Posted.Where(p => p.Get(field) == value).ToList();
+		}
+
+		public void Dispose()
+		{
+			Server.Stop();
+			try { Directory.Delete(DataFolder, true); } catch (IOException) { }
+		}
+	}
+}
