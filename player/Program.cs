@@ -45,6 +45,7 @@ namespace Player
 			Resources.PrefabMade = GivePrefabValues;
 			MakeScene(start);
 			if (url != null) PlayerPrefs.SetString("url", url);
+			EngineLoop.Frame();
 
 			string line;
 			while ((line = Console.ReadLine()) != null)
@@ -97,12 +98,19 @@ namespace Player
 			}
 		}
 
-		// The pages and popups under GM that are on screen: popups first (the topmost first).
+		// GM keeps the pages and popups it doesn't show far to the right of the screen.
+		static bool OnScreen(GameObject go)
+		{
+			return go.activeInHierarchy && go.transform.position.x < GM.mPosFar.x - 500f;
+		}
+
+		// The popups on screen, the topmost (nearest) first.
 		static List<GameObject> OpenPopups()
 		{
 			var l = new List<GameObject>();
 			foreach (Transform t in GM.SharedManager.transform)
-				if (t.gameObject.activeInHierarchy && t.GetComponents<PopManager>().Length > 0) l.Insert(0, t.gameObject);
+				if (OnScreen(t.gameObject) && t.GetComponents<PopManager>().Length > 0) l.Add(t.gameObject);
+			l.Sort((a, b) => a.transform.position.z.CompareTo(b.transform.position.z));
 			return l;
 		}
 
@@ -120,7 +128,7 @@ namespace Player
 			foreach (string bar in new[] { PageName.PageTopHeroProperityInfo, PageName.PageDisplayHeroState, PageName.PageBottomHeroMenu })
 			{
 				PageManager pm = GMPage.Get(bar, false);
-				if (pm != null && pm.gameObject.activeInHierarchy) l.Add(pm.gameObject);
+				if (pm != null && OnScreen(pm.gameObject)) l.Add(pm.gameObject);
 			}
 			l.AddRange(OpenPopups());
 			GameObject tutorial = GameObject.Find("TutorialManager");

@@ -8,7 +8,7 @@ using GameServer;
 namespace Tests
 {
 	// One run of the program as the player starts it: the server stand-in serving the test's own
-	// reply folder (tests/data/NAME) and the player reading the test's commands.
+	// replies (a folder of tests/data and the test's own files) and the player reading its commands.
 	public sealed class GameRun : IDisposable
 	{
 		public Server Server { get; }
@@ -17,12 +17,22 @@ namespace Tests
 		public string Output { get; private set; }
 		public string Errors { get; private set; }
 
-		public GameRun(string replies = null)
+		// The replies of tests/data/wayin, with these (file name, JSON text) pairs added or replaced.
+		public GameRun(params string[] replies) : this("wayin", replies, 0) { }
+
+		// The same, on the replies of another folder of tests/data.
+		public static GameRun On(string baseFolder, params string[] replies) { return new GameRun(baseFolder, replies, 0); }
+
+		GameRun(string baseFolder, string[] replies, int unused)
 		{
 			DataFolder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(DataFolder);
-			string folder = Path.Combine(AppContext.BaseDirectory, "data", replies ?? "start");
-			Server = new Server(folder) { Echo = false };
+			string serverFolder = Path.Combine(DataFolder, "server");
+			Directory.CreateDirectory(serverFolder);
+			foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "data", baseFolder)))
+				File.Copy(file, Path.Combine(serverFolder, Path.GetFileName(file)));
+			for (int i = 0; i + 1 < replies.Length; i += 2)
+				File.WriteAllText(Path.Combine(serverFolder, replies[i]), replies[i + 1]);
+			Server = new Server(serverFolder) { Echo = false };
 			Port = Server.Start(0).ToString();
 		}
 
@@ -37,7 +47,7 @@ namespace Tests
 				RedirectStandardError = true,
 				UseShellExecute = false,
 			};
-			foreach (string a in new[] { player, "--url", "127.0.0.1:" + Port, "--data", DataFolder }) info.ArgumentList.Add(a);
+			foreach (string a in new[] { player, "--url", "127.0.0.1:" + Port, "--data", Path.Combine(DataFolder, "player") }) info.ArgumentList.Add(a);
 			if (startPage != null) { info.ArgumentList.Add("--start"); info.ArgumentList.Add(startPage); }
 			using (Process p = Process.Start(info))
 			{
@@ -55,18 +65,18 @@ namespace Tests
 		public List<string> Shown(int n = -1)
 		{
 			var shows = new List<List<string>>();
-			foreach (string line in Output.Split('\n').Select(l => l.TrimEnd()))
+			foreach (string line in Output.Split('\n').Select(l => l.TrimEnd('\r')))
 			{
 				if (line.Length == 0) continue;
-				if (!line.Contains(" = ") && !line.EndsWith("[button]") && !line.StartsWith("!")) shows.Add(new List<string>());
+				if (!line.Contains("/") && !line.StartsWith("!")) shows.Add(new List<string>());
 				if (shows.Count > 0) shows[shows.Count - 1].Add(line);
 			}
 			return shows[n < 0 ? shows.Count + n : n];
 		}
 
-		public List<Posted> Posts(string field, string value)
+		public List<Posted> Posts(string doValue)
 		{
-			return Server.Posted.Where(p => p.Get(field) == value).ToList();
+			return Server.Posted.Where(p => p.Get("do") == doValue).ToList();
 		}
 
 		public void Dispose()

@@ -134,9 +134,16 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
-			MonoBehaviour[] all = sBehaviours.ToArray();
-			foreach (MonoBehaviour b in all)
-				if (!b.mDestroyed && !b.mStarted && b.isActiveAndEnabled) { b.mStarted = true; Send(b, "Start"); }
+			// Start, also for what a Start makes, before the first Update
+			MonoBehaviour[] all;
+			int started, passes = 0;
+			do
+			{
+				all = sBehaviours.ToArray();
+				started = 0;
+				foreach (MonoBehaviour b in all)
+					if (!b.mDestroyed && !b.mStarted && b.isActiveAndEnabled) { b.mStarted = true; started++; Send(b, "Start"); }
+			} while (started > 0 && ++passes < 10);
 			foreach (MonoBehaviour b in all)
 				if (!b.mDestroyed && b.mStarted && b.isActiveAndEnabled) Send(b, "Update");
 			foreach (MonoBehaviour b in sBehaviours.ToArray())

@@ -26,7 +26,7 @@ public class GMPage
 		return Get(name) as T;
 	}
 
-	// 프리팹을 만들어 GM 아래에 두고, 클래스를 붙여(Awake) 화면 밖에 꺼 둔다.
+	// 프리팹을 만들어 GM 아래 화면 밖에 두고, 클래스를 붙인다(Awake, 다음 프레임에 Start).
 	public static Component Load(string path, string className)
 	{
 		Object prefab = Resources.Load(path);
@@ -43,7 +43,6 @@ public class GMPage
 			return null;
 		}
 		go.transform.position = GM.mPosFar;
-		go.SetActiveRecursively(false);
 		return c;
 	}
 
