@@ -85,6 +85,21 @@ namespace Tests
 			}
 		}
 
+		// A form the server can't answer is a network failure: the alert says so and the page stays.
+		[Fact]
+		public void UnansweredRequestShowsTheNetworkAlert()
+		{
+			using (var run = new GameRun())
+			{
+				System.IO.File.Delete(System.IO.Path.Combine(run.Server.DataFolder, "do=list.json"));
+				run.Play(SignIn + "tap 03_Button_Enter_01\nwait 2\nshow\nsend ok\nwait 1\nshow\n");
+				Assert.Single(run.Posts("list"));
+				Assert.Equal("PageServerList", run.Shown(0)[0]);
+				Assert.Contains("PopAlert/02_Text_Explanation = 网络不给力", run.Shown(0));
+				Assert.DoesNotContain(run.Shown(1), l => l.StartsWith("PopAlert"));
+			}
+		}
+
 		// Job 5: picking the hero starts the game in the lobby.
 		[Fact]
 		public void PickingAHeroStartsInTheLobby()

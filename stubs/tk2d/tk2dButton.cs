@@ -32,10 +32,11 @@ public class tk2dButton : MonoBehaviour
 
 	void Start() { UpdateSpriteIds(); }
 
-	// Host side: a tap on the button. Raises ButtonDownEvent, ButtonPressedEvent and
+	// Host side: a tap on the button (a disabled one doesn't react). Raises ButtonDownEvent, ButtonPressedEvent and
 	// ButtonUpEvent, then sends messageName to targetObject, showing the state sprites on the way.
 	public void Press()
 	{
+		if (!enabled) return;
 		tk2dBaseSprite[] sprites = GetComponents<tk2dBaseSprite>();
 		tk2dBaseSprite sprite = sprites.Length > 0 ? sprites[0] : null;
 		Show(sprite, mDown);

@@ -78,10 +78,18 @@ public class Pop_BuildingInformation : PopManager
 		m_Img_Building			= FindComponent<GameObject>("07_Img_Building");
 	}
 
+	// 창의 문구 : 연구 정보 창(Pop_ResearchInformation)이 바꾼다.
+	protected virtual string TitleText { get { return "建筑信息"; } }
+	protected virtual string CostText { get { return "建设费用 : "; } }
+	protected virtual string TimeText { get { return "建设时间 : "; } }
+	protected virtual string ImageName { get { return "03_Town_build"; } }
+	protected virtual string Unit { get { return " 金币"; } }
+	protected virtual bool IsEnough(int cost) { return isEnoughGold(cost); }
+
 	// 팝 시작 : 받은 값으로 창을 채운다.
 	public void StartClass()
 	{
-		EventManager.Change_TextMesh(m_Text_Title, "建筑信息");
+		EventManager.Change_TextMesh(m_Text_Title, TitleText);
 		EventManager.Change_TextMesh(m_Text_BuildingName, m_BuildingName);
 
 		string cityName = HeroData.select(Util.SB("city/name/", m_Current_CityNumber.ToString()));
@@ -89,8 +97,8 @@ public class Pop_BuildingInformation : PopManager
 
 		EventManager.Change_TextMesh(m_Text_BuildingLevel, Util.SB("等级 : ", BuildingLevel.ToString(), " / ", m_Current_BuildingMaxLevel.ToString()));
 
-		// 건물 이미지 : 03_Town_build01 ~ 03_Town_build10
-		EventManager.Change_2DTKIMG_ByName(m_Img_Building, Util.SB("03_Town_build", (BuildingKind + 1).ToString("00")));
+		// 건물 이미지 : 03_Town_build01 ~ 03_Town_build10 (연구 : 03_Town_research01 ~ 06)
+		EventManager.Change_2DTKIMG_ByName(m_Img_Building, Util.SB(ImageName, (BuildingKind + 1).ToString("00")));
 
 		Display_BuildCost();
 		Display_BuildTime();
@@ -100,16 +108,16 @@ public class Pop_BuildingInformation : PopManager
 	{
 		if(BuildingLevel >= m_Current_BuildingMaxLevel)
 		{
-			EventManager.Change_TextMesh(m_Text_BuildCost, "建设费用 : MAX");
+			EventManager.Change_TextMesh(m_Text_BuildCost, Util.SB(CostText, "MAX"));
 			return;
 		}//if
 
 		int cost = 0;
 		int.TryParse(m_NextBuildingBuildCost, out cost);
 
-		// 금화가 모자라면 붉은 글씨.
-		int grade = isEnoughGold(cost) ? 1 : 7;
-		EventManager.Change_TextMesh_Grade(m_Text_BuildCost, Util.SB("建设费用 : ", cost.ToString("#,##0"), " 金币"), grade);
+		// 돈이 모자라면 붉은 글씨.
+		int grade = IsEnough(cost) ? 1 : 7;
+		EventManager.Change_TextMesh_Grade(m_Text_BuildCost, Util.SB(CostText, cost.ToString("#,##0"), Unit), grade);
 	}
 
 	void Display_BuildTime()
@@ -120,7 +128,7 @@ public class Pop_BuildingInformation : PopManager
 			return;
 		}//if
 
-		EventManager.Change_TextMesh(m_Text_BuildTime, Util.SB("建设时间 : ", EventManager.Time_Display_All(m_BuildingBuildTotalTime).Trim()));
+		EventManager.Change_TextMesh(m_Text_BuildTime, Util.SB(TimeText, EventManager.Time_Display_All(m_BuildingBuildTotalTime).Trim()));
 	}
 
 	public override void ok()

@@ -212,7 +212,7 @@ public class ResearchTower : MonoBehaviour
 		{
 			pageCity.ResearchTowerIndex = m_ResearchTowerIndex;
 			pageCity.ResearchTowerName = m_ResearchTowerName_Kor;
-			pageCity.Current_BuildingMaxLevel = m_Current_ResearchTowerMaxLevel;
+			pageCity.Current_ResearchTowerMaxLevel = m_Current_ResearchTowerMaxLevel;
 			pageCity.NextBuildingBuildCost = m_NextResearchTowerCost;
 			pageCity.ResearchTowerResearchTotalTime = int.Parse(m_ResearchTowerResearchTotalTime);
 			pageCity.Pop_RearchTownInformation();
