@@ -11,7 +11,6 @@ public static class UnionSDK
 
 	public static AndroidJavaClass unionSDKClass = new AndroidJavaClass("com.union.sdk.UnionSDK");
 
-	static bool sInitialized;
 	static bool sLoggedIn;
 
 	static void CallBack(string method, string message)
@@ -21,7 +20,7 @@ public static class UnionSDK
 	}
 
 	public static void setUnionSDKListener() { }
-	public static void doInit() { sInitialized = true; }
+	public static void doInit() { }
 
 	public static void doLogin()
 	{
@@ -53,5 +52,4 @@ public static class UnionSDK
 	public static void doShowAppBBS() { }
 	public static void doRealNameRegister() { }
 	public static void doAntiAddiction() { }
-	public static bool IsInitialized { get { return sInitialized; } }
 }

@@ -28,7 +28,6 @@ namespace UnityEngine
 			object v;
 			return mValues.TryGetValue(fieldName, out v) && v is T ? (T)v : default(T);
 		}
-		public void SetStatic<T>(string fieldName, T value) { Set(fieldName, value); }
 		public T GetStatic<T>(string fieldName)
 		{
 			object v;
@@ -36,8 +35,6 @@ namespace UnityEngine
 				mValues[fieldName] = v = new AndroidJavaObject(ClassName + "$" + fieldName);
 			return v is T ? (T)v : default(T);
 		}
-		public void CallStatic(string methodName, params object[] args) { Call(methodName, args); }
-		public T CallStatic<T>(string methodName, params object[] args) { return Call<T>(methodName, args); }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject

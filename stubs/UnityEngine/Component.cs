@@ -30,7 +30,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName) { mGameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { mGameObject.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { mGameObject.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { mGameObject.BroadcastMessage(methodName, value, options); }
 
 		public Renderer renderer { get { return mGameObject.renderer; } }
 		public Collider collider { get { return mGameObject.collider; } }
@@ -79,8 +78,6 @@ namespace UnityEngine
 		public int childCount { get { return mChildren.Count; } }
 		public Transform GetChild(int index) { return mChildren[index]; }
 		public IEnumerator GetEnumerator() { return mChildren.ToArray().GetEnumerator(); }
-		public void DetachChildren() { foreach (Transform c in mChildren.ToArray()) c.parent = null; }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.mParent) if (t == p) return true; return false; }
 
 		public Vector3 localPosition { get { return mLocalPosition; } set { mLocalPosition = value; } }
 		public Vector3 localScale { get { return mLocalScale; } set { mLocalScale = value; } }
@@ -111,8 +108,6 @@ namespace UnityEngine
 		public void Translate(Vector3 v) { localPosition += v; }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 		public void Translate(Vector3 v, Space relativeTo) { position += v; }
-		public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
 		// Finds a child by name or "a/b" path; on scene objects and prefabs a missing one is made.
 		public Transform Find(string name)
@@ -194,7 +189,6 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate)
 		{
 			mInvokes.Add(new EngineLoop.Invocation { method = methodName, at = Time.time + time, rate = repeatRate });
-			EngineLoop.Track(this);
 		}
 		public void CancelInvoke() { mInvokes.Clear(); }
 		public void CancelInvoke(string methodName) { mInvokes.RemoveAll(i => i.method == methodName); }
@@ -205,7 +199,6 @@ namespace UnityEngine
 		{
 			var c = new Coroutine { mRoutine = routine, mOwner = this };
 			mCoroutines.Add(c);
-			EngineLoop.Track(this);
 			EngineLoop.Step(c);
 			return c;
 		}

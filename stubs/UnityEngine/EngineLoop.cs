@@ -97,7 +97,6 @@ namespace UnityEngine
 				Send(b, "OnDisable");
 			}
 		}
-		internal static void Track(MonoBehaviour b) { }
 
 		static MethodInfo Method(Type t, string name)
 		{

@@ -165,12 +165,6 @@ namespace UnityEngine
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
 		}
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-			foreach (Transform child in mTransform.mChildren.ToArray())
-				child.gameObject.BroadcastMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-		}
 
 		internal static bool Call(object target, string methodName, object value)
 		{
@@ -216,13 +210,6 @@ namespace UnityEngine
 			return null;
 		}
 		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			var l = new List<GameObject>();
-			foreach (GameObject go in EngineLoop.AllSceneObjects())
-				if (go.activeInHierarchy && go.tag == tag) l.Add(go);
-			return l.ToArray();
-		}
 
 		static readonly Dictionary<string, Type> sTypes = new Dictionary<string, Type>();
 		internal static Type FindType(string name)

@@ -46,7 +46,6 @@ namespace UnityEngine
 		public Texture2D() { }
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
-		public bool LoadImage(byte[] data) { return data != null; }
 		public void Apply() { }
 	}
 
@@ -58,7 +57,6 @@ namespace UnityEngine
 		public int[] triangles = new int[0];
 		public Bounds bounds;
 		public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; }
-		public void RecalculateBounds() { }
 	}
 
 	public class MeshFilter : Component

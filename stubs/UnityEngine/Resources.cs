@@ -58,7 +58,6 @@ namespace UnityEngine
 		}
 
 		public static void UnloadUnusedAssets() { }
-		public static void UnloadAsset(Object o) { }
 	}
 
 	public class TextAsset : Object

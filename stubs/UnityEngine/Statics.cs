@@ -25,14 +25,12 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> sKeys = new HashSet<KeyCode>(), sKeysDown = new HashSet<KeyCode>();
 		public static Vector3 mousePosition { get; set; }
 		public static bool multiTouchEnabled { get; set; }
-		public static int touchCount { get { return 0; } }
 
 		public static bool GetMouseButton(int b) { return sHeld[b]; }
 		public static bool GetMouseButtonDown(int b) { return sDown[b]; }
 		public static bool GetMouseButtonUp(int b) { return sUp[b]; }
 		public static bool GetKey(KeyCode k) { return sKeys.Contains(k); }
 		public static bool GetKeyDown(KeyCode k) { return sKeysDown.Contains(k); }
-		public static bool GetKeyUp(KeyCode k) { return false; }
 
 		// Host side: what the player presses, for the frames that follow.
 		public static void SetMouseButton(int b, bool down)
@@ -144,8 +142,6 @@ namespace UnityEngine
 	public static class SystemInfo
 	{
 		public static string deviceModel { get { return "Stand-in device"; } }
-		public static string deviceUniqueIdentifier { get { return "0000"; } }
-		public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
 	}
 
 	public static class Debug

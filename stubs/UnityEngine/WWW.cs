@@ -78,8 +78,6 @@ namespace UnityEngine
 			if (h != null) foreach (DictionaryEntry e in h) d[e.Key.ToString()] = e.Value.ToString();
 			return d;
 		}
-		public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
-		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
 		public void Dispose() { }
 	}
 }

@@ -1,19 +1,10 @@
 using UnityEngine;
 
-// 통신 중 표시(기기의 로딩 표시). 이 빌드(IS___Internal false)에서는 기기 호출 없이 상태만 가진다.
+// 통신 중 표시(기기의 로딩 표시). 이 빌드(IS___Internal false)에서는 기기 호출을 하지 않는다.
 public class ActivityIndicator
 {
 	// 다음 요청 한 번은 표시하지 않는다.
 	public static bool IsOnceHide;
-	public static bool IsShowing;
 
-	public static void start()
-	{
-		IsShowing = true;
-	}
-
-	public static void end()
-	{
-		IsShowing = false;
-	}
+	public static void end() { }
 }

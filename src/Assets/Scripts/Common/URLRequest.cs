@@ -70,8 +70,7 @@ public class URLRequest : MonoBehaviour
 		StatusData.SetLastPost(form);
 		isConnecting = true;
 
-		if (ActivityIndicator.IsOnceHide) ActivityIndicator.IsOnceHide = false;
-		else ActivityIndicator.start();
+		ActivityIndicator.IsOnceHide = false;
 
 		string url = ServerURL(phpFileName);
 		Util.Log("[ URLRequest ] POST ", url);
@@ -85,7 +84,6 @@ public class URLRequest : MonoBehaviour
 		yield return www;
 
 		isConnecting = false;
-		ActivityIndicator.end();
 
 		if (!string.IsNullOrEmpty(www.error) || !Parse(www.text, phpFileName))
 		{
