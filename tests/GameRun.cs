@@ -17,19 +17,24 @@ namespace Tests
 		public string Output { get; private set; }
 		public string Errors { get; private set; }
 
+		// The player's commands that sign in, enter the first server and pick the first hero: the lobby.
+		public const string SignIn = "wait 5\ntap 01_Button_Login_01\ntap 01_Button_Play_01\nwait 2\n";
+		public const string ToLobby = SignIn + "tap 03_Button_Enter_01\nwait 2\ntap 01_Button_HeroSelect\nwait 3\n";
+
 		// The replies of tests/data/wayin, with these (file name, JSON text) pairs added or replaced.
 		public GameRun(params string[] replies) : this("wayin", replies, 0) { }
 
-		// The same, on the replies of another folder of tests/data.
-		public static GameRun On(string baseFolder, params string[] replies) { return new GameRun(baseFolder, replies, 0); }
+		// The same, with the replies of another folder of tests/data laid over those of wayin.
+		public static GameRun On(string folder, params string[] replies) { return new GameRun(folder, replies, 0); }
 
-		GameRun(string baseFolder, string[] replies, int unused)
+		GameRun(string folder, string[] replies, int unused)
 		{
 			DataFolder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 			string serverFolder = Path.Combine(DataFolder, "server");
 			Directory.CreateDirectory(serverFolder);
-			foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "data", baseFolder)))
-				File.Copy(file, Path.Combine(serverFolder, Path.GetFileName(file)));
+			foreach (string f in new[] { "wayin", folder }.Distinct())
+				foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "data", f)))
+					File.Copy(file, Path.Combine(serverFolder, Path.GetFileName(file)), true);
 			for (int i = 0; i + 1 < replies.Length; i += 2)
 				File.WriteAllText(Path.Combine(serverFolder, replies[i]), replies[i + 1]);
 			Server = new Server(serverFolder) { Echo = false };

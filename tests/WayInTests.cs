@@ -7,7 +7,7 @@ namespace Tests
 	// the server list and the hero slots, each from the player's start.
 	public class WayInTests
 	{
-		const string SignIn = "wait 5\ntap 01_Button_Login_01\ntap 01_Button_Play_01\nwait 2\n";
+		const string SignIn = GameRun.SignIn;
 		const string ToHeroList = SignIn + "tap 03_Button_Enter_01\nwait 2\n";
 
 		// Job 2
