@@ -5,8 +5,11 @@
 //   show            the current page's name, then every active text under the current page,
 //                   its bars and the open popups, one "path = text" a line, and its buttons ("path [button]")
 //   tap PATH        press the tk2dButton at PATH (a name or a/b path) under the open popup or page
-//   send METHOD [A] send METHOD (with A) to the open popup, else the current page
+//   send METHOD [A] send METHOD (with A) to the open popup, else the current page, else its bars
 //   type TEXT       type TEXT into the open keyboard and close it
+//   press PATH [DX] put a finger down on the object at PATH (DX to the right of its middle) and hold it
+//   move PATH [DX]  move the held finger onto the object at PATH
+//   release         lift the finger
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -94,6 +97,9 @@ namespace Player
 				case "tap": Tap(arg); break;
 				case "send": Send(arg); break;
 				case "type": Type(arg); break;
+				case "press": Point(arg, true); break;
+				case "move": Point(arg, false); break;
+				case "release": Release(); break;
 				default: Console.WriteLine("! unknown command: " + line); break;
 			}
 		}
@@ -176,19 +182,53 @@ namespace Player
 			return null;
 		}
 
-		static void Tap(string path)
+		// The object at PATH in the open popups, then the page; with a button when one is asked for.
+		static Transform OnScreenAt(string path, bool button)
 		{
 			var roots = OpenPopups();
 			if (NowPage() != null) roots.Add(NowPage());
 			foreach (GameObject root in roots)
 			{
 				Transform t = Find(root.transform, path.Split('/'), 0);
-				tk2dButton[] buttons = t == null ? new tk2dButton[0] : t.GetComponents<tk2dButton>();
-				if (buttons.Length == 0) continue;
-				buttons[0].Press();
-				return;
+				if (t != null && (!button || t.GetComponents<tk2dButton>().Length > 0)) return t;
 			}
-			Console.WriteLine("! no button " + path);
+			return null;
+		}
+
+		static void Tap(string path)
+		{
+			Transform t = OnScreenAt(path, true);
+			if (t == null) Console.WriteLine("! no button " + path);
+			else t.GetComponents<tk2dButton>()[0].Press();
+		}
+
+		static tk2dButton sHeld;
+
+		// The finger on the object at PATH: where the mouse is and what a ray from it hits.
+		static void Point(string arg, bool down)
+		{
+			string[] a = arg.Split(' ');
+			Transform t = OnScreenAt(a[0], false);
+			if (t == null) { Console.WriteLine("! nothing at " + a[0]); return; }
+			float dx = a.Length > 1 ? float.Parse(a[1], CultureInfo.InvariantCulture) : 0f;
+			Input.mousePosition = t.position + new Vector3(dx, 0f, 0f);
+			Physics.Pointed = t.GetComponent<Collider>();
+			if (down)
+			{
+				Input.SetMouseButton(0, true);
+				tk2dButton[] buttons = t.GetComponents<tk2dButton>();
+				sHeld = buttons.Length > 0 ? buttons[0] : null;
+				if (sHeld != null) sHeld.Down();
+			}
+			EngineLoop.Frame();
+		}
+
+		static void Release()
+		{
+			Input.SetMouseButton(0, false);
+			if (sHeld != null) sHeld.Up();
+			sHeld = null;
+			EngineLoop.Frame();
 		}
 
 		static void Send(string arg)
@@ -196,21 +236,24 @@ namespace Player
 			int sp = arg.IndexOf(' ');
 			string method = sp < 0 ? arg : arg.Substring(0, sp);
 			string value = sp < 0 ? null : arg.Substring(sp + 1);
-			List<GameObject> popups = OpenPopups();
-			GameObject target = popups.Count > 0 ? popups[0] : NowPage();
-			foreach (MonoBehaviour b in target.GetComponents<MonoBehaviour>())
-				for (Type type = b.GetType(); type != null; type = type.BaseType)
-				{
-					MethodInfo m = null;
-					foreach (MethodInfo x in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						if (x.Name == method && x.GetParameters().Length == (value == null ? 0 : 1)) { m = x; break; }
-					if (m == null) continue;
-					object[] args = value == null ? null : new[] { Convert.ChangeType(value, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
-					try { m.Invoke(b, args); }
-					catch (TargetInvocationException e) { EngineLoop.Log(e.InnerException); }
-					return;
-				}
-			Console.WriteLine("! no method " + method + " on " + target.tag);
+			// The open popup takes the touches; without one, the page, then its bars.
+			List<GameObject> targets = OpenPopups();
+			if (targets.Count > 1) targets.RemoveRange(1, targets.Count - 1);
+			if (targets.Count == 0) targets = Screen().FindAll(g => g.GetComponents<PageManager>().Length > 0);
+			foreach (GameObject target in targets)
+				foreach (MonoBehaviour b in target.GetComponents<MonoBehaviour>())
+					for (Type type = b.GetType(); type != null; type = type.BaseType)
+					{
+						MethodInfo m = null;
+						foreach (MethodInfo x in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+							if (x.Name == method && x.GetParameters().Length == (value == null ? 0 : 1)) { m = x; break; }
+						if (m == null) continue;
+						object[] args = value == null ? null : new[] { Convert.ChangeType(value, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
+						try { m.Invoke(b, args); }
+						catch (TargetInvocationException e) { EngineLoop.Log(e.InnerException); }
+						return;
+					}
+			Console.WriteLine("! no method " + method + " on " + (targets.Count > 0 ? targets[0].tag : "the screen"));
 		}
 
 		static void Type(string text)

@@ -140,7 +140,18 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public static bool Raycast(Ray ray, out RaycastHit hit) { hit = new RaycastHit(); return false; }
+		// Host side: the collider under the finger. Nothing is laid out or drawn here, so the host says
+		// what the finger is on, as the screen would show it; a ray hits it where the ray starts.
+		public static Collider Pointed { get; set; }
+
+		public static bool Raycast(Ray ray, out RaycastHit hit)
+		{
+			hit = new RaycastHit();
+			if (Pointed == null || !Pointed.enabled || !Pointed.gameObject.activeInHierarchy) return false;
+			hit.collider = Pointed;
+			hit.point = new Vector3(ray.origin.x, ray.origin.y, Pointed.transform.position.z);
+			return true;
+		}
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Raycast(ray, out hit); }
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask) { return Raycast(ray, out hit); }
 		public static RaycastHit[] RaycastAll(Ray ray) { return new RaycastHit[0]; }
