@@ -3,9 +3,12 @@
 // stores the --url setting, runs the frame loop and reads commands, one a line, from stdin:
 //   wait S          run S seconds of frames
 //   show            the current page's name, then every active text under the current page,
-//                   its bars and the open popups, one "path = text" a line, and its buttons ("path [button]")
-//   tap PATH        press the tk2dButton at PATH (a name or a/b path) under the open popup or page
-//   send METHOD [A] send METHOD (with A) to the open popup, else the current page
+//                   its bars, the open popups and the views under 00_PanelObj (MiniChat), one
+//                   "path = text" a line, and its buttons ("path [button]")
+//   tap PATH        press the tk2dButton at PATH (a name or a/b path) under the open popup, the page
+//                   or a view under 00_PanelObj
+//   send METHOD [A] send METHOD (with A) to the open popup, else the current page; a method the page
+//                   lacks goes to the first object below it or in its bars that has it
 //   type TEXT       type TEXT into the open keyboard and close it
 using System;
 using System.Collections.Generic;
@@ -131,8 +134,17 @@ namespace Player
 				if (pm != null && OnScreen(pm.gameObject)) l.Add(pm.gameObject);
 			}
 			l.AddRange(OpenPopups());
+			l.AddRange(PanelViews());
 			GameObject tutorial = GameObject.Find("TutorialManager");
 			foreach (Transform t in tutorial.transform) if (t.gameObject.activeInHierarchy) l.Add(t.gameObject);
+			return l;
+		}
+
+		// Views the code keeps under the scene's 00_PanelObj (MiniChat), while on screen.
+		static List<GameObject> PanelViews()
+		{
+			var l = new List<GameObject>();
+			foreach (Transform t in GameObject.Find("00_PanelObj").transform) if (OnScreen(t.gameObject)) l.Add(t.gameObject);
 			return l;
 		}
 
@@ -180,6 +192,7 @@ namespace Player
 		{
 			var roots = OpenPopups();
 			if (NowPage() != null) roots.Add(NowPage());
+			roots.AddRange(PanelViews());
 			foreach (GameObject root in roots)
 			{
 				Transform t = Find(root.transform, path.Split('/'), 0);
@@ -198,6 +211,13 @@ namespace Player
 			string value = sp < 0 ? null : arg.Substring(sp + 1);
 			List<GameObject> popups = OpenPopups();
 			GameObject target = popups.Count > 0 ? popups[0] : NowPage();
+			// A method the page lacks is that of a button's target below it or in its bars (the bottom menu's MoveToPost, ...).
+			if (popups.Count == 0 && !Has(target, method))
+				foreach (GameObject root in Screen())
+				{
+					GameObject below = Below(root.transform, method);
+					if (below != null) { target = below; break; }
+				}
 			foreach (MonoBehaviour b in target.GetComponents<MonoBehaviour>())
 				for (Type type = b.GetType(); type != null; type = type.BaseType)
 				{
@@ -211,6 +231,26 @@ namespace Player
 					return;
 				}
 			Console.WriteLine("! no method " + method + " on " + target.tag);
+		}
+
+		static GameObject Below(Transform t, string method)
+		{
+			if (!t.gameObject.activeInHierarchy) return null;
+			if (Has(t.gameObject, method)) return t.gameObject;
+			foreach (Transform c in t)
+			{
+				GameObject found = Below(c, method);
+				if (found != null) return found;
+			}
+			return null;
+		}
+
+		static bool Has(GameObject go, string method)
+		{
+			foreach (MonoBehaviour b in go.GetComponents<MonoBehaviour>())
+				for (Type type = b.GetType(); type != null; type = type.BaseType)
+					if (Array.Exists(type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly), m => m.Name == method)) return true;
+			return false;
 		}
 
 		static void Type(string text)
