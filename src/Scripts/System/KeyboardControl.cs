@@ -61,7 +61,7 @@ public class KeyboardControl : MonoBehaviour
                 }
                 else
                 {
-                    maTextObj[i].text = maPlaceHolder[i];
+                    maTextObj[i].text = text;
                     maTextObj[i].color = ActivityColor;
                 }
 
