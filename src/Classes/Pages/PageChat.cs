@@ -402,7 +402,7 @@ public class PageChat : PageManager
                 {
                     ChatRow chatRow = null;
                     string pTimeKey = "chat_time/" + pKey;
-                    float time = HeroData.select_time(pTimeKey);
+                    float time = HeroData.select_time(pTimeKey, false);
                     float resultTime = Mathf.Abs(time);
 
                     if (resultTime >= 3600) //1시간 지난 메세지 삭제
