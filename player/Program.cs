@@ -3,9 +3,12 @@
 // stores the --url setting, runs the frame loop and reads commands, one a line, from stdin:
 //   wait S          run S seconds of frames
 //   show            the current page's name, then every active text under the current page,
-//                   its bars and the open popups, one "path = text" a line, and its buttons ("path [button]")
-//   tap PATH        press the tk2dButton at PATH (a name or a/b path) under the open popup or page
-//   send METHOD [A] send METHOD (with A) to the open popup, else the current page, else its bars
+//                   its bars, the open popups and the views under 00_PanelObj (MiniChat), one
+//                   "path = text" a line, and its buttons ("path [button]")
+//   tap PATH        press the tk2dButton at PATH (a name or a/b path) under the open popup, the page
+//                   or a view under 00_PanelObj
+//   send METHOD [A] send METHOD (with A) to the open popup, else the current page; a method the page
+//                   lacks goes to the first object below it or in its bars that has it
 //   type TEXT       type TEXT into the open keyboard and close it
 //   press PATH [DX] put a finger down on the object at PATH (DX to the right of its middle) and hold it
 //   move PATH [DX]  move the held finger onto the object at PATH
@@ -137,8 +140,17 @@ namespace Player
 				if (pm != null && OnScreen(pm.gameObject)) l.Add(pm.gameObject);
 			}
 			l.AddRange(OpenPopups());
+			l.AddRange(PanelViews());
 			GameObject tutorial = GameObject.Find("TutorialManager");
 			foreach (Transform t in tutorial.transform) if (t.gameObject.activeInHierarchy) l.Add(t.gameObject);
+			return l;
+		}
+
+		// Views the code keeps under the scene's 00_PanelObj (MiniChat), while on screen.
+		static List<GameObject> PanelViews()
+		{
+			var l = new List<GameObject>();
+			foreach (Transform t in GameObject.Find("00_PanelObj").transform) if (OnScreen(t.gameObject)) l.Add(t.gameObject);
 			return l;
 		}
 
@@ -187,6 +199,7 @@ namespace Player
 		{
 			var roots = OpenPopups();
 			if (NowPage() != null) roots.Add(NowPage());
+			roots.AddRange(PanelViews());
 			foreach (GameObject root in roots)
 			{
 				Transform t = Find(root.transform, path.Split('/'), 0);
@@ -236,24 +249,48 @@ namespace Player
 			int sp = arg.IndexOf(' ');
 			string method = sp < 0 ? arg : arg.Substring(0, sp);
 			string value = sp < 0 ? null : arg.Substring(sp + 1);
-			// The open popup takes the touches; without one, the page, then its bars.
-			List<GameObject> targets = OpenPopups();
-			if (targets.Count > 1) targets.RemoveRange(1, targets.Count - 1);
-			if (targets.Count == 0) targets = Screen().FindAll(g => g.GetComponents<PageManager>().Length > 0);
-			foreach (GameObject target in targets)
-				foreach (MonoBehaviour b in target.GetComponents<MonoBehaviour>())
-					for (Type type = b.GetType(); type != null; type = type.BaseType)
-					{
-						MethodInfo m = null;
-						foreach (MethodInfo x in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-							if (x.Name == method && x.GetParameters().Length == (value == null ? 0 : 1)) { m = x; break; }
-						if (m == null) continue;
-						object[] args = value == null ? null : new[] { Convert.ChangeType(value, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
-						try { m.Invoke(b, args); }
-						catch (TargetInvocationException e) { EngineLoop.Log(e.InnerException); }
-						return;
-					}
-			Console.WriteLine("! no method " + method + " on " + (targets.Count > 0 ? targets[0].tag : "the screen"));
+			List<GameObject> popups = OpenPopups();
+			GameObject target = popups.Count > 0 ? popups[0] : NowPage();
+			// A method the page lacks is that of a button's target below it or in its bars (the bottom menu's MoveToPost, ...).
+			if (popups.Count == 0 && !Has(target, method))
+				foreach (GameObject root in Screen())
+				{
+					GameObject below = Below(root.transform, method);
+					if (below != null) { target = below; break; }
+				}
+			foreach (MonoBehaviour b in target.GetComponents<MonoBehaviour>())
+				for (Type type = b.GetType(); type != null; type = type.BaseType)
+				{
+					MethodInfo m = null;
+					foreach (MethodInfo x in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (x.Name == method && x.GetParameters().Length == (value == null ? 0 : 1)) { m = x; break; }
+					if (m == null) continue;
+					object[] args = value == null ? null : new[] { Convert.ChangeType(value, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
+					try { m.Invoke(b, args); }
+					catch (TargetInvocationException e) { EngineLoop.Log(e.InnerException); }
+					return;
+				}
+			Console.WriteLine("! no method " + method + " on " + target.tag);
+		}
+
+		static GameObject Below(Transform t, string method)
+		{
+			if (!t.gameObject.activeInHierarchy) return null;
+			if (Has(t.gameObject, method)) return t.gameObject;
+			foreach (Transform c in t)
+			{
+				GameObject found = Below(c, method);
+				if (found != null) return found;
+			}
+			return null;
+		}
+
+		static bool Has(GameObject go, string method)
+		{
+			foreach (MonoBehaviour b in go.GetComponents<MonoBehaviour>())
+				for (Type type = b.GetType(); type != null; type = type.BaseType)
+					if (Array.Exists(type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly), m => m.Name == method)) return true;
+			return false;
 		}
 
 		static void Type(string text)
