@@ -30,6 +30,17 @@ namespace Player
 			{ "PageLoading", new[] { "PageLogin/01_Button_Login_01", "BUTTON_100", "PageLogin/01_Button_Change_01", "BUTTON_101", "PageLogin/01_Button_Play_01", "BUTTON_102" } },
 		};
 
+		// Arrays of objects that a prefab's inspector fills and the code never sets: the prefab (its class),
+		// the count, then each field and the path of its elements ({0:00} counts from 1).
+		static readonly Dictionary<string, string[]> sPrefabArrays = new Dictionary<string, string[]>
+		{
+			{ "PageSkillBuffAlly", new[] { "19", "m_AllyLsit", "{0:00}_AllianceHero", "m_Ally_HeroRanking", "{0:00}_AllianceHero/02_Text_AllyHeroRanking",
+				"m_First_AllyBuff_Button", "{0:00}_AllianceHero/{0:00}01_Img_AllanceBuff_First", "m_First_AllyBuff_Sprite", "{0:00}_AllianceHero/{0:00}01_Img_AllanceBuff_First",
+				"m_Second_AllyBuff_Button", "{0:00}_AllianceHero/{0:00}02_Img_AllanceBuff_Second", "m_Second_AllyBuff_Sprite", "{0:00}_AllianceHero/{0:00}02_Img_AllanceBuff_Second",
+				"m_Third_AllyBuff_Button", "{0:00}_AllianceHero/{0:00}03_Img_AllanceBuff_Third", "m_Third_AllyBuff_Sprite", "{0:00}_AllianceHero/{0:00}03_Img_AllanceBuff_Third",
+				"m_Text_NoAllyBuff", "{0:00}_AllianceHero/03_Text_NoAllyBuff" } },
+		};
+
 		public static int Main(string[] args)
 		{
 			CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
@@ -67,7 +78,24 @@ namespace Player
 
 		static void GivePrefabValues(string path, GameObject prefab)
 		{
-			string[] tags;
+			string[] tags, arrays;
+			if (sPrefabArrays.TryGetValue(Path.GetFileName(path), out arrays))
+			{
+				Component c = prefab.AddComponent(Path.GetFileName(path));
+				int n = int.Parse(arrays[0]);
+				for (int i = 1; i + 1 < arrays.Length; i += 2)
+				{
+					FieldInfo f = c.GetType().GetField(arrays[i]);
+					Type e = f.FieldType.GetElementType();
+					Array a = Array.CreateInstance(e, n);
+					for (int k = 0; k < n; k++)
+					{
+						GameObject go = prefab.transform.Find(string.Format(arrays[i + 1], k + 1)).gameObject;
+						a.SetValue(e == typeof(GameObject) ? (object)go : go.GetComponent(e), k);
+					}
+					f.SetValue(c, a);
+				}
+			}
 			if (!sPrefabTags.TryGetValue(Path.GetFileName(path), out tags)) return;
 			for (int i = 0; i + 1 < tags.Length; i += 2) prefab.transform.Find(tags[i]).gameObject.tag = tags[i + 1];
 		}

@@ -1,39 +1,37 @@
 using UnityEngine;
 
-// 남은 시간(초)을 프레임마다 줄이는 타이머. update() 는 보이는 초(setp)가 바뀌었을 때 true.
+// 남은 시간(초)의 타이머 : 게임 시간(Time.time)으로 줄어든다. update() 는 보이는 초(setp)가 바뀌었을 때 true
+// (매 프레임 부르든 1 초마다 부르든).
 public class Alarm
 {
-	private float mTime;
+	private float mEnd;
 	private int mLastSetp;
 
 	public string tag;
 
 	public float time
 	{
-		get { return mTime; }
+		get { return Mathf.Max(mEnd - Time.time, 0f); }
 		set
 		{
-			mTime = value < 0f ? 0f : value;
+			mEnd = Time.time + Mathf.Max(value, 0f);
 			mLastSetp = setp;
 		}
 	}
 
 	public int setp
 	{
-		get { return Mathf.CeilToInt(mTime); }
+		get { return Mathf.CeilToInt(time); }
 	}
 
 	public bool isRunning
 	{
-		get { return mTime > 0f; }
+		get { return time > 0f; }
 	}
 
 	public bool update()
 	{
-		if (mTime <= 0f) return false;
-
-		mTime -= Time.deltaTime;
-		if (mTime <= 0f) mTime = 0f;
+		if (mLastSetp <= 0) return false;
 
 		if (setp != mLastSetp)
 		{

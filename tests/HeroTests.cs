@@ -1,0 +1,110 @@
+using System.Linq;
+using Xunit;
+
+namespace Tests
+{
+	// Jobs 11-13: the hero's stats and buffs, another hero's info, the party and the sub-heroes,
+	// each from the lobby against the replies of tests/data/hero (a level 25 hero with buffs,
+	// two allies and three sub-heroes).
+	public class HeroTests
+	{
+		const string ToLobby = GameRun.ToLobby;
+		const string ToAllyBuffs = ToLobby + "send MoveToSkillBuffAlly\nwait 1\n";
+		const string ToParty = ToLobby + "send MoveToParty\nwait 2\n";
+
+		// The requests sent without a do field (the pages' own reads).
+		static string[] Requests(GameRun run)
+		{
+			return run.Server.Posted.Where(p => p.Get("do") == null).Select(p => p.Get("request")).ToArray();
+		}
+
+		// Job 11: the stat sheet asks for the summary and shows it; the physical attack is the sum
+		// less the elements, the discounts are fractions shown as percents.
+		[Fact]
+		public void HeroSummaryShowsTheStatsTheServerSends()
+		{
+			using (var run = GameRun.On("hero"))
+			{
+				run.Play(ToLobby + "send MoveToHeroSummary\nwait 2\nshow\n");
+				var sheet = run.Shown();
+				Assert.Equal("PageHeroSummary", sheet[0]);
+				Assert.Contains("PageHeroSummary/02_Text_ExpPercent = 25%", sheet);
+				Assert.Contains("PageHeroSummary/Text_Parameter_Total_Atack = 120", sheet);
+				Assert.Contains("PageHeroSummary/Text_Parameter_Phtsic_Attack = 80", sheet);
+				Assert.Contains("PageHeroSummary/Text_Parameter_KingCharm = 24", sheet);
+				Assert.Contains("PageHeroSummary/Text_Parameter_Charm_ItemSale = 8%", sheet);
+				Assert.Contains("PageHeroSummary/Text_Parameter_Resistance = 11%", sheet);
+				Assert.Contains("herosummary", Requests(run));
+			}
+		}
+
+		// Job 11: the buff page shows the alliance buffs and the hero's own (a potion apart), a buff's
+		// popup its remaining time; when an alliance buff runs out the buffs are asked for again.
+		[Fact]
+		public void BuffPageCountsDownAndAsksAgainWhenABuffEnds()
+		{
+			using (var run = GameRun.On("hero"))
+			{
+				run.Play(ToLobby + "send MoveToSkillBuff\nwait 1\nshow\npress 02_HeroBuff/Button_HeroBuff_SkillImage\nrelease\nwait 1\nshow\n"
+					+ "send close\nwait 8\nshow\n");
+				var page = run.Shown(0);
+				Assert.Contains("PageSkillBuff/01_Text_Title_HeroName = Bob", page);
+				Assert.Contains("PageSkillBuff/0002_Img_AllanceBuff_Second_Hero_Text = 30分 0秒", page);
+				Assert.Contains("PageSkillBuff/0003_Img_AllanceBuff_Third_Hero_Text = 8秒", page);
+				Assert.Contains("PageSkillBuff/01_HeroBuff/Button_HeroBuff_PosionImage [button]", page);
+				Assert.Contains("PageSkillBuff/01_HeroBuff/Buff_Remain_Time = 120分", page);
+				Assert.Contains("PageSkillBuff/02_HeroBuff/Button_HeroBuff_SkillImage [button]", page);
+				var pop = run.Shown(1);
+				Assert.Contains("PopSkillBuff/02_Text_Buff_Name = 守护祝福", pop);
+				Assert.Contains("PopSkillBuff/02_Text_Buff_Time = 剩余时间 : 1分 26秒", pop);
+				Assert.Contains("PopSkillBuff/03_Label_Buff_Explanation = 说明 : 防御+5%", pop);
+				Assert.Equal(new[] { "mybfI" }, Requests(run));
+				var again = run.Shown(2);
+				Assert.Contains("PageSkillBuff/0003_Img_AllanceBuff_Third_Hero_Text = 9分 57秒", again);
+				Assert.DoesNotContain(again, l => l.StartsWith("PageSkillBuff/02_HeroBuff"));
+			}
+		}
+
+		// Job 11: the alliance page lists the allies with their ranks and buffs (none for one); a buff
+		// of the hero's and one of an ally's show their own remaining times. The hero's own page needs
+		// no request: the start brought the allies.
+		[Fact]
+		public void AllyBuffPageListsAlliesAndTheirBuffs()
+		{
+			using (var run = GameRun.On("hero"))
+			{
+				run.Play(ToAllyBuffs + "show\npress 0001_Img_AllanceBuff_First_Hero\nrelease\nwait 1\nshow\nsend close\nwait 1\n"
+					+ "press 01_AllianceHero/0102_Img_AllanceBuff_Second\nrelease\nwait 1\nshow\n");
+				var page = run.Shown(0);
+				Assert.Contains("PageSkillBuffAlly/02_Text_Alliance_Number = 同盟成员 : 2人", page);
+				Assert.Contains("PageSkillBuffAlly/01_AllianceHero/01_Text_AllyHeroName = Carol", page);
+				Assert.Contains("PageSkillBuffAlly/01_AllianceHero/02_Text_AllyHeroRanking = 总排行 : 7", page);
+				Assert.Contains("PageSkillBuffAlly/02_AllianceHero/01_Text_AllyHeroName = Dave", page);
+				Assert.Contains("PageSkillBuffAlly/02_AllianceHero/03_Text_NoAllyBuff = ", page);
+				Assert.DoesNotContain(page, l => l.StartsWith("PageSkillBuffAlly/02_AllianceHero/0201"));
+				Assert.DoesNotContain(page, l => l.StartsWith("PageSkillBuffAlly/03_AllianceHero"));
+				Assert.Contains("PageSkillBuffAlly/0001_Img_AllanceBuff_First_Hero_Text = 1小时 0分 0秒", page);
+				Assert.Contains("PopSkillBuff/02_Text_Buff_Time = 剩余时间 : 59分 55秒", run.Shown(1));
+				var ally = run.Shown(2);
+				Assert.Contains("PopSkillBuff/02_Text_Buff_Name = 财富祝福", ally);
+				Assert.Contains("PopSkillBuff/02_Text_Buff_Time = 剩余时间 : 9分 53秒", ally);
+				Assert.Empty(Requests(run));
+			}
+		}
+
+		// Job 11: an alliance buff in the mail opens the buff popup with the buff's name and duration.
+		[Fact]
+		public void MailBuffOpensTheRewardBuffPopup()
+		{
+			using (var run = GameRun.On("mail"))
+			{
+				run.Play(ToLobby + "send MoveToPost\nwait 2\ntap 05_Button_Ally\nwait 2\ntap 00_Button_Letter(Clone)\nwait 2\nsend Button_Load_Buff_2\nwait 1\nshow\n");
+				var pop = run.Shown();
+				Assert.Contains("PopRewardBuff/03_Text_Title = BUFF信息", pop);
+				Assert.Contains("PopRewardBuff/04_Text_Ment = 购买了以下同盟BUFF.", pop);
+				Assert.Contains("PopRewardBuff/02_Text_Buff_Name = 财富祝福", pop);
+				Assert.Contains("PopRewardBuff/02_Text_Buff_Time = 持续时间 : 02:00:00", pop);
+			}
+		}
+	}
+}
