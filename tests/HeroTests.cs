@@ -106,5 +106,31 @@ namespace Tests
 				Assert.Contains("PopRewardBuff/02_Text_Buff_Time = 持续时间 : 02:00:00", pop);
 			}
 		}
+
+		// Job 12: an ally's name opens his info, asked for by name: stats, a buff with its time, a
+		// piece of gear; the next ally's info is asked for again and shows his own.
+		[Fact]
+		public void HeroInfoAsksForEachHeroItShows()
+		{
+			using (var run = GameRun.On("hero"))
+			{
+				run.Play(ToAllyBuffs + "press 01_AllianceHero/01_Text_AllyHeroName\nsend PopUp_HeroInfo\nrelease\nwait 2\nshow\n"
+					+ "press 03_Img_AllanceBuff_Third\nrelease\nwait 1\nshow\nsend close\nwait 1\ntap 04_Item_Weapon_Quest\nwait 1\nshow\nsend cancel\nwait 1\n"
+					+ "send MoveToBack\nwait 2\npress 02_AllianceHero/01_Text_AllyHeroName\nsend PopUp_HeroInfo\nrelease\nwait 2\nshow\n");
+				var carol = run.Shown(0);
+				Assert.Equal("PageHeroInfo", carol[0]);
+				Assert.Contains("PageHeroInfo/02_Text_Hero_Name = Carol", carol);
+				Assert.Contains("PageHeroInfo/04_Text_Hero_Attack = 攻击力 : 1,200", carol);
+				Assert.Contains("PageHeroInfo/05_Text_Hero_DEF = 防御力 : 60", carol);
+				Assert.Contains("PopSkillBuff/02_Text_Buff_Name = 力量祝福", run.Shown(1));
+				Assert.Contains("PopSkillBuff/02_Text_Buff_Time = 剩余时间 : 11分 33秒", run.Shown(1));
+				Assert.Contains(run.Shown(2), l => l.StartsWith("PopItem_WeaponAmor_Default/02_Text_Explanation_Top = [00ff00]Sword[-]"));
+				var dave = run.Shown(3);
+				Assert.Contains("PageHeroInfo/02_Text_Hero_Name = Dave", dave);
+				Assert.Contains("PageHeroInfo/05_Text_Hero_DEF = 防御力 : 900", dave);
+				Assert.DoesNotContain(dave, l => l.Contains("AllanceBuff"));
+				Assert.Equal(new[] { "inEH:udinfo-Carol", "inEH:udinfo-Dave" }, Requests(run));
+			}
+		}
 	}
 }

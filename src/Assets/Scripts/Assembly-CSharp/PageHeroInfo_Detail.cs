@@ -460,7 +460,7 @@ public class PageHeroInfo : PageManager
     //--------------------------------------------------------------------------------------------------
     public override void disappear()
     {  
-        StatusData.IsTryPostTrue("PageHeroInfo_Detail"); 
+        StatusData.IsTryPostTrue("PageHeroInfo"); 
     }
     #endregion
     #endregion
