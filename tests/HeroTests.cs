@@ -132,5 +132,72 @@ namespace Tests
 				Assert.Equal(new[] { "inEH:udinfo-Carol", "inEH:udinfo-Dave" }, Requests(run));
 			}
 		}
+
+		// Job 13: the party shows its slots (a member, an open one, locked ones with their price) and
+		// what the members add; a slot above the hero's level can't be bought, the tapped one is
+		// unlocked by its own number and opens.
+		[Fact]
+		public void PartyShowsSlotsAndUnlocksTheTappedSlot()
+		{
+			using (var run = GameRun.On("hero"))
+			{
+				run.Play(ToParty + "show\ntap 02_Slot/06_Manage_Button\nwait 1\nshow\nsend ok\nwait 1\n"
+					+ "tap 01_Slot/06_Manage_Button\nwait 1\nshow\nsend Ok\nwait 2\nshow\n");
+				var party = run.Shown(0);
+				Assert.Contains("PageParty/00_Slot/01_Text_Name = Arthur", party);
+				Assert.Contains("PageParty/00_Slot/01_Text_Button = 变更", party);
+				Assert.Contains("PageParty/01_Slot/01_Text_Button = 解除锁定", party);
+				Assert.Contains("PageParty/02_Slot/02_Text_Crystal = X 40", party);
+				Assert.Contains("PageParty/03_Text_Ability_Info = 增加 移动力 : +2\\n增加 攻击力 : +10\\n增加 防御力 : +5\\n", party);
+				Assert.Contains("PopAlert/02_Text_Explanation = 您目前还不能购买", run.Shown(1));
+				Assert.Contains("PopPartyUnlock/02_Text_Explanation = [[FFFF00] 等级限制 20[-] ] 英雄栏位锁定状态.\\n\\n消耗[FF33FF]20[-]个水晶解除被锁定的英雄栏位?", run.Shown(2));
+				var unlock = run.Posts("party").Single();
+				Assert.Equal("unlock:2", unlock.Get("cmd"));
+				Assert.Equal("psL:crystal", unlock.Get("request"));
+				Assert.Contains("PageParty/01_Slot/01_Text_Name = 安排", run.Shown(3));
+				Assert.Equal(new[] { "ps:psL" }, Requests(run));
+			}
+		}
+
+		// Job 13: from a member's slot the heroes can leave (none can join while the open slots are
+		// full, then all can); from the page's manage button each can be dismissed for good.
+		[Fact]
+		public void PartyManageJoinsLeavesAndKicks()
+		{
+			using (var run = GameRun.On("hero"))
+			{
+				run.Play(ToParty + "tap 00_Slot/06_Manage_Button\nwait 2\ntap 01_Slot/06_Manage_Button\ntap 00_Slot/06_Manage_Button\nwait 1\nshow\n"
+					+ "send ok\nwait 2\nshow\nsend MoveToBack\nwait 2\nsend MoveToPartyManage\nwait 2\ntap 01_Slot/06_Manage_Button\nwait 1\nsend ok\nwait 2\nshow\n");
+				var manage = run.Shown(0);
+				Assert.Contains("PagePartyManage/00_Slot/01_Text_Button = 驱逐", manage);
+				Assert.Contains("PagePartyManage/01_Slot/01_Text_Name = Merlin", manage);
+				Assert.Contains("PagePartyManage/01_Slot/01_Text_Button = 无法加入", manage);
+				Assert.Contains("PopNormal/02_Text_Explanation = [ffffff]Lv.1 Arthur[-] 将(英雄)\\n驱逐骑士团?", manage);
+				var left = run.Shown(1);
+				Assert.Contains("PagePartyManage/00_Slot/01_Text_Button = 加入", left);
+				Assert.Contains("PagePartyManage/02_Slot/01_Text_Button = 加入", left);
+				Assert.Contains("PagePartyManage/01_Slot/01_Text_Name = Lancelot", run.Shown(2));
+				Assert.Contains("PagePartyManage/01_Slot/01_Text_Button = 永久退出", run.Shown(2));
+				var posts = run.Posts("party");
+				Assert.Equal(new[] { "leave:1", "kick:2" }, posts.Select(p => p.Get("cmd")));
+				Assert.Equal(new[] { "ps:psH:h1", "ps:psH" }, posts.Select(p => p.Get("request")));
+			}
+		}
+
+		// Job 13: the hero shop's info button opens the sub-hero catalogue: a page of six from the table.
+		[Fact]
+		public void SubHeroListShowsTheCatalogue()
+		{
+			using (var run = GameRun.On("hero"))
+			{
+				run.Play(ToLobby + "send MoveToShopList\nwait 2\nsend MovePageToShopHero\nwait 2\ntap 03_Info_Button\nwait 2\nshow\n");
+				var list = run.Shown();
+				Assert.Equal("PageSubHeroList", list[0]);
+				Assert.Contains("PageSubHeroList/02_Txt_Area_Number = 1 >> 28 ", list);
+				Assert.Contains("PageSubHeroList/01_Text_Name = Arthur", list);
+				Assert.Contains("PageSubHeroList/06_Text_Name = Tristan", list);
+				Assert.Contains("PageSubHeroList/03_Text_Cost = 5000", list);
+			}
+		}
 	}
 }

@@ -170,8 +170,8 @@ public class Util
 	public static int RandPolar() { return UnityEngine.Random.Range(0, 2); }
 	public static bool RandBool() { return UnityEngine.Random.Range(0, 2) == 0; }
 
-	public static string HexColor(Color32 c) { return c.r.ToString("x2") + c.g.ToString("x2") + c.b.ToString("x2"); }
-	public static string GradeHexColor(int grade) { return "[" + HexColor(EventManager.Color_Grade(grade)) + "]"; }
+	public static string HexColor(Color32 c) { return "[" + c.r.ToString("x2") + c.g.ToString("x2") + c.b.ToString("x2") + "]"; }
+	public static string GradeHexColor(int grade) { return HexColor(EventManager.Color_Grade(grade)); }
 
 	public static void SetLayerRecursively(GameObject go, int layer)
 	{

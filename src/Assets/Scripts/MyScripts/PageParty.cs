@@ -84,7 +84,7 @@ public class PageParty : PageManager {
 			PopPartyUnlock _pop_party_unlock = (PopPartyUnlock)GMPop.Get("PopPartyUnlock");
 			_pop_party_unlock.content =_sb.ToString();
 			_pop_party_unlock.confirm_delegate = Delegate_Confirm_PartyUnlock;
-			mUnLockSlotNum = (index+1).ToString();
+			mUnLockSlotNum = (PopPartyUnlock.SlotNum = index+1).ToString();
 			gm.ShowPopUp("PopPartyUnlock", false, null);
 		}
 	}
