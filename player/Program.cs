@@ -5,7 +5,7 @@
 //   show            the current page's name, then every active text under the current page,
 //                   its bars and the open popups, one "path = text" a line, and its buttons ("path [button]")
 //   tap PATH        press the tk2dButton at PATH (a name or a/b path) under the open popup or page
-//   send METHOD [A] send METHOD (with A) to the open popup, else the current page
+//   send METHOD [A] send METHOD (with A) to the open popup, else the current page (or, lacking it, a bar)
 //   type TEXT       type TEXT into the open keyboard and close it
 using System;
 using System.Collections.Generic;
@@ -198,7 +198,11 @@ namespace Player
 			string value = sp < 0 ? null : arg.Substring(sp + 1);
 			List<GameObject> popups = OpenPopups();
 			GameObject target = popups.Count > 0 ? popups[0] : NowPage();
-			foreach (MonoBehaviour b in target.GetComponents<MonoBehaviour>())
+			// A bar's own buttons (the bottom menu's) send to that bar.
+			var targets = new List<GameObject> { target };
+			if (popups.Count == 0) targets.AddRange(Screen().FindAll(g => g != target && g.GetComponents<PageManager>().Length > 0));
+			foreach (GameObject to in targets)
+			foreach (MonoBehaviour b in to.GetComponents<MonoBehaviour>())
 				for (Type type = b.GetType(); type != null; type = type.BaseType)
 				{
 					MethodInfo m = null;

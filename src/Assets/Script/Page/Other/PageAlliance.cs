@@ -588,7 +588,7 @@ public class PageAlliance : PageManager
 	{
 		if (Load_List() == null) {
 			// 데이터 연동 이전이면 리스트를 리퀘스트 한다.
-			gm.URL(Util.Post(new string[]{"request", Util.SB(new string[]{mRequestName[mSelectCategory]}), ":at"}));
+			gm.URL(Util.Post(new string[]{"request", Util.SB(new string[]{mRequestName[mSelectCategory], ":at"})}));
 			PreCommand = "reauest_list";	// 리스트 리퀘스트
 		}
 	}

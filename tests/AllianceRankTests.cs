@@ -1,0 +1,62 @@
+using System.Linq;
+using Xunit;
+
+namespace Tests
+{
+	// Jobs 52-55: the ally, enemy and block lists, the rankings, the achievements and the daily
+	// missions, each opened from the lobby's bottom menu.
+	public class AllianceRankTests
+	{
+		const string ToLobby = GameRun.ToLobby;
+		const string Row = "PageDailyQuest/01_Quest_Scroll/DailyQuestRow(Clone)/";
+
+		// Job 52: the ally list shows ranks and the join cool-down; an empty name is refused;
+		// checked allies are removed, a typed name is invited, a row opens the hero's info.
+		[Fact]
+		public void AllyListRemovesInvitesAndOpensAHero()
+		{
+			using (var run = GameRun.On("alliance"))
+			{
+				run.Play(ToLobby + "send MoveToAlliance\nwait 2\nshow\nsend AddUser\nwait 1\nshow\nsend ok\nwait 1\n"
+					+ "tap 00_UserRow(Clone)/01_Button_CheckBox\nsend RemoveUser\nwait 1\nshow\n"
+					+ "tap 05_Button_Name\ntype Dan\nsend AddUser\nwait 1\nshow\nsend ok\nwait 1\ntap 00_UserRow/02_Button_User\nwait 1\n");
+				var list = run.Shown(0);
+				Assert.Contains("PageAlliance/00_Button_Ally/Text_Name = 同盟(2)", list);
+				Assert.Contains("PageAlliance/00_UserRow/01_Text_Name = Ann", list);
+				Assert.Contains("PageAlliance/00_UserRow/02_Text_Rank = 总排行 : 12", list);
+				Assert.Contains("PageAlliance/00_UserRow(Clone)/02_Text_Rank = 总排行 : 40", list);
+				Assert.Contains(list, l => l.StartsWith("PageAlliance/02_Text_Cooltime = 加入同盟冷却时间还未结束 :\\n00:01:"));
+				Assert.Contains("PopAlert/02_Text_Explanation = 请输入玩家名称", run.Shown(1));
+				Assert.Contains("PageAlliance/00_Button_Ally/Text_Name = 同盟(1)", run.Shown(2));
+				Assert.DoesNotContain(run.Shown(2), l => l.Contains("Cid"));
+				Assert.Contains("PopAlert/02_Text_Explanation = 您已邀请[00ff00]Dan[-]勇士加入同盟.", run.Shown(3));
+				var mail = run.Posts("mail");
+				Assert.Equal("delmupI:Cid", mail[0].Get("cmd"));
+				Assert.Equal("mupI:mybfI:h1:at", mail[0].Get("request"));
+				Assert.Equal("addmupI:Dan", mail[1].Get("cmd"));
+				Assert.Equal("inEH:udinfo-Ann", run.Server.Posted.Last().Get("request"));
+			}
+		}
+
+		// Job 52: naming an ally as an enemy asks first; confirmed, the ally moves to the enemies.
+		[Fact]
+		public void AnAllyNamedAsEnemyIsAskedAboutFirst()
+		{
+			using (var run = GameRun.On("alliance"))
+			{
+				run.Play(ToLobby + "send MoveToAlliance\nwait 2\ntap 01_Button_Enemy\nwait 1\nshow\n"
+					+ "tap 05_Button_Name\ntype Ann\nsend AddUser\nwait 1\nshow\nsend ok\nwait 1\nshow\n");
+				Assert.Contains("PageAlliance/00_UserRow/01_Text_Name = Eve", run.Shown(0));
+				Assert.Contains("PageAlliance/01_Button_Enemy/Text_Name = 敌对(1)", run.Shown(0));
+				Assert.Contains(run.Shown(1), l => l.StartsWith("PopNormal/02_Text_Explanation = [[00ff00]Ann[-]]勇士与您已是同盟关系."));
+				var enemy = run.Posts("map").Single();
+				Assert.Equal("rgenemy:Ann", enemy.Get("cmd"));
+				Assert.Equal("mueI", enemy.Get("request"));
+				var after = run.Shown(2);
+				Assert.Contains("PageAlliance/00_Button_Ally/Text_Name = 同盟(1)", after);
+				Assert.Contains("PageAlliance/01_Button_Enemy/Text_Name = 敌对(2)", after);
+				Assert.Contains("PageAlliance/00_UserRow(Clone)/01_Text_Name = Ann", after);
+			}
+		}
+	}
+}
