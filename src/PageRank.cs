@@ -888,7 +888,7 @@ public class PageRank : PageManager
 			string item_amount = EventManager.Item_Amount(kind).ToString();
 
 			string itemsShowInfo = Util.StringBuild(item_amount, "个", TableData.select("item", item_code.ToString(), "name"));
-			string itemGrade = TableData.select("item",kind,"grade");
+			string itemGrade = TableData.select("item",item_code,"grade");
 			Color32 getColor = EventManager.Color_Grade(int.Parse(itemGrade));
 
 			gm.ShowAlert(Util.StringBuild("获得", itemsShowInfo), null);	
