@@ -24,6 +24,15 @@ namespace Player
 			{ "PageLoading", new[] { "PageLogin/01_Button_Login_01", "BUTTON_100", "PageLogin/01_Button_Change_01", "BUTTON_101", "PageLogin/01_Button_Play_01", "BUTTON_102" } },
 		};
 
+		// Prefab buttons wired to a handler of the prefab's own object: a row's (which `send` can't reach)
+		// and a page's that the code disables (a disabled button doesn't react).
+		static readonly Dictionary<string, string[]> sPrefabButtons = new Dictionary<string, string[]>
+		{
+			{ "PageAchievement", new[] { "06_AwardPaging_Button", "award" } },
+			{ "AchievementRow", new[] { "05_Button_Detailed", "showDetailed" } },
+			{ "AchAward", new[] { "03_Button_Receive", "clickButton" } },
+		};
+
 		public static int Main(string[] args)
 		{
 			CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
@@ -61,6 +70,14 @@ namespace Player
 
 		static void GivePrefabValues(string path, GameObject prefab)
 		{
+			string[] buttons;
+			if (sPrefabButtons.TryGetValue(Path.GetFileName(path), out buttons))
+				for (int i = 0; i + 1 < buttons.Length; i += 2)
+				{
+					tk2dButton b = prefab.transform.Find(buttons[i]).GetComponent<tk2dButton>();
+					b.targetObject = prefab;
+					b.messageName = buttons[i + 1];
+				}
 			string[] tags;
 			if (!sPrefabTags.TryGetValue(Path.GetFileName(path), out tags)) return;
 			for (int i = 0; i + 1 < tags.Length; i += 2) prefab.transform.Find(tags[i]).gameObject.tag = tags[i + 1];

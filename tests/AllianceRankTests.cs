@@ -90,5 +90,52 @@ namespace Tests
 				Assert.Equal("wr:r2", run.Posts("ranking").Single().Get("request"));
 			}
 		}
+
+		// Job 54: the achievement replies reach AchievementManager; the page shows the points, the
+		// awards, the rows of one kind with their progress, and the steps of a row.
+		[Fact]
+		public void AchievementsShowPointsAwardsRowsAndSteps()
+		{
+			using (var run = GameRun.On("alliance"))
+			{
+				run.Play(ToLobby + "send MoveToAchievement\nwait 2\nsend showIndividual\nwait 1\nshow\n"
+					+ "tap AchievementRow(Clone)/05_Button_Detailed\nwait 1\nshow\n");
+				Assert.Equal("/achievement.php", run.Posts("achievement").Single().Path);
+				var page = run.Shown(0);
+				Assert.Contains("PageAchievement/01_Text_Achievement_Sum = 当前成就点数：120", page);
+				Assert.Contains("PageAchievement/01_Exchange_Sum = 成就总积分：300", page);
+				Assert.Contains("PageAchievement/AwardPaging/AchAward(Clone)/01_Text_QuestName = Reach 20 points", page);
+				Assert.Contains("PageAchievement/AwardPaging/AchAward(Clone)/02_Text_QuestAward = 100 gold", page);
+				Assert.Contains("PageAchievement/AchievementPaging/AchievementRow(Clone)/01_Title = 等级", page);
+				Assert.Contains("PageAchievement/AchievementPaging/AchievementRow(Clone)/03_Finish = 75%", page);
+				Assert.Contains("PageAchievement/AchievementPaging/AchievementRow(Clone)/02_Content = Buyer:buy items", page);
+				Assert.Contains("PageAchievement/AchievementPaging/AchievementRow(Clone)/03_Finish = 25%", page);
+				var steps = run.Shown(1).Where(l => l.StartsWith("PopAchievementDetail")).ToList();
+				Assert.Contains("PopAchievementDetail/03_Text_Title = 等级", steps);
+				Assert.Equal(new[] { "100%", "75%" }, steps.Where(l => l.Contains("02_Item_Finish")).Select(l => l.Split(" = ")[1]));
+				Assert.Contains("PopAchievementDetail/07_AchievementList/AchievementListItem(Clone)/03_Item_Point = 10点", steps);
+			}
+		}
+
+		// Job 54: a finished award is claimed, the list is asked for again and the award goes last;
+		// with nothing left finished, claim-all is disabled and sends nothing.
+		[Fact]
+		public void ClaimingAnAwardReloadsAndDisablesClaimAll()
+		{
+			string reload = System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "data", "alliance", "do=achievement.json")).Replace("\"a1_isfinsh\":1", "\"a1_isfinsh\":2");
+			using (var run = GameRun.On("alliance", "do=achievement#2.json", reload))
+			{
+				run.Play(ToLobby + "send MoveToAchievement\nwait 2\nsend showAward\ntap AchAward(Clone)/03_Button_Receive\nwait 2\nshow\n"
+					+ "tap 06_AwardPaging_Button\nwait 1\n");
+				var claim = run.Posts("achievement_reward").Single();
+				Assert.Equal("1", claim.Get("achievement_type"));
+				Assert.Equal("1", claim.Get("achievement_id"));
+				Assert.Equal("inS", claim.Get("request"));
+				Assert.Equal(2, run.Posts("achievement").Count);
+				var names = run.Shown(0).Where(l => l.Contains("01_Text_QuestName = Reach")).ToList();
+				Assert.Equal("PageAchievement/AwardPaging/AchAward(Clone)/01_Text_QuestName = Reach 20 points", names[0]);
+				Assert.Equal("PageAchievement/AwardPaging/AchAward(Clone)/01_Text_QuestName = Reach 10 points", names.Last());
+			}
+		}
 	}
 }
