@@ -31,6 +31,15 @@ namespace Player
 			{ "PageAchievement", new[] { "06_AwardPaging_Button", "award" } },
 			{ "AchievementRow", new[] { "05_Button_Detailed", "showDetailed" } },
 			{ "AchAward", new[] { "03_Button_Receive", "clickButton" } },
+			{ "DailyQuestRow", new[] { "04_Button_Receive", "clickButton" } },
+			{ "DailyAwardRow", new[] { "03_Button_Receive", "clickButton" } },
+		};
+
+		// Texts that prefabs hold under a button and the code reaches with GetComponentInChildren.
+		static readonly Dictionary<string, string> sPrefabTexts = new Dictionary<string, string>
+		{
+			{ "DailyQuestRow", "04_Button_Receive/Text" },
+			{ "DailyAwardRow", "03_Button_Receive/Text" },
 		};
 
 		public static int Main(string[] args)
@@ -78,6 +87,8 @@ namespace Player
 					b.targetObject = prefab;
 					b.messageName = buttons[i + 1];
 				}
+			string text;
+			if (sPrefabTexts.TryGetValue(Path.GetFileName(path), out text)) prefab.transform.Find(text).GetComponent<tk2dTextMesh>();
 			string[] tags;
 			if (!sPrefabTags.TryGetValue(Path.GetFileName(path), out tags)) return;
 			for (int i = 0; i + 1 < tags.Length; i += 2) prefab.transform.Find(tags[i]).gameObject.tag = tags[i + 1];

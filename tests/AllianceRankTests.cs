@@ -137,5 +137,28 @@ namespace Tests
 				Assert.Equal("PageAchievement/AwardPaging/AchAward(Clone)/01_Text_QuestName = Reach 10 points", names.Last());
 			}
 		}
+
+		// Job 55: the missions show progress and rewards; a finished one is claimed and the list
+		// reloaded; an unfinished one sends nothing; the daily award is claimed.
+		[Fact]
+		public void DailyMissionsClaimFinishedOnesOnly()
+		{
+			string reload = System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "data", "alliance", "do=mission.json")).Replace("\"mission_isfinsh\":1", "\"mission_isfinsh\":2");
+			using (var run = GameRun.On("alliance", "do=mission#2.json", reload))
+			{
+				run.Play(ToLobby + "send MoveToMission\nwait 2\nshow\ntap DailyQuestRow(Clone)/04_Button_Receive\nwait 2\nshow\n"
+					+ "tap DailyQuestRow(Clone)/04_Button_Receive\nwait 1\ntap DailyAwardRow(Clone)/03_Button_Receive\nwait 1\n");
+				Assert.Equal("/mission_day.php", run.Posts("mission")[0].Path);
+				var rows = run.Shown(0).Where(l => l.Contains(" = ") && l.Contains("DailyQuestRow")).Select(l => l.Replace(Row, "")).ToList();
+				Assert.Equal(new[] { "04_Button_Receive/Text = 领取", "01_Text_QuestName = Donate 5W gold", "02_Text_QuestFinish = 5W/5W", "03_Text_QuestAward = 5水晶",
+					"04_Button_Receive/Text = 未完成", "01_Text_QuestName = Win 5 quests", "02_Text_QuestFinish = 3/5", "03_Text_QuestAward = 2W金币" }, rows);
+				Assert.Contains("PageDailyQuest/01_Award_Scroll/DailyAwardRow(Clone)/01_Text_QuestName = Daily chest", run.Shown(0));
+				var claims = run.Posts("mission_day_reward").Select(p => p.Get("mission_type") + " " + p.Get("mission_id") + " " + p.Get("request")).ToList();
+				Assert.Equal(new[] { "1 2 crystal", "2 7 inS" }, claims);
+				Assert.Equal(3, run.Posts("mission").Count);
+				var after = run.Shown(1).Where(l => l.Contains(" = ") && l.Contains("DailyQuestRow")).Select(l => l.Replace(Row, "")).ToList();
+				Assert.Equal(new[] { "04_Button_Receive/Text = 未完成", "04_Button_Receive/Text = 已领取" }, after.Where(l => l.StartsWith("04_")));
+			}
+		}
 	}
 }
