@@ -5,7 +5,7 @@
 //   show            the current page's name, then every active text under the current page,
 //                   its bars and the open popups, one "path = text" a line, and its buttons ("path [button]")
 //   tap PATH        press the tk2dButton at PATH (a name or a/b path) under the open popup or page
-//   send METHOD [A] send METHOD (with A) to the open popup, else the current page
+//   send METHOD [A] send METHOD (with A) to the open popup, else the current page, else a bar holding it
 //   type TEXT       type TEXT into the open keyboard and close it
 using System;
 using System.Collections.Generic;
@@ -22,6 +22,13 @@ namespace Player
 		static readonly Dictionary<string, string[]> sPrefabTags = new Dictionary<string, string[]>
 		{
 			{ "PageLoading", new[] { "PageLogin/01_Button_Login_01", "BUTTON_100", "PageLogin/01_Button_Change_01", "BUTTON_101", "PageLogin/01_Button_Play_01", "BUTTON_102" } },
+		};
+
+		// Inspector fields of the prefabs that the code reads and never sets: "child:Component.field", value
+		// (a string field takes the value; an object field the child of that name, "" the prefab itself).
+		static readonly Dictionary<string, string[]> sPrefabFields = new Dictionary<string, string[]>
+		{
+			{ "PageAuction", new[] { "02_Text_AuctonSelectedItemSell_Gold:tk2dTextMesh.text", "0" } },
 		};
 
 		public static int Main(string[] args)
@@ -61,7 +68,17 @@ namespace Player
 
 		static void GivePrefabValues(string path, GameObject prefab)
 		{
-			string[] tags;
+			string[] tags, fields;
+			if (sPrefabFields.TryGetValue(Path.GetFileName(path), out fields))
+				for (int i = 0; i + 1 < fields.Length; i += 2)
+				{
+					string[] p = fields[i].Split(':', '.');
+					Component c = (p[0].Length == 0 ? prefab : prefab.transform.Find(p[0]).gameObject).GetComponent(p[1]);
+					FieldInfo f = c.GetType().GetField(p[2]);
+					if (f.FieldType == typeof(string)) { f.SetValue(c, fields[i + 1]); continue; }
+					GameObject child = fields[i + 1].Length == 0 ? prefab : prefab.transform.Find(fields[i + 1]).gameObject;
+					f.SetValue(c, f.FieldType == typeof(GameObject) ? (object)child : child.GetComponent(f.FieldType));
+				}
 			if (!sPrefabTags.TryGetValue(Path.GetFileName(path), out tags)) return;
 			for (int i = 0; i + 1 < tags.Length; i += 2) prefab.transform.Find(tags[i]).gameObject.tag = tags[i + 1];
 		}
@@ -120,16 +137,23 @@ namespace Player
 			return pm == null ? null : pm.gameObject;
 		}
 
-		static List<GameObject> Screen()
+		static List<GameObject> Bars()
 		{
 			var l = new List<GameObject>();
-			GameObject page = NowPage();
-			if (page != null && page.activeInHierarchy) l.Add(page);
 			foreach (string bar in new[] { PageName.PageTopHeroProperityInfo, PageName.PageDisplayHeroState, PageName.PageBottomHeroMenu })
 			{
 				PageManager pm = GMPage.Get(bar, false);
 				if (pm != null && OnScreen(pm.gameObject)) l.Add(pm.gameObject);
 			}
+			return l;
+		}
+
+		static List<GameObject> Screen()
+		{
+			var l = new List<GameObject>();
+			GameObject page = NowPage();
+			if (page != null && page.activeInHierarchy) l.Add(page);
+			l.AddRange(Bars());
 			l.AddRange(OpenPopups());
 			GameObject tutorial = GameObject.Find("TutorialManager");
 			foreach (Transform t in tutorial.transform) if (t.gameObject.activeInHierarchy) l.Add(t.gameObject);
@@ -198,6 +222,15 @@ namespace Player
 			string value = sp < 0 ? null : arg.Substring(sp + 1);
 			List<GameObject> popups = OpenPopups();
 			GameObject target = popups.Count > 0 ? popups[0] : NowPage();
+			// A button wired on a bar (the bottom menu's MoveToAuction, ...) sends to its bar.
+			if (SendTo(target, method, value)) return;
+			foreach (GameObject bar in Bars())
+				if (SendTo(bar, method, value)) return;
+			Console.WriteLine("! no method " + method + " on " + target.tag);
+		}
+
+		static bool SendTo(GameObject target, string method, string value)
+		{
 			foreach (MonoBehaviour b in target.GetComponents<MonoBehaviour>())
 				for (Type type = b.GetType(); type != null; type = type.BaseType)
 				{
@@ -208,9 +241,9 @@ namespace Player
 					object[] args = value == null ? null : new[] { Convert.ChangeType(value, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
 					try { m.Invoke(b, args); }
 					catch (TargetInvocationException e) { EngineLoop.Log(e.InnerException); }
-					return;
+					return true;
 				}
-			Console.WriteLine("! no method " + method + " on " + target.tag);
+			return false;
 		}
 
 		static void Type(string text)

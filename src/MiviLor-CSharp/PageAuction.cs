@@ -299,12 +299,12 @@ public class PageAuction : PageManager
 		int		itemAmount			= EventManager.Item_Amount(m_Current_InventorySelectedSlot_ItemNumber);
 		string	inventoryKind 		= EventManager.Item_InventoryKind(itemKind);
 
-		if(inventoryKind.Equals("没有种类")) 
+		if(inventoryKind.Equals("종류없음")) 
 		{
 			return;
 		}
 
-		if(inventoryKind.Equals("普通道具"))
+		if(inventoryKind.Equals("일반아이템"))
 		{
 			PopItemNormal itemNormalInfoWindow = (PopItemNormal)GMPop.Get("PopItemNormal");
 			
@@ -315,7 +315,7 @@ public class PageAuction : PageManager
 				itemNormalInfoWindow.m_Button_Confirm.SetActiveRecursively(true);
 			}
 		}
-		else if(inventoryKind.Equals("武器以及防具道具"))
+		else if(inventoryKind.Equals("무기및방어구아이템"))
 		{
 			PopItem_WeaponAmor_Default itemWeaponAmorWindow = (PopItem_WeaponAmor_Default)GMPop.Get("PopItem_WeaponAmor_Default");
 			
@@ -336,7 +336,7 @@ public class PageAuction : PageManager
 		
 		itemKind = EventManager.Item_InventoryKind(itemKind);
 		
-		if( !itemKind.Equals("普通道具") )
+		if( !itemKind.Equals("일반아이템") )
 		{
 			PopItem_WeaponAmor_Default itemWeaponAmorWindow = (PopItem_WeaponAmor_Default)GMPop.Get("PopItem_WeaponAmor_Default");
 
@@ -1158,7 +1158,7 @@ public class PageAuction : PageManager
 
 	public void Set_RequestAuctionText()
 	{
-		string itemName = m_Text_Input_ItemName.text.Trim().Replace(" ","%");
+		string itemName = m_ItemSearchName = m_Text_Input_ItemName.text.Trim().Replace(" ","%");
 		
 		ItemGradeTranslateNumber();
 		ItemKindTranslateNumber();
