@@ -29,6 +29,7 @@ namespace Player
 		static readonly Dictionary<string, string[]> sPrefabFields = new Dictionary<string, string[]>
 		{
 			{ "PageAuction", new[] { "02_Text_AuctonSelectedItemSell_Gold:tk2dTextMesh.text", "0" } },
+			{ "PopKeyPad", new[] { ":EpicKeyPad.m_Display_Text", "Display_Text" } },
 		};
 
 		public static int Main(string[] args)
@@ -121,12 +122,12 @@ namespace Player
 			return go.activeInHierarchy && go.transform.position.x < GM.mPosFar.x - 500f;
 		}
 
-		// The popups on screen, the topmost (nearest) first.
+		// The popups on screen (and the number keypad), the topmost (nearest) first.
 		static List<GameObject> OpenPopups()
 		{
 			var l = new List<GameObject>();
 			foreach (Transform t in GM.SharedManager.transform)
-				if (OnScreen(t.gameObject) && t.GetComponents<PopManager>().Length > 0) l.Add(t.gameObject);
+				if (OnScreen(t.gameObject) && (t.GetComponents<PopManager>().Length > 0 || t.GetComponents<EpicKeyPad>().Length > 0)) l.Add(t.gameObject);
 			l.Sort((a, b) => a.transform.position.z.CompareTo(b.transform.position.z));
 			return l;
 		}

@@ -1254,7 +1254,7 @@ public class PageAuction : PageManager
 
 		PopAuctionTarget auctionTarget = GMPop.Get("PopAuctionTarget") as PopAuctionTarget;
 
-		WWWForm form = Util.Post("do", "auction", "cmd", Util.StringBuild("register:", m_Current_BagSelectedSlot_Number.ToString(), ":", m_Current_InventorySelectedSlot_Number.ToString(), ":", m_AuctionItemPrice.ToString()), "request", "ebsL:inS:gold", "th", auctionTarget.TargetHero);
+		WWWForm form = Util.Post("do", "auction", "cmd", Util.StringBuild("register:", m_Current_ActiveBagSlot_Number.ToString(), ":", m_Current_InventorySelectedSlot_Number.ToString(), ":", m_AuctionItemPrice.ToString()), "request", "ebsL:inS:gold", "th", auctionTarget.TargetHero);
 		gm.URL( form );
 		severCommunication = SeverCommunication.Command_AuctionItemEnrollment;
 	}
