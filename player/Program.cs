@@ -30,6 +30,11 @@ namespace Player
 		{
 			{ "PageAuction", new[] { "02_Text_AuctonSelectedItemSell_Gold:tk2dTextMesh.text", "0" } },
 			{ "PopKeyPad", new[] { ":EpicKeyPad.m_Display_Text", "Display_Text" } },
+			{ "Registered_AuctionItem", new[] { ":tk2dButton.targetObject", "", ":tk2dButton.messageName", "Touch_AuctionItem" } },
+			{ "PopItemNormal_Auction_Registered", new[] { ":PopItemNormal_Auction_Registered.m_Img_Item", "02_Img_Item",
+				":PopItemNormal_Auction_Registered.m_Text_Item_Name", "03_Text_Item_Name", ":PopItemNormal_Auction_Registered.m_Text_Item_Grade", "04_Text_Item_Grade",
+				":PopItemNormal_Auction_Registered.m_Text_Item_BuyPrice", "05_Text_Item_BuyPrice", ":PopItemNormal_Auction_Registered.m_Text_Item_SellPrice", "06_Text_Item_SellPrice",
+				":PopItemNormal_Auction_Registered.m_Text_Item_Kind", "07_Text_Item_Kind", ":PopItemNormal_Auction_Registered.m_Text_Item_Desc", "08_Text_Item_Desc" } },
 		};
 
 		public static int Main(string[] args)
