@@ -30,22 +30,24 @@ namespace Player
 			{ "PageLoading", new[] { "PageLogin/01_Button_Login_01", "BUTTON_100", "PageLogin/01_Button_Change_01", "BUTTON_101", "PageLogin/01_Button_Play_01", "BUTTON_102" } },
 		};
 
-		// Prefab buttons wired to a handler of the prefab's own object: a row's (which `send` can't reach)
-		// and a page's that the code disables (a disabled button doesn't react).
-		static readonly Dictionary<string, string[]> sPrefabButtons = new Dictionary<string, string[]>
+		// Inspector fields of the prefabs that the code reads and never sets: "child:Component.field", value
+		// (a string field takes the value; an object field the child of that name, "" the prefab itself).
+		static readonly Dictionary<string, string[]> sPrefabFields = new Dictionary<string, string[]>
 		{
-			{ "PageAchievement", new[] { "06_AwardPaging_Button", "award" } },
-			{ "AchievementRow", new[] { "05_Button_Detailed", "showDetailed" } },
-			{ "AchAward", new[] { "03_Button_Receive", "clickButton" } },
-			{ "DailyQuestRow", new[] { "04_Button_Receive", "clickButton" } },
-			{ "DailyAwardRow", new[] { "03_Button_Receive", "clickButton" } },
-		};
-
-		// Texts that prefabs hold under a button and the code reaches with GetComponentInChildren.
-		static readonly Dictionary<string, string> sPrefabTexts = new Dictionary<string, string>
-		{
-			{ "DailyQuestRow", "04_Button_Receive/Text" },
-			{ "DailyAwardRow", "03_Button_Receive/Text" },
+			{ "PageAuction", new[] { "02_Text_AuctonSelectedItemSell_Gold:tk2dTextMesh.text", "0" } },
+			{ "PopKeyPad", new[] { ":EpicKeyPad.m_Display_Text", "Display_Text" } },
+			{ "Registered_AuctionItem", new[] { ":tk2dButton.targetObject", "", ":tk2dButton.messageName", "Touch_AuctionItem" } },
+			{ "PopItemNormal_Auction_Registered", new[] { ":PopItemNormal_Auction_Registered.m_Img_Item", "02_Img_Item",
+				":PopItemNormal_Auction_Registered.m_Text_Item_Name", "03_Text_Item_Name", ":PopItemNormal_Auction_Registered.m_Text_Item_Grade", "04_Text_Item_Grade",
+				":PopItemNormal_Auction_Registered.m_Text_Item_BuyPrice", "05_Text_Item_BuyPrice", ":PopItemNormal_Auction_Registered.m_Text_Item_SellPrice", "06_Text_Item_SellPrice",
+				":PopItemNormal_Auction_Registered.m_Text_Item_Kind", "07_Text_Item_Kind", ":PopItemNormal_Auction_Registered.m_Text_Item_Desc", "08_Text_Item_Desc" } },
+			{ "PageAchievement", new[] { "06_AwardPaging_Button:tk2dButton.targetObject", "", "06_AwardPaging_Button:tk2dButton.messageName", "award" } },
+			{ "AchievementRow", new[] { "05_Button_Detailed:tk2dButton.targetObject", "", "05_Button_Detailed:tk2dButton.messageName", "showDetailed" } },
+			{ "AchAward", new[] { "03_Button_Receive:tk2dButton.targetObject", "", "03_Button_Receive:tk2dButton.messageName", "clickButton" } },
+			{ "DailyQuestRow", new[] { "04_Button_Receive:tk2dButton.targetObject", "", "04_Button_Receive:tk2dButton.messageName", "clickButton",
+				"04_Button_Receive/Text:tk2dTextMesh.text", "" } },
+			{ "DailyAwardRow", new[] { "03_Button_Receive:tk2dButton.targetObject", "", "03_Button_Receive:tk2dButton.messageName", "clickButton",
+				"03_Button_Receive/Text:tk2dTextMesh.text", "" } },
 		};
 
 		public static int Main(string[] args)
@@ -85,17 +87,17 @@ namespace Player
 
 		static void GivePrefabValues(string path, GameObject prefab)
 		{
-			string[] buttons;
-			if (sPrefabButtons.TryGetValue(Path.GetFileName(path), out buttons))
-				for (int i = 0; i + 1 < buttons.Length; i += 2)
+			string[] tags, fields;
+			if (sPrefabFields.TryGetValue(Path.GetFileName(path), out fields))
+				for (int i = 0; i + 1 < fields.Length; i += 2)
 				{
-					tk2dButton b = prefab.transform.Find(buttons[i]).GetComponent<tk2dButton>();
-					b.targetObject = prefab;
-					b.messageName = buttons[i + 1];
+					string[] p = fields[i].Split(':', '.');
+					Component c = (p[0].Length == 0 ? prefab : prefab.transform.Find(p[0]).gameObject).GetComponent(p[1]);
+					FieldInfo f = c.GetType().GetField(p[2]);
+					if (f.FieldType == typeof(string)) { f.SetValue(c, fields[i + 1]); continue; }
+					GameObject child = fields[i + 1].Length == 0 ? prefab : prefab.transform.Find(fields[i + 1]).gameObject;
+					f.SetValue(c, f.FieldType == typeof(GameObject) ? (object)child : child.GetComponent(f.FieldType));
 				}
-			string text;
-			if (sPrefabTexts.TryGetValue(Path.GetFileName(path), out text)) prefab.transform.Find(text).GetComponent<tk2dTextMesh>();
-			string[] tags;
 			if (!sPrefabTags.TryGetValue(Path.GetFileName(path), out tags)) return;
 			for (int i = 0; i + 1 < tags.Length; i += 2) prefab.transform.Find(tags[i]).gameObject.tag = tags[i + 1];
 		}
@@ -141,12 +143,12 @@ namespace Player
 			return go.activeInHierarchy && go.transform.position.x < GM.mPosFar.x - 500f;
 		}
 
-		// The popups on screen, the topmost (nearest) first.
+		// The popups on screen (and the number keypad), the topmost (nearest) first.
 		static List<GameObject> OpenPopups()
 		{
 			var l = new List<GameObject>();
 			foreach (Transform t in GM.SharedManager.transform)
-				if (OnScreen(t.gameObject) && t.GetComponents<PopManager>().Length > 0) l.Add(t.gameObject);
+				if (OnScreen(t.gameObject) && (t.GetComponents<PopManager>().Length > 0 || t.GetComponents<EpicKeyPad>().Length > 0)) l.Add(t.gameObject);
 			l.Sort((a, b) => a.transform.position.z.CompareTo(b.transform.position.z));
 			return l;
 		}
@@ -157,16 +159,23 @@ namespace Player
 			return pm == null ? null : pm.gameObject;
 		}
 
-		static List<GameObject> Screen()
+		static List<GameObject> Bars()
 		{
 			var l = new List<GameObject>();
-			GameObject page = NowPage();
-			if (page != null && page.activeInHierarchy) l.Add(page);
 			foreach (string bar in new[] { PageName.PageTopHeroProperityInfo, PageName.PageDisplayHeroState, PageName.PageBottomHeroMenu })
 			{
 				PageManager pm = GMPage.Get(bar, false);
 				if (pm != null && OnScreen(pm.gameObject)) l.Add(pm.gameObject);
 			}
+			return l;
+		}
+
+		static List<GameObject> Screen()
+		{
+			var l = new List<GameObject>();
+			GameObject page = NowPage();
+			if (page != null && page.activeInHierarchy) l.Add(page);
+			l.AddRange(Bars());
 			l.AddRange(OpenPopups());
 			l.AddRange(PanelViews());
 			GameObject tutorial = GameObject.Find("TutorialManager");
