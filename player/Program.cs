@@ -3,10 +3,12 @@
 // stores the --url setting, runs the frame loop and reads commands, one a line, from stdin:
 //   wait S          run S seconds of frames
 //   show            the current page's name, then every active text under the current page,
-//                   its bars and the open popups, one "path = text" a line, and its buttons ("path [button]")
+//                   its bars, the chat ticker, the open popups and the tutorial shown, one "path = text"
+//                   a line, and its buttons ("path [button]")
 //   tap PATH        press the tk2dButton at PATH (a name or a/b path) under the open popup or page
-//   send METHOD [A] send METHOD (with A) to the open popup, else the current page
+//   send METHOD [A] send METHOD (with A) to the open popup, else the current page, else its bars
 //   type TEXT       type TEXT into the open keyboard and close it
+//   away S          the program spends S seconds in the background: real time passes, no frame runs
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -80,6 +82,7 @@ namespace Player
 			GM gm = go.AddComponent<GM>();
 			gm.mStartPage = startPage;
 			gm.mBlackGuide = blackGuide;
+			go.AddComponent<ActionManager>();
 		}
 
 		static void Run(string line)
@@ -94,6 +97,7 @@ namespace Player
 				case "tap": Tap(arg); break;
 				case "send": Send(arg); break;
 				case "type": Type(arg); break;
+				case "away": Time.Away(float.Parse(arg, CultureInfo.InvariantCulture)); break;
 				default: Console.WriteLine("! unknown command: " + line); break;
 			}
 		}
@@ -120,16 +124,24 @@ namespace Player
 			return pm == null ? null : pm.gameObject;
 		}
 
-		static List<GameObject> Screen()
+		static List<GameObject> Bars()
 		{
 			var l = new List<GameObject>();
-			GameObject page = NowPage();
-			if (page != null && page.activeInHierarchy) l.Add(page);
 			foreach (string bar in new[] { PageName.PageTopHeroProperityInfo, PageName.PageDisplayHeroState, PageName.PageBottomHeroMenu })
 			{
 				PageManager pm = GMPage.Get(bar, false);
 				if (pm != null && OnScreen(pm.gameObject)) l.Add(pm.gameObject);
 			}
+			return l;
+		}
+
+		static List<GameObject> Screen()
+		{
+			var l = new List<GameObject>();
+			GameObject page = NowPage();
+			if (page != null && page.activeInHierarchy) l.Add(page);
+			l.AddRange(Bars());
+			foreach (Transform t in GameObject.Find("00_PanelObj").transform) if (OnScreen(t.gameObject)) l.Add(t.gameObject);
 			l.AddRange(OpenPopups());
 			GameObject tutorial = GameObject.Find("TutorialManager");
 			foreach (Transform t in tutorial.transform) if (t.gameObject.activeInHierarchy) l.Add(t.gameObject);
@@ -198,7 +210,11 @@ namespace Player
 			string value = sp < 0 ? null : arg.Substring(sp + 1);
 			List<GameObject> popups = OpenPopups();
 			GameObject target = popups.Count > 0 ? popups[0] : NowPage();
-			foreach (MonoBehaviour b in target.GetComponents<MonoBehaviour>())
+			// Else the bars on screen, whose buttons the scene wires to the bar pages.
+			var targets = new List<GameObject> { target };
+			if (popups.Count == 0) targets.AddRange(Bars());
+			foreach (GameObject t in targets)
+			foreach (MonoBehaviour b in t.GetComponents<MonoBehaviour>())
 				for (Type type = b.GetType(); type != null; type = type.BaseType)
 				{
 					MethodInfo m = null;

@@ -28,6 +28,7 @@ namespace UnityEngine
 			sRoots.Clear(); sBehaviours.Clear(); sDestroy.Clear(); Errors.Clear();
 			FrameCount = 0;
 			Time.time = 0f;
+			Time.away = 0f;
 			Input.Reset();
 			Resources.Reset();
 			PlayerPrefs.Reload();

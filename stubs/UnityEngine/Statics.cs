@@ -12,7 +12,10 @@ namespace UnityEngine
 		public static float time { get; internal set; }
 		public static float deltaTime { get { return 1f / 40f; } }
 		public static float timeScale { get; set; } = 1f;
-		public static float realtimeSinceStartup { get { return time; } }
+		public static float realtimeSinceStartup { get { return time + away; } }
+		internal static float away;
+		// Host side: the program spent S seconds in the background: real time passed, no frame ran.
+		public static void Away(float s) { away += s; }
 		public static int frameCount { get { return EngineLoop.FrameCount; } }
 	}
 

@@ -1,0 +1,64 @@
+using System.Linq;
+using Xunit;
+
+namespace Tests
+{
+	// Jobs 7-10: the lobby and its bars, options/help/notice/credits, the quit, idle and server
+	// answer popups, and the tutorial, each from the player's start.
+	public class LobbyTests
+	{
+		const string ToLobby = GameRun.ToLobby;
+
+		// Job 7: the lobby, its three bars and the chat ticker show the start reply; the level-up and
+		// revive popups open from the lobby; shown again after 45 s, the lobby asks for the hero anew.
+		// A hero whose tutorial flags are all passed sees no tutorial.
+		[Fact]
+		public void LobbyAndBarsShowTheHero()
+		{
+			using (var run = GameRun.On("lobby"))
+			{
+				run.Play(ToLobby + "show\nwait 12\nshow\nsend PopLevelUp\nwait 1\nshow\nsend ok\nwait 1\nsend Touch_ReviveButton\nwait 1\nshow\n" +
+					"send ok\nwait 1\naway 46\nsend MoveToHelp\nwait 2\nsend MoveToBack\nwait 3\nshow\n");
+				var lobby = run.Shown(0);
+				Assert.Equal("PageHeroLobby", lobby[0]);
+				Assert.Contains("PageHeroLobby/02_Text_HeroRank = 排行 3", lobby);
+				Assert.Contains("PageHeroLobby/03_Text_AttackDef = 攻 40 / 防 30", lobby);
+				Assert.Contains(lobby, l => l.StartsWith("PageHeroLobby/Text_Revive_Time =   9分 5"));
+				Assert.Contains("PageTopHeroProperityInfo/Text_Collect_Gold = 征收 : 40", lobby);
+				Assert.Contains("PageTopHeroProperityInfo/03_Text_Ally = 2", lobby);
+				Assert.Contains("PageTopHeroProperityInfo/04_Text_Enemy = 1", lobby);
+				Assert.Contains("PageDisplayHeroState/Text_NowHpPara = 82 / 100", lobby);
+				Assert.Contains("PageDisplayHeroState/Text_NowExpPara = 120 / 200", lobby);
+				Assert.Contains(lobby, l => l.StartsWith("PageDisplayHeroState/Text_Recovery_Time = 恢复:5"));
+				Assert.Contains("PageBottomHeroMenu/Text_Mail_Num = 2", lobby);
+				Assert.DoesNotContain(run.Output.Split('\n'), l => l.StartsWith("T_"));
+				Assert.Contains("MiniChat/Text_ChatText_2 = Ann : Hello", run.Shown(1));
+				Assert.Contains("MiniChat/Text_ChatText_1 = Cid : Hi all", run.Shown(1));
+				Assert.Contains("PopLevelUp/01_Text_Level = Lv. 5", run.Shown(2));
+				Assert.Contains(run.Shown(3), l => l.StartsWith("Pop_Revive/Text_Revive_Time =   9分 "));
+				Assert.Single(run.Server.Posted, p => p.Get("request") == "mupI:mybfI:h1:stPR:r2:e1");
+				Assert.Contains("PageHeroLobby/02_Text_HeroRank = 排行 2", run.Shown(4));
+				Assert.Contains("PageHeroLobby/03_Text_AttackDef = 攻 50 / 防 35", run.Shown(4));
+			}
+		}
+
+		// Job 7: the warrior blessing sends getC, shows the crystals won and, its time now running,
+		// the countdown in place of the blessing (it is given only when crystal_reward_time is 0).
+		[Fact]
+		public void WarriorBlessingGivesCrystalsThenCountsDown()
+		{
+			using (var run = GameRun.On("lobby"))
+			{
+				run.Play(ToLobby + "show\nsend Touch_WarriorBlass\nwait 2\nshow\nsend ok\nwait 2\nshow\n");
+				Assert.Contains("PageHeroLobby/05_Text_CrystalRemainTime = ", run.Shown(0));
+				Assert.Equal("r2", run.Server.Posted.Single(p => p.Get("cmd") == "getC").Get("request"));
+				var pop = run.Shown(1);
+				Assert.Contains("PopNormal/03_Text_Title = 战士的祝福", pop);
+				Assert.Contains(pop, l => l.StartsWith("PopNormal/04_Text_Explanation_Alignment_Left = 您已获得战士祝福赠送的水晶 7 个") && l.Contains("1 小时降至30 分"));
+				Assert.Contains("PageTopHeroProperityInfo/Text_Cristal = 30", pop);
+				Assert.Contains(run.Shown(2), l => l.StartsWith("PageHeroLobby/05_Text_CrystalRemainTime =   59分 5"));
+				Assert.Contains("PageHeroLobby/02_CrystalCount = X 7", run.Shown(2));
+			}
+		}
+	}
+}
