@@ -60,5 +60,25 @@ namespace Tests
 				Assert.Contains("PageHeroLobby/02_CrystalCount = X 7", run.Shown(2));
 			}
 		}
+
+		// Job 8: the notice, the help tabs, the options (kept when the page shows again) and the credits.
+		[Fact]
+		public void NoticeHelpOptionsAndCredits()
+		{
+			using (var run = GameRun.On("lobby"))
+			{
+				run.Play(ToLobby + "send MoveToActivity\nwait 2\nshow\nsend MoveToBack\nwait 2\nsend MoveToHelp\nwait 2\nshow\ntap 02_Button_City\nshow\n" +
+					"send MoveToOption\nwait 2\nshow\nsend Touch_Enviroment_SoundButton\nsend Touch_Graphic_EffectButton\nsend MoveToCredits\nwait 2\nshow\nsend MoveToBack\nwait 2\nshow\n");
+				Assert.Contains("PageNotice/01_Lable = [ffaa00]标题 : Update[-]\\n\\nNew server opens\\n\\n[999999] - 2026-12-01[-]\\n", run.Shown(0));
+				Assert.Contains("PageHelp/03_Help_Text = [等级]\\n打怪升级\\n\\n[体力]\\n体力会恢复\\n\\n", run.Shown(1));
+				Assert.Contains("PageHelp/03_Help_Text = [建设]\\n建造建筑\\n\\n", run.Shown(2));
+				Assert.Contains("PageOption/Text_Enviroment_Button_Option = On", run.Shown(3));
+				Assert.Equal("PageCredits", run.Shown(4)[0]);
+				var options = run.Shown(5);
+				Assert.Contains("PageOption/Text_Enviroment_Button_Option = Off", options);
+				Assert.Contains("PageOption/Text_Effect_Button_Option = On", options);
+				Assert.Contains("PageOption/Text_Graphic_Effect_Button_Option = Off", options);
+			}
+		}
 	}
 }
