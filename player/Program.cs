@@ -8,7 +8,9 @@
 //   tap PATH        press the tk2dButton at PATH (a name or a/b path) under the open popup or page
 //   send METHOD [A] send METHOD (with A) to the open popup, else the current page, else its bars
 //   type TEXT       type TEXT into the open keyboard and close it
+//   key KEY         press KEY (a KeyCode name, such as Escape) for one frame
 //   away S          the program spends S seconds in the background: real time passes, no frame runs
+// The program ends when the game quits.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -44,6 +46,7 @@ namespace Player
 			}
 
 			Application.SetDataPath(data);
+			Application.platform = RuntimePlatform.Android; // the game is the Android build (its SDK is Android's)
 			Resources.PrefabMade = GivePrefabValues;
 			MakeScene(start);
 			if (url != null) PlayerPrefs.SetString("url", url);
@@ -57,6 +60,7 @@ namespace Player
 				Console.Out.Flush();
 				try { Run(line); }
 				catch (Exception e) { Console.WriteLine("! " + line + ": " + e.Message); }
+				if (Application.QuitRequested) break;
 			}
 			return 0;
 		}
@@ -97,6 +101,7 @@ namespace Player
 				case "tap": Tap(arg); break;
 				case "send": Send(arg); break;
 				case "type": Type(arg); break;
+				case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg)); EngineLoop.Frame(); break;
 				case "away": Time.Away(float.Parse(arg, CultureInfo.InvariantCulture)); break;
 				default: Console.WriteLine("! unknown command: " + line); break;
 			}

@@ -80,5 +80,53 @@ namespace Tests
 				Assert.Contains("PageOption/Text_Graphic_Effect_Button_Option = Off", options);
 			}
 		}
+
+		// Job 9: the server's err comes up in an alert with its text and the lobby stays; errflag
+		// brings up the client update popup, which then takes the touches.
+		[Fact]
+		public void ServerErrorShowsItsTextAndErrflagAsksForTheUpdate()
+		{
+			using (var run = GameRun.On("lobby", "do=hero&cmd=getC#1.json", "{\"err\":\"今日已领取\"}", "do=hero&cmd=getC#2.json", "{\"errflag\":\"1\"}"))
+			{
+				run.Play(ToLobby + "send Touch_WarriorBlass\nwait 1\nshow\nsend ok\nwait 1\nsend Touch_WarriorBlass\nwait 1\nsend Touch_WarriorBlass\n");
+				var alert = run.Shown(0);
+				Assert.Equal("PageHeroLobby", alert[0]);
+				Assert.Contains("PopAlert/02_Text_Explanation = 今日已领取", alert);
+				Assert.DoesNotContain(alert, l => l.StartsWith("PopNormal"));
+				Assert.Contains("! no method Touch_WarriorBlass on PopUpdateClient", run.Output);
+				Assert.Equal(2, run.Server.Posted.Count(p => p.Get("cmd") == "getC"));
+			}
+		}
+
+		// Job 9: a changed table (isDiffTable) brings up the update popup, whose OK goes back to the
+		// loading page for the version check.
+		[Fact]
+		public void ChangedTableLeadsBackToTheVersionCheck()
+		{
+			using (var run = GameRun.On("lobby", "do=hero&cmd=getC.json", "{\"isDiffTable\":\"1\"}"))
+			{
+				run.Play(ToLobby + "send Touch_WarriorBlass\nwait 1\nsend ok\nwait 2\nshow\ntap 01_Button_Play_01\nwait 2\nshow\n");
+				Assert.Equal("PageLoading", run.Shown(0)[0]);
+				Assert.Equal(2, run.Posts("isTerms").Count);
+				Assert.Equal("PageServerList", run.Shown(1)[0]);
+			}
+		}
+
+		// Job 9: Escape asks before quitting and Cancel goes back; three idle minutes in the
+		// background lead back to the server list; OK quits the game.
+		[Fact]
+		public void QuitAsksAndIdleTimeOutLeadsToTheServerList()
+		{
+			using (var run = GameRun.On("lobby"))
+			{
+				run.Play(ToLobby + "key Escape\nwait 1\nshow\nsend cancel\nwait 1\naway 200\nwait 2\nshow\nkey Escape\nwait 1\nsend ok\nwait 1\nshow\n");
+				Assert.Contains("PopQuit/02_Text_Explanation = 结束游戏?", run.Shown(0));
+				var list = run.Shown(1);
+				Assert.Equal("PageServerList", list[0]);
+				Assert.DoesNotContain(list, l => l.StartsWith("PopQuit"));
+				Assert.Equal(2, run.Posts("sL").Count);
+				Assert.Equal(run.Shown(1), run.Shown(-1));
+			}
+		}
 	}
 }
