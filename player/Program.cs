@@ -5,7 +5,7 @@
 //   show            the current page's name, then every active text under the current page,
 //                   its bars, the chat ticker, the open popups and the tutorial shown, one "path = text"
 //                   a line, and its buttons ("path [button]")
-//   tap PATH        press the tk2dButton at PATH (a name or a/b path) under the open popup or page
+//   tap PATH        press the tk2dButton at PATH (a name or a/b path) under the tutorial shown, the open popup or page
 //   send METHOD [A] send METHOD (with A) to the open popup, else the current page, else its bars
 //   type TEXT       type TEXT into the open keyboard and close it
 //   key KEY         press KEY (a KeyCode name, such as Escape) for one frame
@@ -67,15 +67,35 @@ namespace Player
 
 		static void GivePrefabValues(string path, GameObject prefab)
 		{
+			if (path.StartsWith("08_Tutorial/Page/") || path.StartsWith("08_Tutorial/Pop/")) { GiveTutorial(prefab); return; }
 			string[] tags;
 			if (!sPrefabTags.TryGetValue(Path.GetFileName(path), out tags)) return;
 			for (int i = 0; i + 1 < tags.Length; i += 2) prefab.transform.Find(tags[i]).gameObject.tag = tags[i + 1];
 		}
 
+		// A tutorial prefab: its touch panel and one step, with the step's text, its "next" hint, and
+		// its cursor and finger, shown after the delay its hidden "time" text holds.
+		static void GiveTutorial(GameObject prefab)
+		{
+			prefab.transform.Find("TouchPanel").GetComponent<tk2dButton>();
+			Transform step = prefab.transform.Find("0");
+			foreach (string name in new[] { "text", "click", "time" }) step.Find(name).GetComponent<tk2dTextMesh>();
+			step.Find("time").GetComponent<tk2dTextMesh>().text = "1";
+			foreach (string name in new[] { "time", "cursor", "finger" }) step.Find(name).gameObject.SetActive(false);
+			step.Find("cursor").GetComponent<tk2dSprite>();
+			step.Find("finger").GetComponent<tk2dSprite>();
+			EngineLoop.Given(prefab);
+		}
+
 		// The scene: what GM and the pages find by name or tag.
 		static void MakeScene(string startPage)
 		{
-			EngineLoop.SceneObject("TutorialManager");
+			// The tutorials' texts (TutorialText's inspector values): one step a tutorial, its line
+			// naming its page. The server list's shows before any hero's tutorial flags are known: it
+			// keeps none and ends at once.
+			TutorialText texts = EngineLoop.SceneObject("TutorialManager").GetComponent<TutorialText>();
+			foreach (FieldInfo f in typeof(TutorialText).GetFields())
+				if (f.Name != "mPageServerList") f.SetValue(texts, new[] { new[] { f.Name.Substring(1) } });
 			EngineLoop.SceneObject("GamePlayViewWindow", "GamePlayViewWindow");
 			EngineLoop.SceneObject("LockAll", "LockAll");
 			EngineLoop.SceneObject("LockUnderPopup", "LockUnderPopup");
@@ -195,7 +215,9 @@ namespace Player
 
 		static void Tap(string path)
 		{
-			var roots = OpenPopups();
+			var roots = new List<GameObject>();
+			foreach (Transform t in GameObject.Find("TutorialManager").transform) roots.Add(t.gameObject);
+			roots.AddRange(OpenPopups());
 			if (NowPage() != null) roots.Add(NowPage());
 			foreach (GameObject root in roots)
 			{

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -8,6 +10,13 @@ namespace Tests
 	public class LobbyTests
 	{
 		const string ToLobby = GameRun.ToLobby;
+
+		// The way-in start reply with these tutorial flags and level.
+		static string Start(string tt, int level)
+		{
+			return File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "wayin", "do=start.json"))
+				.Replace("1111111111111111111111111111", tt).Replace("\"0\",5,", "\"0\"," + level + ",");
+		}
 
 		// Job 7: the lobby, its three bars and the chat ticker show the start reply; the level-up and
 		// revive popups open from the lobby; shown again after 45 s, the lobby asks for the hero anew.
@@ -126,6 +135,43 @@ namespace Tests
 				Assert.DoesNotContain(list, l => l.StartsWith("PopQuit"));
 				Assert.Equal(2, run.Posts("sL").Count);
 				Assert.Equal(run.Shown(1), run.Shown(-1));
+			}
+		}
+
+		// Job 10: a tutorial whose flag is not passed shows over its page and over its popup; a touch
+		// ends it and records it as passed, so it does not show again.
+		[Fact]
+		public void TutorialShowsOverItsPageAndPopupUntilTouched()
+		{
+			using (var run = GameRun.On("lobby", "do=start.json", Start("1111111111011111111111101111", 5)))
+			{
+				run.Play(ToLobby + "show\ntap TouchPanel\nwait 1\nsend PopLevelUp\nwait 1\nshow\ntap TouchPanel\nsend ok\nwait 1\n" +
+					"send MoveToHelp\nwait 2\nsend MoveToBack\nwait 2\nsend PopLevelUp\nwait 1\nshow\n");
+				Assert.Contains("T_PageHeroLobby/0/text = PageHeroLobby", run.Shown(0));
+				Assert.Contains("T_PageHeroLobby/0/click = > Next", run.Shown(0));
+				var pop = run.Shown(1);
+				Assert.Contains("PopLevelUp/01_Text_Level = Lv. 5", pop);
+				Assert.Contains("T_PopLevelUp/0/text = PopLevelUp", pop);
+				Assert.DoesNotContain(pop, l => l.StartsWith("T_PageHeroLobby"));
+				var again = run.Shown(2);
+				Assert.Equal("PageHeroLobby", again[0]);
+				Assert.Contains("PopLevelUp/01_Text_Level = Lv. 5", again);
+				Assert.DoesNotContain(again, l => l.StartsWith("T_"));
+			}
+		}
+
+		// Jobs 10 and 8: during the tutorial a level-1 hero finds the temple locked ("N级开放。") and
+		// the options closed ("尚未达到进入等级.").
+		[Fact]
+		public void TutorialLevelLocks()
+		{
+			using (var run = GameRun.On("lobby", "do=start.json", Start("0111111111111111111111111111", 1)))
+			{
+				run.Play(ToLobby + "send MoveToTemple\nwait 1\nshow\nsend ok\nwait 1\nsend MoveToOption\nwait 1\nshow\n");
+				Assert.Contains("PopAlert/02_Text_Explanation = 2级开放。", run.Shown(0));
+				Assert.Equal("PageHeroLobby", run.Shown(1)[0]);
+				Assert.Contains("PopAlert/02_Text_Explanation = 尚未达到进入等级.", run.Shown(1));
+				Assert.DoesNotContain(run.Output.Split('\n'), l => l.StartsWith("T_"));
 			}
 		}
 	}

@@ -44,6 +44,14 @@ namespace UnityEngine
 			return go;
 		}
 
+		// Host side: a scene object or prefab whose children and components the host has given in
+		// full; like an object the code makes itself, it no longer makes a missing one.
+		public static void Given(GameObject go)
+		{
+			go.mAutoMake = false;
+			foreach (Transform c in go.transform.mChildren) Given(c.gameObject);
+		}
+
 		internal static void AddRoot(GameObject go)
 		{
 			if (!go.mIsRoot) { go.mIsRoot = true; sRoots.Add(go); }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// 튜토리얼 프리팹마다 단계별 안내 문구. 문구는 이 빌드에 없다 : 단계가 없는 튜토리얼은 바로 끝난다.
+// 튜토리얼 프리팹마다 단계별 안내 문구(씬의 TutorialManager 오브젝트가 준다). 단계가 없는 튜토리얼은 바로 끝난다.
 public class TutorialText : MonoBehaviour
 {
 	public string[][] mPageServerList = new string[0][];
