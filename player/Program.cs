@@ -13,6 +13,9 @@
 //   press PATH [DX] put a finger down on the object at PATH (DX to the right of its middle) and hold it
 //   move PATH [DX]  move the held finger onto the object at PATH
 //   release         lift the finger
+//   key KEY         press KEY (a KeyCode name, such as Escape) for one frame
+//   away S          the program spends S seconds in the background: real time passes, no frame runs
+// The program ends when the game quits.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -68,6 +71,7 @@ namespace Player
 			}
 
 			Application.SetDataPath(data);
+			Application.platform = RuntimePlatform.Android; // the game is the Android build (its SDK is Android's)
 			Resources.PrefabMade = GivePrefabValues;
 			MakeScene(start);
 			if (url != null) PlayerPrefs.SetString("url", url);
@@ -81,12 +85,14 @@ namespace Player
 				Console.Out.Flush();
 				try { Run(line); }
 				catch (Exception e) { Console.WriteLine("! " + line + ": " + e.Message); }
+				if (Application.QuitRequested) break;
 			}
 			return 0;
 		}
 
 		static void GivePrefabValues(string path, GameObject prefab)
 		{
+			if (path.StartsWith("08_Tutorial/Page/") || path.StartsWith("08_Tutorial/Pop/")) { GiveTutorial(prefab); return; }
 			string[] tags, fields;
 			if (sPrefabFields.TryGetValue(Path.GetFileName(path), out fields))
 				for (int i = 0; i + 1 < fields.Length; i += 2)
@@ -102,10 +108,29 @@ namespace Player
 			for (int i = 0; i + 1 < tags.Length; i += 2) prefab.transform.Find(tags[i]).gameObject.tag = tags[i + 1];
 		}
 
+		// A tutorial prefab: its touch panel and one step, with the step's text, its "next" hint, and
+		// its cursor and finger, shown after the delay its hidden "time" text holds.
+		static void GiveTutorial(GameObject prefab)
+		{
+			prefab.transform.Find("TouchPanel").GetComponent<tk2dButton>();
+			Transform step = prefab.transform.Find("0");
+			foreach (string name in new[] { "text", "click", "time" }) step.Find(name).GetComponent<tk2dTextMesh>();
+			step.Find("time").GetComponent<tk2dTextMesh>().text = "1";
+			foreach (string name in new[] { "time", "cursor", "finger" }) step.Find(name).gameObject.SetActive(false);
+			step.Find("cursor").GetComponent<tk2dSprite>();
+			step.Find("finger").GetComponent<tk2dSprite>();
+			EngineLoop.Given(prefab);
+		}
+
 		// The scene: what GM and the pages find by name or tag.
 		static void MakeScene(string startPage)
 		{
-			EngineLoop.SceneObject("TutorialManager");
+			// The tutorials' texts (TutorialText's inspector values): one step a tutorial, its line
+			// naming its page. The server list's shows before any hero's tutorial flags are known: it
+			// keeps none and ends at once.
+			TutorialText texts = EngineLoop.SceneObject("TutorialManager").GetComponent<TutorialText>();
+			foreach (FieldInfo f in typeof(TutorialText).GetFields())
+				if (f.Name != "mPageServerList") f.SetValue(texts, new[] { new[] { f.Name.Substring(1) } });
 			EngineLoop.SceneObject("GamePlayViewWindow", "GamePlayViewWindow");
 			EngineLoop.SceneObject("LockAll", "LockAll");
 			EngineLoop.SceneObject("LockUnderPopup", "LockUnderPopup");
@@ -116,6 +141,7 @@ namespace Player
 			GM gm = go.AddComponent<GM>();
 			gm.mStartPage = startPage;
 			gm.mBlackGuide = blackGuide;
+			go.AddComponent<ActionManager>();
 		}
 
 		static void Run(string line)
@@ -133,6 +159,8 @@ namespace Player
 				case "press": Point(arg, true); break;
 				case "move": Point(arg, false); break;
 				case "release": Release(); break;
+				case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg)); EngineLoop.Frame(); break;
+				case "away": Time.Away(float.Parse(arg, CultureInfo.InvariantCulture)); break;
 				default: Console.WriteLine("! unknown command: " + line); break;
 			}
 		}
@@ -234,7 +262,9 @@ namespace Player
 		// The object at PATH in the open popups, then the page; with a button when one is asked for.
 		static Transform OnScreenAt(string path, bool button)
 		{
-			var roots = OpenPopups();
+			var roots = new List<GameObject>();
+			foreach (Transform t in GameObject.Find("TutorialManager").transform) roots.Add(t.gameObject);
+			roots.AddRange(OpenPopups());
 			if (NowPage() != null) roots.Add(NowPage());
 			roots.AddRange(PanelViews());
 			foreach (GameObject root in roots)
