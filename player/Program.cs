@@ -27,6 +27,32 @@ namespace Player
 			{ "PageLoading", new[] { "PageLogin/01_Button_Login_01", "BUTTON_100", "PageLogin/01_Button_Change_01", "BUTTON_101", "PageLogin/01_Button_Play_01", "BUTTON_102" } },
 		};
 
+		// Inspector fields of the prefab's own class that the code reads and never sets: field, value.
+		// The value of an object field is a child path ("{N}" stands for 01..N, paths apart by spaces:
+		// an array); of a string field, the string.
+		static readonly Dictionary<string, string[]> sPrefabFields = new Dictionary<string, string[]>
+		{
+			{ "PageInventory", new[] {
+				"m_Control_QuestSlot", "Quest", "m_Text_QustSlot", "Text_QuestSlot", "m_QusetSlot", "Quest/{9}_QuestSlot",
+				"m_Control_LordSlot", "Lord", "m_Text_LordSlot", "Text_LordSlot", "m_LordSlot", "Lord/{9}_LordSlot",
+				"m_Control_BagSlot_01", "Bag1", "m_Control_BagSlot_02", "Bag2", "m_Control_BagSlot_03", "Bag3",
+				"m_BagSlot_01", "Bag1/{6}_Bag1Slot", "m_BagSlot_02", "Bag2/{6}_Bag2Slot", "m_BagSlot_03", "Bag3/{6}_Bag3Slot",
+				"m_Select_Image", "Bag1/{6}_Bag1Slot/Select Bag2/{6}_Bag2Slot/Select Bag3/{6}_Bag3Slot/Select {3}_Bag/BagIcon_Selected Quest/{9}_QuestSlot/Select Lord/{9}_LordSlot/Select",
+				"m_GoldCoin_Image", "Bag1/{6}_Bag1Slot/Item_Coin Bag2/{6}_Bag2Slot/Item_Coin Bag3/{6}_Bag3Slot/Item_Coin Quest/{9}_QuestSlot/Item_Coin Lord/{9}_LordSlot/Item_Coin",
+				"m_Image_Bag", "{3}_Bag", "m_Text_BagCount", "{3}_Bag/Text_Count", "m_BagPlusImage", "{3}_Bag/Plus",
+				"m_Control_SideBagButton_BlockWindow", "BlockWindow_{2}", "m_Related_SellButton", "{4}_SellMode_Button",
+				"m_Enchant_Associate_Object", "{2}_Enchant_Object", "m_Item_CopyObject", "Item_Copy", "m_HeroState_Viewer_TextList", "Info/{11}_Text_Info" } },
+			{ "PopItemNormal", new[] {
+				"m_Img_Item", "Img_Item", "m_Text_Item_Name", "Text_Item_Name", "m_Text_Item_Grade", "Text_Item_Grade", "m_Text_Item_BuyPrice", "Text_Item_BuyPrice",
+				"m_Text_Item_SellPrice", "Text_Item_SellPrice", "m_Text_Item_Kind", "Text_Item_Kind", "m_Text_Item_Desc", "Text_Item_Desc", "istate", "",
+				"m_Button_UseItem", "04_Button_UseItem", "m_Button_Use_Possible", "04_Button_UseItem",
+				"m_Button_Division_Posible", "05_Button_Division", "m_Button_Block_Division", "06_Button_BlockDivision" } },
+			{ "PopItemDivision", new[] {
+				"m_Img_Item", "Img_Item", "m_Text_Item_Name", "Text_Item_Name", "m_Text_Item_Grade", "Text_Item_Grade", "m_Text_Item_BuyPrice", "Text_Item_BuyPrice",
+				"m_Text_Item_SellPrice", "Text_Item_SellPrice", "m_Text_Item_Kind", "Text_Item_Kind", "m_InputDate", "Text_InputData" } },
+			{ "PopKeyPad", new[] { "EpicKeyPad.m_Display_Text", "Display_Text" } },
+		};
+
 		public static int Main(string[] args)
 		{
 			CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
@@ -64,9 +90,36 @@ namespace Player
 
 		static void GivePrefabValues(string path, GameObject prefab)
 		{
-			string[] tags;
+			string[] tags, fields;
+			if (sPrefabFields.TryGetValue(Path.GetFileName(path), out fields))
+				for (int i = 0; i + 1 < fields.Length; i += 2) GiveField(prefab, fields[i], fields[i + 1]);
 			if (!sPrefabTags.TryGetValue(Path.GetFileName(path), out tags)) return;
 			for (int i = 0; i + 1 < tags.Length; i += 2) prefab.transform.Find(tags[i]).gameObject.tag = tags[i + 1];
+		}
+
+		static void GiveField(GameObject prefab, string name, string value)
+		{
+			// "Class.field": a field of another class than the prefab's own.
+			int dot = name.IndexOf('.');
+			Component c = prefab.GetComponent(dot < 0 ? prefab.name : name.Substring(0, dot));
+			FieldInfo f = c.GetType().GetField(name.Substring(dot + 1));
+			if (f.FieldType == typeof(string)) { f.SetValue(c, value); return; }
+			Type type = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+			var objects = new List<object>();
+			foreach (string part in value.Split(' '))
+			{
+				int open = part.IndexOf('{'), close = part.IndexOf('}');
+				int n = open < 0 ? 1 : int.Parse(part.Substring(open + 1, close - open - 1));
+				for (int k = 1; k <= n; k++)
+				{
+					GameObject go = prefab.transform.Find(open < 0 ? part : part.Substring(0, open) + k.ToString("00") + part.Substring(close + 1)).gameObject;
+					objects.Add(type == typeof(GameObject) ? go : (object)go.GetComponent(type));
+				}
+			}
+			if (!f.FieldType.IsArray) { f.SetValue(c, objects[0]); return; }
+			Array a = Array.CreateInstance(type, objects.Count);
+			for (int k = 0; k < objects.Count; k++) a.SetValue(objects[k], k);
+			f.SetValue(c, a);
 		}
 
 		// The scene: what GM and the pages find by name or tag.
@@ -83,6 +136,7 @@ namespace Player
 			GM gm = go.AddComponent<GM>();
 			gm.mStartPage = startPage;
 			gm.mBlackGuide = blackGuide;
+			go.AddComponent<ActionManager>();
 		}
 
 		static void Run(string line)
@@ -110,12 +164,12 @@ namespace Player
 			return go.activeInHierarchy && go.transform.position.x < GM.mPosFar.x - 500f;
 		}
 
-		// The popups on screen, the topmost (nearest) first.
+		// The popups on screen (and the number keypad), the topmost (nearest) first.
 		static List<GameObject> OpenPopups()
 		{
 			var l = new List<GameObject>();
 			foreach (Transform t in GM.SharedManager.transform)
-				if (OnScreen(t.gameObject) && t.GetComponents<PopManager>().Length > 0) l.Add(t.gameObject);
+				if (OnScreen(t.gameObject) && (t.GetComponents<PopManager>().Length > 0 || t.GetComponents<EpicKeyPad>().Length > 0)) l.Add(t.gameObject);
 			l.Sort((a, b) => a.transform.position.z.CompareTo(b.transform.position.z));
 			return l;
 		}

@@ -1788,7 +1788,7 @@ public class PageInventory : PageManager
 				touch_SlotLocation = Touch_SlotLocation.Slot08_Bag02;
 				end_Touch_SlotLocation = Touch_SlotLocation.Slot08_Bag02;
 				m_SlotNumber = Return_Number_EmptySlot(m_List_Bag_02);
-				if (m_SlotNumber >= m_List_Bag_01.Count)
+				if (m_SlotNumber >= m_List_Bag_02.Count)
 				{
 					PopAnnouncement_Small_BagFull();
 					return;
@@ -1822,7 +1822,7 @@ public class PageInventory : PageManager
 				touch_SlotLocation = Touch_SlotLocation.Slot09_Bag03;
 				end_Touch_SlotLocation = Touch_SlotLocation.Slot09_Bag03;
 				m_SlotNumber = Return_Number_EmptySlot(m_List_Bag_03);
-				if (m_SlotNumber >= m_List_Bag_01.Count)
+				if (m_SlotNumber >= m_List_Bag_03.Count)
 				{
 					PopAnnouncement_Small_BagFull();
 					return;
