@@ -42,6 +42,13 @@ namespace Player
 				"m_Image_Bag", "{3}_Bag", "m_Text_BagCount", "{3}_Bag/Text_Count", "m_BagPlusImage", "{3}_Bag/Plus",
 				"m_Control_SideBagButton_BlockWindow", "BlockWindow_{2}", "m_Related_SellButton", "{4}_SellMode_Button",
 				"m_Enchant_Associate_Object", "{2}_Enchant_Object", "m_Item_CopyObject", "Item_Copy", "m_HeroState_Viewer_TextList", "Info/{11}_Text_Info" } },
+			{ "PageShop", new[] {
+				"m_Control_BagSlot_01", "Bag1", "m_Control_BagSlot_02", "Bag2", "m_Control_BagSlot_03", "Bag3",
+				"m_BagSlot_01", "Bag1/{6}_Bag1Slot", "m_BagSlot_02", "Bag2/{6}_Bag2Slot", "m_BagSlot_03", "Bag3/{6}_Bag3Slot",
+				"m_Select_Image", "Bag1/{6}_Bag1Slot/Select Bag2/{6}_Bag2Slot/Select Bag3/{6}_Bag3Slot/Select {3}_Bag/BagIcon_Selected",
+				"m_GoldCoin_Image", "Bag1/{6}_Bag1Slot/Item_Coin Bag2/{6}_Bag2Slot/Item_Coin Bag3/{6}_Bag3Slot/Item_Coin",
+				"m_Image_Bag", "{3}_Bag", "m_Text_BagCount", "{3}_Bag/Text_Count", "m_Control_SideBagButton_BlockWindow", "BlockWindow_{2}",
+				"m_Related_SellButton", "{4}_SellMode_Button", "m_Item_CopyObject", "Item_Copy" } },
 			{ "PopItemNormal", new[] {
 				"m_Img_Item", "Img_Item", "m_Text_Item_Name", "Text_Item_Name", "m_Text_Item_Grade", "Text_Item_Grade", "m_Text_Item_BuyPrice", "Text_Item_BuyPrice",
 				"m_Text_Item_SellPrice", "Text_Item_SellPrice", "m_Text_Item_Kind", "Text_Item_Kind", "m_Text_Item_Desc", "Text_Item_Desc", "istate", "",
@@ -50,6 +57,9 @@ namespace Player
 			{ "PopItemDivision", new[] {
 				"m_Img_Item", "Img_Item", "m_Text_Item_Name", "Text_Item_Name", "m_Text_Item_Grade", "Text_Item_Grade", "m_Text_Item_BuyPrice", "Text_Item_BuyPrice",
 				"m_Text_Item_SellPrice", "Text_Item_SellPrice", "m_Text_Item_Kind", "Text_Item_Kind", "m_InputDate", "Text_InputData" } },
+			{ "PopItem_Normal_Sell", new[] {
+				"m_Img_Item", "Img_Item", "m_Text_Item_Name", "Text_Item_Name", "m_Text_Item_Grade", "Text_Item_Grade", "m_Text_Item_BuyPrice", "Text_Item_BuyPrice",
+				"m_Text_Item_SellPrice", "Text_Item_SellPrice", "m_Text_Item_Kind", "Text_Item_Kind", "m_Text_Item_Total_SellPrice", "Text_Item_Total_SellPrice" } },
 			{ "PopKeyPad", new[] { "EpicKeyPad.m_Display_Text", "Display_Text" } },
 		};
 
