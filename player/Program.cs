@@ -5,7 +5,7 @@
 //   show            the current page's name, then every active text under the current page,
 //                   its bars and the open popups, one "path = text" a line, and its buttons ("path [button]")
 //   tap PATH        press the tk2dButton at PATH (a name or a/b path) under the open popup or page
-//   send METHOD [A] send METHOD (with A) to the open popup, else the current page
+//   send METHOD [A] send METHOD (with A) to the open popup, else the current page (or its bars)
 //   type TEXT       type TEXT into the open keyboard and close it
 using System;
 using System.Collections.Generic;
@@ -61,6 +61,8 @@ namespace Player
 
 		static void GivePrefabValues(string path, GameObject prefab)
 		{
+			// The number keypad shows what is typed on its display text.
+			if (Path.GetFileName(path) == "PopKeyPad") prefab.GetComponent<EpicKeyPad>().m_Display_Text = prefab.transform.Find("03_Text_Display").gameObject;
 			string[] tags;
 			if (!sPrefabTags.TryGetValue(Path.GetFileName(path), out tags)) return;
 			for (int i = 0; i + 1 < tags.Length; i += 2) prefab.transform.Find(tags[i]).gameObject.tag = tags[i + 1];
@@ -109,7 +111,7 @@ namespace Player
 		{
 			var l = new List<GameObject>();
 			foreach (Transform t in GM.SharedManager.transform)
-				if (OnScreen(t.gameObject) && t.GetComponents<PopManager>().Length > 0) l.Add(t.gameObject);
+				if (OnScreen(t.gameObject) && (t.GetComponents<PopManager>().Length > 0 || t.GetComponents<EpicKeyPad>().Length > 0)) l.Add(t.gameObject);
 			l.Sort((a, b) => a.transform.position.z.CompareTo(b.transform.position.z));
 			return l;
 		}
@@ -198,7 +200,11 @@ namespace Player
 			string value = sp < 0 ? null : arg.Substring(sp + 1);
 			List<GameObject> popups = OpenPopups();
 			GameObject target = popups.Count > 0 ? popups[0] : NowPage();
-			foreach (MonoBehaviour b in target.GetComponents<MonoBehaviour>())
+			// A button on a bar (the bottom menu's map button) sends to its bar.
+			var targets = new List<GameObject> { target };
+			if (popups.Count == 0) targets.AddRange(Screen().FindAll(g => g != target && g.GetComponents<PageManager>().Length > 0));
+			foreach (GameObject go in targets)
+			foreach (MonoBehaviour b in go.GetComponents<MonoBehaviour>())
 				for (Type type = b.GetType(); type != null; type = type.BaseType)
 				{
 					MethodInfo m = null;
