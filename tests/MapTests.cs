@@ -36,5 +36,77 @@ namespace Tests
 			}
 		}
 
+		// Job 25: a city without troops can't be chosen, no troops chosen is refused, then the
+		// chosen troops and buffs are sent to Eve's city.
+		[Fact]
+		public void AttackSendsTheChosenTroopsAndBuffs()
+		{
+			using (var run = GameRun.On("map"))
+			{
+				run.Play(ToEve + "send MoveToCityList_Attack\nwait 2\nshow\nsend ok\nwait 1\ntap 00_CityRow(Clone)/05_Button_SelectCity\nshow\n" +
+					"send ok\nwait 1\ntap 00_CityRow/05_Button_SelectCity\nwait 2\nsend MoveToMapAttack\nshow\nsend ok\nwait 1\n" +
+					"tap 00_ArmyRow/03_Button_Max\ntap 00_ArmyRow(Clone)/03_Button_Max\nshow\nsend MoveToMapAttack\nwait 2\n" +
+					"tap 00_BuffRow/05_Button_Commit\ntap 00_BuffRow(Clone)/05_Button_Commit\nshow\nsend MoveToTargetCityMap\nwait 3\nshow\n");
+				var list = run.Shown(0);
+				Assert.Contains("PageMapCityList/02_Text_HeroBuff_Situation_Top = 共持有 2个城池.", list);
+				Assert.Contains("PageMapCityList/00_CityRow/02_Text_Coor = (1,1,1:1)", list);
+				Assert.Contains("PageMapCityList/00_CityRow(Clone)/01_Text_CityName = 无名城池", list);
+				Assert.Contains("PopAlert/02_Text_Explanation = 没有可以出征的士兵", run.Shown(1));
+				Assert.Contains("PopAlert/02_Text_Explanation = 请输入征战兵数", run.Shown(2));
+				var troops = run.Shown(3);
+				Assert.Contains("PageMapAttack/02_Text_Target = 对象 : Eve\\n城池 : Evehold (1,1,1:2)", troops);
+				Assert.Contains("PageMapAttack/03_Text_Start_City = 出征城池 : Bobton (1,1,1:1)\\n", troops);
+				Assert.Contains("PageMapAttack/00_ArmyRow/00_Text_Start_Number = 10", troops);
+				Assert.Contains("PageMapAttack/00_ArmyRow(Clone)/02_Label_Name = Archer : [00ff00]0", troops);
+				Assert.Contains("PageMapAttackBuff/03_Text_Crystal_Sum = 水晶总计 : 7", run.Shown(4));
+				var attack = run.Posts("map").Single();
+				Assert.Equal("attack:1:1:1:5:10:5:0:0:0:0", attack.Get("cmd"));
+				Assert.Equal("1:2", attack.Get("buff"));
+				Assert.Equal("bbI:r2:aL", attack.Get("request"));
+				var map = run.Shown(5);
+				Assert.Equal("PageMap", map[0]);
+				Assert.Contains("PopAlert/02_Text_Explanation = 攻击部队已出发.\\n战斗结束之后可通过邮件查看战斗结果.", map);
+				Assert.Contains("PageTopHeroProperityInfo/Text_Cristal = 13", map);
+			}
+		}
+
+		// Job 25: from a city in peace time the occupation first asks; cancel sends nothing, ok occupies.
+		[Fact]
+		public void OccupyingFromACityInPeaceAsksFirst()
+		{
+			using (var run = GameRun.On("map", "request=aL.json", "{\"aL\":[1,\"Bobton\",1,3600,\"1/1/1\",\"10/5/0/0/0/0\"]}"))
+			{
+				run.Play(ToEve + "send MoveToCityList_Occupation\nwait 2\ntap 00_CityRow/05_Button_SelectCity\nwait 2\n" +
+					"tap 00_ArmyRow(Clone)/03_Button_Max\nsend MoveToMapAttack\nwait 2\nsend MoveToTargetCityMap\nwait 1\nsend cancel\nwait 1\nshow\n" +
+					"send MoveToTargetCityMap\nwait 1\nsend ok\nwait 3\nshow\n");
+				Assert.DoesNotContain("! no method", run.Output);
+				Assert.Equal("PageMapAttackBuff", run.Shown(0)[0]);
+				Assert.Equal("occupy:1:1:1:5:0:5:0:0:0:0", run.Posts("map").Single().Get("cmd"));
+				Assert.Contains("PopAlert/02_Text_Explanation = 占领部队已出发.\\n战斗结束之后可通过邮件查看战斗结果.", run.Shown(1));
+			}
+		}
+
+		// Job 26: supporting my own city leaves it out of the departure list and sends gold and mana.
+		[Fact]
+		public void SupportSendsGoldAndManaFromAnotherCity()
+		{
+			using (var run = GameRun.On("map", "request=aL.json", "{\"aL\":[1,\"Bobton\",1,0,\"1/1/1\",\"10/5/0/0/0/0\", 2,\"\",1,0,\"1/2/6\",\"0/0/3/0/0/0\"]}"))
+			{
+				run.Play(ToMap + "tap 00_Button_MapTile\nwait 2\nsend MoveToCityList_ForSupport\nwait 2\nshow\ntap 00_CityRow(Clone)/05_Button_SelectCity\nwait 2\n" +
+					"tap 00_ArmyRow/03_Button_Max\ntap 00_ArmyRow(Clone)/03_Button_Max\nshow\nsend MoveToMapAttack\nwait 2\nsend MoveToTargetCityMap\nwait 3\nshow\n");
+				Assert.DoesNotContain("PageMapCityList/00_CityRow/05_Button_SelectCity [button]", run.Shown(0));
+				var amounts = run.Shown(1);
+				Assert.Contains("PageMapVolunteer/03_Text_Start_City = 出征城池 : [默默无闻城池] (1,2,2:2)\\n", amounts);
+				Assert.Contains("PageMapVolunteer/00_ArmyRow/00_Text_Start_Number = 1000", amounts);
+				Assert.Contains("PageMapVolunteer/00_ArmyRow(Clone)/02_Label_Name = [00ffFF]0", amounts);
+				Assert.Contains(amounts, l => l.EndsWith("02_Label_Name = Knight : [00ff00]3"));
+				var support = run.Posts("map").Single();
+				Assert.Equal("volun:2:1:1:1:0:0:0:0:0:0", support.Get("cmd"));
+				Assert.Equal("1000", support.Get("g"));
+				Assert.Equal("500", support.Get("m"));
+				Assert.Contains("PopAlert/02_Text_Explanation = 支援部队已出发.", run.Shown(2));
+			}
+		}
+
 	}
 }

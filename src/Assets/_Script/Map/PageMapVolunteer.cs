@@ -123,8 +123,8 @@ public class PageMapVolunteer : PageManager
 						List<string> coor = Util.Explude( city_coor, "/" );
 						
 						int cell_number = int.Parse(coor[2]);	// 1 ~ 16.
-						int row			= (cell_number -1) / 4;
-						int cell		= (cell_number -1) % 4;
+						int row			= (cell_number -1) / 4 + 1;
+						int cell		= (cell_number -1) % 4 + 1;
 						
 						sb.Append( " (" + coor[0] +"," + coor[1]+"," + cell +":" + row +")\n" );
 						

@@ -247,8 +247,8 @@ public class PageMapAttack : PageManager
                         
                         List<string> xy = Util.Explude(start_xy, "/");
                         int total_cell = int.Parse(xy[2]);
-                        int row = (total_cell - 1) / 4;
-                        int col = (total_cell - 1) % 4;
+                        int row = (total_cell - 1) / 4 + 1;
+                        int col = (total_cell - 1) % 4 + 1;
                         sb.Append(" (" + xy[0] + "," + xy[1] + "," + col + ":" + row + ")\n");
                         Start_Label.text = sb.ToString();
 
