@@ -5,6 +5,7 @@
 //   show            the current page's name, then every active text under the current page,
 //                   its bars and the open popups, one "path = text" a line, and its buttons ("path [button]")
 //   tap PATH        press the tk2dButton at PATH (a name or a/b path) under the open popup or page
+//   drag PATH DX    press it and move the held mouse DX pixels to the right before letting go
 //   send METHOD [A] send METHOD (with A) to the open popup, else the current page (or its bars)
 //   type TEXT       type TEXT into the open keyboard and close it
 using System;
@@ -95,6 +96,7 @@ namespace Player
 				case "wait": EngineLoop.Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
 				case "show": Show(); break;
 				case "tap": Tap(arg); break;
+				case "drag": Drag(arg); break;
 				case "send": Send(arg); break;
 				case "type": Type(arg); break;
 				default: Console.WriteLine("! unknown command: " + line); break;
@@ -192,6 +194,20 @@ namespace Player
 				return;
 			}
 			Console.WriteLine("! no button " + path);
+		}
+
+		// A finger put on the button at PATH, moved DX pixels to the right and lifted (a slider).
+		static void Drag(string arg)
+		{
+			int sp = arg.LastIndexOf(' ');
+			Input.mousePosition = Vector3.zero;
+			Input.SetMouseButton(0, true);
+			Tap(arg.Substring(0, sp));
+			EngineLoop.Frame();
+			Input.mousePosition = new Vector3(float.Parse(arg.Substring(sp + 1), CultureInfo.InvariantCulture), 0f, 0f);
+			EngineLoop.Frame();
+			Input.SetMouseButton(0, false);
+			EngineLoop.Frame();
 		}
 
 		static void Send(string arg)

@@ -108,5 +108,25 @@ namespace Tests
 			}
 		}
 
+		// Job 27: no scouts is refused; the slider hires them at the table's price.
+		[Fact]
+		public void ScoutsAreHiredWithTheSlider()
+		{
+			using (var run = GameRun.On("map"))
+			{
+				run.Play(ToEve + "send MoveToCityList_Reconnaissance\nwait 2\ntap 00_CityRow(Clone)/05_Button_SelectCity\nwait 2\n" +
+					"send MoveToRun\nshow\nsend ok\nwait 1\ndrag 06_Button_Scroll_Area 50\nshow\nsend MoveToRun\nwait 3\nshow\n");
+				Assert.Contains("PopAlert/02_Text_Explanation = 缺少侦察兵", run.Shown(0));
+				var hired = run.Shown(1);
+				Assert.Contains("PageMapReconnaissance/03_Text_Select_Count = 10", hired);
+				Assert.Contains("PageMapReconnaissance/08_Text_Emplyment_Cost = 费用 : 100", hired);
+				Assert.Contains("PageMapReconnaissance/09_Text_Remain_Gold = 900", hired);
+				var scout = run.Posts("map").Single();
+				Assert.Equal("recon:2:1:1:5:10", scout.Get("cmd"));
+				Assert.Equal("bbI:r2:mailN", scout.Get("request"));
+				Assert.Contains("PopAlert/02_Text_Explanation = 侦察兵已出发", run.Shown(2));
+			}
+		}
+
 	}
 }
