@@ -128,5 +128,78 @@ namespace Tests
 			}
 		}
 
+		// Job 28: a monster in its cool-down can't be chosen; the next one is subdued.
+		[Fact]
+		public void MonsterIsSubduedOutsideItsCoolDown()
+		{
+			using (var run = GameRun.On("map"))
+			{
+				run.Play(ToMap + "send MoveToMapSupress\nwait 2\ntap 00_CityRow/05_Button_SelectCity\nwait 2\nshow\n" +
+					"tap 00_MonsterRow(Clone)/03_Button_Attack\nwait 2\ntap 00_ArmyRow/03_Button_Max\nshow\nsend MoveToMapAttack\nwait 2\nsend MoveToTargetCityMap\nwait 3\nshow\n");
+				var monsters = run.Shown(0);
+				Assert.Contains("PageMapSuppress/00_MonsterRow/06_Text_SupressName = Goblin", monsters);
+				Assert.Contains("PageMapSuppress/00_MonsterRow(Clone)/04_Text_Duration = 剩余时间 : 59分 59秒", monsters);
+				Assert.Equal(4, monsters.Count(l => l.EndsWith("03_Button_Attack [button]")));
+				Assert.Contains("PageMapAttack/02_Text_Target = 讨伐目标 : Troll", run.Shown(1));
+				Assert.Contains(run.Server.Posted, p => p.Get("request") == "msI-1");
+				var subdue = run.Posts("map").Single();
+				Assert.Equal("subdue:1:3:10:0:0:0:0:0", subdue.Get("cmd"));
+				Assert.Equal("bbI:r2:msI-1:aL", subdue.Get("request"));
+				Assert.Contains("PopAlert/02_Text_Explanation = 讨伐部队已出发.\\n战斗结束之后可通过邮件查看战斗结果.", run.Shown(2));
+			}
+		}
+
+		// Job 29: a city moves to an ownerless cell at the table's costs; in its cool-down only the time shows.
+		[Fact]
+		public void CityMovesToAnOwnerlessCell()
+		{
+			const string Ownerless = "{\"mcI\":[1,1,5, 0,0,0, 0,\"\",0,\"\",\"\",0,0,0]}";
+			using (var run = GameRun.On("map", "request=mcI-1-1-5.json", Ownerless, "request=warppay-1#2.json", "{\"warppay\":[1,1,3600]}"))
+			{
+				string move = "send MoveToCityList_Move\nwait 2\ntap 00_CityRow/05_Button_SelectCity\nwait 3\nshow\n";
+				run.Play(ToEve + "show\n" + move + "send MoveCity\nwait 3\nshow\ntap 00_Button_MapTile(Clone)\nwait 2\n" + move);
+				Assert.Contains("PageMapCityInfo/Text_HeroName = 无主之城", run.Shown(0));
+				var pop = run.Shown(1);
+				Assert.Contains("PopMoveCity/01_Text_Move_Name = Bobton\\n1大陆 1地区 1,1", pop);
+				Assert.Contains("PopMoveCity/04_Text_Move_Name = (默默无闻)\\n1大陆 1地区 1,2", pop);
+				Assert.Contains("PopMoveCity/01_Text_Crystal_Cost = 30", pop);
+				Assert.Contains("PopMoveCity/01_Text_Cost_Gold = 500", pop);
+				var warp = run.Posts("map").Single();
+				Assert.Equal("warp:1:1:1:5", warp.Get("cmd"));
+				Assert.Equal("mI-1-1:aL:r2:warppay-1", warp.Get("request"));
+				Assert.DoesNotContain(run.Shown(2), l => l.StartsWith("PopMoveCity"));
+				Assert.Contains(run.Shown(3), l => l.StartsWith("PopMoveCity/01_Text_Cool_Time = 剩余时间 : 59分 5"));
+			}
+		}
+
+		// Job 30: my and other troop movements; a marching troop is withdrawn, another's can't be.
+		// The battle info page opens from the top bar.
+		[Fact]
+		public void CombatReportListsMovementsAndWithdraws()
+		{
+			const string Withdrawn = "{\"bbI\":[[1,6,100,\"Bobton\",1,1,1,\"Evehold\",1,1,5,77,2,\"Eve\",\"Bob\"],[2,1,300,\"Evehold\",1,1,5,\"Bobton\",1,1,1,79,4,\"Bob\",\"Eve\"]]}";
+			using (var run = GameRun.On("map", "do=map.json", Withdrawn))
+			{
+				run.Play(GameRun.ToLobby + "send MoveToBattleInfo\nwait 2\nshow\nsend MoveToHeroLobby\nwait 2\nsend MoveToCombatReport\nwait 3\nshow\n" +
+					"tap 00_CombatRow/04_Button_Back\nwait 1\nshow\nsend ok\nwait 3\nshow\ntap 06_Button_Other\nshow\n");
+				Assert.Equal("PageBattleInfo", run.Shown(0)[0]);
+				var mine = run.Shown(1);
+				Assert.Contains("PageCombatReport/05_Button_My/Text_Name = 我方部队(2)", mine);
+				Assert.Contains("PageCombatReport/06_Button_Other/Text_Name = 他方部队(1)", mine);
+				Assert.Contains("PageCombatReport/00_CombatRow/03_Label_Right = [ff0000]Eve\\n(Evehold)\\n[-](1,1,1:2)", mine);
+				Assert.Contains("PageCombatReport/00_CombatRow/07_Text_Duration = (2分)", mine);
+				Assert.Contains("PageCombatReport/CombatRow(Clone)/02_Label_Left = [0000ff](无名城池)\\n[-][ff0000]攻击部队[-]\\n(1,2,2:2)", mine);
+				Assert.Contains("PageCombatReport/CombatRow(Clone)/Text_Back = 鸣金收兵", mine);
+				Assert.Contains("PopNormal/04_Text_Explanation_Alignment_Left = 出征城池 : [00ff00]Bobton[-]\\n兵种 : 攻击部队\\n\\n目标 : [ff0000]Eve (Evehold)[-]\\n\\n是否要撤退?", run.Shown(2));
+				var ret = run.Posts("map").Single();
+				Assert.Equal("ret:1:1:1:77", ret.Get("cmd"));
+				Assert.Equal("bbI:r2", ret.Get("request"));
+				Assert.Contains("PageCombatReport/05_Button_My/Text_Name = 我方部队(1)", run.Shown(3));
+				Assert.Contains("PageCombatReport/00_CombatRow/Text_Back = 鸣金收兵", run.Shown(3));
+				var other = run.Shown(4);
+				Assert.Contains("PageCombatReport/00_CombatRow/02_Label_Left = [0000ff](Bobton)\\n[-](1,1,1:1)", other);
+				Assert.DoesNotContain("PageCombatReport/00_CombatRow/04_Button_Back [button]", other);
+			}
+		}
 	}
 }
