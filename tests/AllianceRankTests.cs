@@ -131,6 +131,7 @@ namespace Tests
 				Assert.Equal("1", claim.Get("achievement_type"));
 				Assert.Equal("1", claim.Get("achievement_id"));
 				Assert.Equal("inS", claim.Get("request"));
+				Assert.Equal("/index.php", claim.Path);
 				Assert.Equal(2, run.Posts("achievement").Count);
 				var names = run.Shown(0).Where(l => l.Contains("01_Text_QuestName = Reach")).ToList();
 				Assert.Equal("PageAchievement/AwardPaging/AchAward(Clone)/01_Text_QuestName = Reach 20 points", names[0]);

@@ -59,7 +59,7 @@ public class URLRequest : MonoBehaviour
 			url = string.IsNullOrEmpty(SelectGameServerIp) ? StatusData.GAME_URL : SelectGameServerIp;
 			if (phpFileName == null) phpFileName = PHP_DEFAULT_GAME;
 		}
-		return Util.SB(url.TrimEnd('/'), "/", phpFileName);
+		return Util.SB(url.TrimEnd('/'), "/", phpFileName.TrimStart('/'));
 	}
 
 	// 보낸 요청(WWW). 보낼 수 없으면 null.
