@@ -2,10 +2,11 @@
 // the code finds but never makes, with the inspector values the code reads and never sets,
 // stores the --url setting, runs the frame loop and reads commands, one a line, from stdin:
 //   wait S          run S seconds of frames
-//   show            the current page's name, then every active text under the current page,
-//                   its bars and the open popups, one "path = text" a line, and its buttons ("path [button]")
+//   show            the current page's name, then every active text under the current page, the panels
+//                   over it, its bars and the open popups, one "path = text" a line, and its buttons ("path [button]")
 //   tap PATH        press the tk2dButton at PATH (a name or a/b path) under the open popup or page
-//   send METHOD [A] send METHOD (with A) to the open popup, else the current page
+//   send METHOD [A] send METHOD (with A) to the open popup, else the panels over the page, the page, its bars;
+//                   send PATH/METHOD [A]: to the nearest object at or above PATH that has METHOD (a row's button)
 //   type TEXT       type TEXT into the open keyboard and close it
 using System;
 using System.Collections.Generic;
@@ -22,6 +23,12 @@ namespace Player
 		static readonly Dictionary<string, string[]> sPrefabTags = new Dictionary<string, string[]>
 		{
 			{ "PageLoading", new[] { "PageLogin/01_Button_Login_01", "BUTTON_100", "PageLogin/01_Button_Change_01", "BUTTON_101", "PageLogin/01_Button_Play_01", "BUTTON_102" } },
+		};
+
+		// Components the prefabs hold on a child, found by the code with GetComponentInChildren: prefab, child, class.
+		static readonly Dictionary<string, string[]> sPrefabComponents = new Dictionary<string, string[]>
+		{
+			{ "PageCity", new[] { "CitySelectBar", "CitySelectBar" } },
 		};
 
 		public static int Main(string[] args)
@@ -61,7 +68,16 @@ namespace Player
 
 		static void GivePrefabValues(string path, GameObject prefab)
 		{
-			string[] tags;
+			string[] tags, components;
+			if (sPrefabComponents.TryGetValue(Path.GetFileName(path), out components))
+				for (int i = 0; i + 1 < components.Length; i += 2)
+				{
+					// Its public lists are the inspector's: empty, never null.
+					Component c = prefab.transform.Find(components[i]).gameObject.AddComponent(components[i + 1]);
+					foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+						if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(c) == null)
+							f.SetValue(c, Activator.CreateInstance(f.FieldType));
+				}
 			if (!sPrefabTags.TryGetValue(Path.GetFileName(path), out tags)) return;
 			for (int i = 0; i + 1 < tags.Length; i += 2) prefab.transform.Find(tags[i]).gameObject.tag = tags[i + 1];
 		}
@@ -74,6 +90,7 @@ namespace Player
 			EngineLoop.SceneObject("LockAll", "LockAll");
 			EngineLoop.SceneObject("LockUnderPopup", "LockUnderPopup");
 			EngineLoop.SceneObject("00_PanelObj");
+			EngineLoop.SceneObject("ActionManager").AddComponent<ActionManager>();
 			GameObject blackGuide = EngineLoop.SceneObject("BlackGuide");
 
 			GameObject go = EngineLoop.SceneObject("GM", "MainCamera");
@@ -120,16 +137,35 @@ namespace Player
 			return pm == null ? null : pm.gameObject;
 		}
 
-		static List<GameObject> Screen()
+		static List<GameObject> Bars()
 		{
 			var l = new List<GameObject>();
-			GameObject page = NowPage();
-			if (page != null && page.activeInHierarchy) l.Add(page);
 			foreach (string bar in new[] { PageName.PageTopHeroProperityInfo, PageName.PageDisplayHeroState, PageName.PageBottomHeroMenu })
 			{
 				PageManager pm = GMPage.Get(bar, false);
 				if (pm != null && OnScreen(pm.gameObject)) l.Add(pm.gameObject);
 			}
+			return l;
+		}
+
+		// The panels a page opens over itself (PageManagers under the camera that are neither pages nor popups).
+		static List<GameObject> Panels()
+		{
+			var l = new List<GameObject>();
+			List<GameObject> bars = Bars();
+			foreach (Transform t in GM.SharedManager.transform)
+				if (OnScreen(t.gameObject) && t.gameObject != NowPage() && !bars.Contains(t.gameObject)
+					&& t.GetComponents<PageManager>().Length > 0 && t.GetComponents<PopManager>().Length == 0) l.Add(t.gameObject);
+			return l;
+		}
+
+		static List<GameObject> Screen()
+		{
+			var l = new List<GameObject>();
+			GameObject page = NowPage();
+			if (page != null && page.activeInHierarchy) l.Add(page);
+			l.AddRange(Panels());
+			l.AddRange(Bars());
 			l.AddRange(OpenPopups());
 			GameObject tutorial = GameObject.Find("TutorialManager");
 			foreach (Transform t in tutorial.transform) if (t.gameObject.activeInHierarchy) l.Add(t.gameObject);
@@ -176,6 +212,26 @@ namespace Player
 			return null;
 		}
 
+		// Where a scene button may be: the open popups, the panels over the page, the page, its bars.
+		static List<GameObject> Touchable()
+		{
+			var roots = OpenPopups();
+			roots.AddRange(Panels());
+			if (NowPage() != null) roots.Add(NowPage());
+			roots.AddRange(Bars());
+			return roots;
+		}
+
+		static Transform FindOnScreen(string path)
+		{
+			foreach (GameObject root in Touchable())
+			{
+				Transform t = Find(root.transform, path.Split('/'), 0);
+				if (t != null) return t;
+			}
+			return null;
+		}
+
 		static void Tap(string path)
 		{
 			var roots = OpenPopups();
@@ -191,13 +247,29 @@ namespace Player
 			Console.WriteLine("! no button " + path);
 		}
 
+		// send METHOD: to the open popup, else the panels, the page and its bars (their buttons are the scene's too).
+		// send PATH/METHOD: the object at PATH (a row's button) sends METHOD to the nearest object at or above it that has it.
 		static void Send(string arg)
 		{
 			int sp = arg.IndexOf(' ');
 			string method = sp < 0 ? arg : arg.Substring(0, sp);
 			string value = sp < 0 ? null : arg.Substring(sp + 1);
-			List<GameObject> popups = OpenPopups();
-			GameObject target = popups.Count > 0 ? popups[0] : NowPage();
+			var targets = new List<GameObject>();
+			int slash = method.LastIndexOf('/');
+			if (slash >= 0)
+			{
+				for (Transform t = FindOnScreen(method.Substring(0, slash)); t != null; t = t.parent) targets.Add(t.gameObject);
+				method = method.Substring(slash + 1);
+			}
+			else if (OpenPopups().Count > 0) targets.Add(OpenPopups()[0]);
+			else targets = Touchable();
+			foreach (GameObject t in targets)
+				if (Invoke(t, method, value)) return;
+			Console.WriteLine("! no method " + method);
+		}
+
+		static bool Invoke(GameObject target, string method, string value)
+		{
 			foreach (MonoBehaviour b in target.GetComponents<MonoBehaviour>())
 				for (Type type = b.GetType(); type != null; type = type.BaseType)
 				{
@@ -208,9 +280,9 @@ namespace Player
 					object[] args = value == null ? null : new[] { Convert.ChangeType(value, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
 					try { m.Invoke(b, args); }
 					catch (TargetInvocationException e) { EngineLoop.Log(e.InnerException); }
-					return;
+					return true;
 				}
-			Console.WriteLine("! no method " + method + " on " + target.tag);
+			return false;
 		}
 
 		static void Type(string text)

@@ -600,7 +600,7 @@ public class PageCity : PageManager
 	void MoveToProsperity()
 	{
 		NextPageName = "PageCollectAlly";
-		gm.MoveToPage("PageprosperityInfo", 0.25f);
+		gm.MoveToPage("PageProsperityInfo", 0.25f);
 	}//MoveToProsperity
 
 
@@ -773,7 +773,7 @@ public class PageCity : PageManager
 	
 	void Touch_PeaceTime()
 	{
-		gm.ShowPopUp("Pop_PeaceTime_Cancle");
+		gm.ShowPopUp("PopPeaceCancel");
 	}//Touch_PeaceTime()
 
 	public void Touch_MoveCity()
