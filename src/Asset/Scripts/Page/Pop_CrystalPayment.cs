@@ -2,7 +2,6 @@ using UnityEngine;
 
 // 수정을 써서 무언가를 할지 묻는 창.
 // 부르는 쪽이 제목, 내용, 수정 수량과 확인 버튼(Button_Confirm)의 targetObject / messageName 을 정한다.
-// 취소와 창 밖을 누르면 창만 닫는다.
 public class Pop_CrystalPayment : PopManager
 {
 	public string Text_Title = string.Empty;
@@ -21,20 +20,6 @@ public class Pop_CrystalPayment : PopManager
 		m_Text_Contents			= FindComponent<tk2dTextMesh>("02_Text_Explanation");
 		m_Text_CrystalAmount	= FindComponent<tk2dTextMesh>("03_Text_CrystalAmount");
 		Button_Confirm			= FindComponent<tk2dButton>("04_Button_Confirm");
-
-		Reset_ConfirmButton();
-	}
-
-	// 부르는 쪽이 정하지 않으면 확인 버튼도 창을 닫는다.
-	void Reset_ConfirmButton()
-	{
-		if(Button_Confirm == null)
-		{
-			return;
-		}//if
-
-		Button_Confirm.targetObject = this.gameObject;
-		Button_Confirm.messageName = "close";
 	}
 
 	public override void willAppear()
@@ -42,22 +27,5 @@ public class Pop_CrystalPayment : PopManager
 		EventManager.Change_TextMesh(m_Text_Title, Text_Title);
 		EventManager.Change_TextMesh(m_Text_Contents, Text_Contents);
 		EventManager.Change_TextMesh(m_Text_CrystalAmount, CrystalAmount);
-	}
-
-	public override void disappear()
-	{
-		// 지난번 부른 쪽의 명령이 남지 않도록.
-		Reset_ConfirmButton();
-	}
-
-	public override void cancel()
-	{
-		SoundManager.SoundPlay_ByName("button_Touch");
-		gm.HidePopUp(true);
-	}
-
-	public override void close()
-	{
-		cancel();
 	}
 }//class Pop_CrystalPayment
