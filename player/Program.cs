@@ -2,12 +2,17 @@
 // the code finds but never makes, with the inspector values the code reads and never sets,
 // stores the --url setting, runs the frame loop and reads commands, one a line, from stdin:
 //   wait S          run S seconds of frames
-//   show            the current page's name, then every active text under the current page, the panels
-//                   over it, its bars and the open popups, one "path = text" a line, and its buttons ("path [button]")
-//   tap PATH        press the tk2dButton at PATH (a name or a/b path) under the open popup or page
-//   send METHOD [A] send METHOD (with A) to the open popup, else the panels over the page, the page, its bars;
-//                   send PATH/METHOD [A]: to the nearest object at or above PATH that has METHOD (a row's button)
+//   show            the current page's name, then every active text under the current page, the
+//                   panels over it, its bars, the open popups and the views under 00_PanelObj (MiniChat), one
+//                   "path = text" a line, and its buttons ("path [button]")
+//   tap PATH        press the tk2dButton at PATH (a name or a/b path) under the open popup, the panels
+//                   over the page, the page or a view under 00_PanelObj
+//   send METHOD [A] send METHOD (with A) to the open popup, else the current page; a method the page
+//                   lacks goes to the first object below it or in its bars that has it
 //   type TEXT       type TEXT into the open keyboard and close it
+//   press PATH [DX] put a finger down on the object at PATH (DX to the right of its middle) and hold it
+//   move PATH [DX]  move the held finger onto the object at PATH
+//   release         lift the finger
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -25,10 +30,32 @@ namespace Player
 			{ "PageLoading", new[] { "PageLogin/01_Button_Login_01", "BUTTON_100", "PageLogin/01_Button_Change_01", "BUTTON_101", "PageLogin/01_Button_Play_01", "BUTTON_102" } },
 		};
 
+		// Prefab buttons wired to a handler of the prefab's own object: a row's (which `send` can't reach)
+		// and a page's that the code disables (a disabled button doesn't react).
+		static readonly Dictionary<string, string[]> sPrefabButtons = new Dictionary<string, string[]>
+		{
+			{ "PageAchievement", new[] { "06_AwardPaging_Button", "award" } },
+			{ "AchievementRow", new[] { "05_Button_Detailed", "showDetailed" } },
+			{ "AchAward", new[] { "03_Button_Receive", "clickButton" } },
+			{ "DailyQuestRow", new[] { "04_Button_Receive", "clickButton" } },
+			{ "DailyAwardRow", new[] { "03_Button_Receive", "clickButton" } },
+			{ "CityBuilding", new[] { "09_Img_Building", "Pop_BuildingInformation", "10_Button_ExecutionBuild", "Command_BuildStart",
+				"10_Button_ExecutionBuild_LackGold", "Build_LackGold", "10_Button_ExecutionBuild_Immadiatly", "Command_ImmadiatlyBuild" } },
+			{ "ResearchTower", new[] { "09_Img_Building", "Pop_ResearchTowerInformation", "10_Button_ExecutionBuild", "Command_ResearchdStart",
+				"10_Button_ExecutionBuild_LackGold", "Research_LackMana" } },
+		};
+
 		// Components the prefabs hold on a child, found by the code with GetComponentInChildren: prefab, child, class.
 		static readonly Dictionary<string, string[]> sPrefabComponents = new Dictionary<string, string[]>
 		{
 			{ "PageCity", new[] { "CitySelectBar", "CitySelectBar" } },
+		};
+
+		// Texts that prefabs hold under a button and the code reaches with GetComponentInChildren.
+		static readonly Dictionary<string, string> sPrefabTexts = new Dictionary<string, string>
+		{
+			{ "DailyQuestRow", "04_Button_Receive/Text" },
+			{ "DailyAwardRow", "03_Button_Receive/Text" },
 		};
 
 		public static int Main(string[] args)
@@ -68,7 +95,17 @@ namespace Player
 
 		static void GivePrefabValues(string path, GameObject prefab)
 		{
-			string[] tags, components;
+			string[] buttons;
+			if (sPrefabButtons.TryGetValue(Path.GetFileName(path), out buttons))
+				for (int i = 0; i + 1 < buttons.Length; i += 2)
+				{
+					tk2dButton b = prefab.transform.Find(buttons[i]).GetComponent<tk2dButton>();
+					b.targetObject = prefab;
+					b.messageName = buttons[i + 1];
+				}
+			string text;
+			if (sPrefabTexts.TryGetValue(Path.GetFileName(path), out text)) prefab.transform.Find(text).GetComponent<tk2dTextMesh>();
+			string[] components;
 			if (sPrefabComponents.TryGetValue(Path.GetFileName(path), out components))
 				for (int i = 0; i + 1 < components.Length; i += 2)
 				{
@@ -78,6 +115,7 @@ namespace Player
 						if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(c) == null)
 							f.SetValue(c, Activator.CreateInstance(f.FieldType));
 				}
+			string[] tags;
 			if (!sPrefabTags.TryGetValue(Path.GetFileName(path), out tags)) return;
 			for (int i = 0; i + 1 < tags.Length; i += 2) prefab.transform.Find(tags[i]).gameObject.tag = tags[i + 1];
 		}
@@ -111,6 +149,9 @@ namespace Player
 				case "tap": Tap(arg); break;
 				case "send": Send(arg); break;
 				case "type": Type(arg); break;
+				case "press": Point(arg, true); break;
+				case "move": Point(arg, false); break;
+				case "release": Release(); break;
 				default: Console.WriteLine("! unknown command: " + line); break;
 			}
 		}
@@ -137,38 +178,39 @@ namespace Player
 			return pm == null ? null : pm.gameObject;
 		}
 
-		static List<GameObject> Bars()
-		{
-			var l = new List<GameObject>();
-			foreach (string bar in new[] { PageName.PageTopHeroProperityInfo, PageName.PageDisplayHeroState, PageName.PageBottomHeroMenu })
-			{
-				PageManager pm = GMPage.Get(bar, false);
-				if (pm != null && OnScreen(pm.gameObject)) l.Add(pm.gameObject);
-			}
-			return l;
-		}
-
-		// The panels a page opens over itself (PageManagers under the camera that are neither pages nor popups).
-		static List<GameObject> Panels()
-		{
-			var l = new List<GameObject>();
-			List<GameObject> bars = Bars();
-			foreach (Transform t in GM.SharedManager.transform)
-				if (OnScreen(t.gameObject) && t.gameObject != NowPage() && !bars.Contains(t.gameObject)
-					&& t.GetComponents<PageManager>().Length > 0 && t.GetComponents<PopManager>().Length == 0) l.Add(t.gameObject);
-			return l;
-		}
-
 		static List<GameObject> Screen()
 		{
 			var l = new List<GameObject>();
 			GameObject page = NowPage();
 			if (page != null && page.activeInHierarchy) l.Add(page);
 			l.AddRange(Panels());
-			l.AddRange(Bars());
+			foreach (string bar in new[] { PageName.PageTopHeroProperityInfo, PageName.PageDisplayHeroState, PageName.PageBottomHeroMenu })
+			{
+				PageManager pm = GMPage.Get(bar, false);
+				if (pm != null && OnScreen(pm.gameObject)) l.Add(pm.gameObject);
+			}
 			l.AddRange(OpenPopups());
+			l.AddRange(PanelViews());
 			GameObject tutorial = GameObject.Find("TutorialManager");
 			foreach (Transform t in tutorial.transform) if (t.gameObject.activeInHierarchy) l.Add(t.gameObject);
+			return l;
+		}
+
+		// The panels a page opens over itself (PageManagers under the camera, neither pages, bars nor popups), while on screen.
+		static List<GameObject> Panels()
+		{
+			var l = new List<GameObject>();
+			foreach (Transform t in GM.SharedManager.transform)
+				if (OnScreen(t.gameObject) && t.GetComponents<PageManager>().Length > 0 && t.GetComponents<PopManager>().Length == 0
+					&& GMPage.Get(t.tag, false) != t.GetComponent<PageManager>()) l.Add(t.gameObject);
+			return l;
+		}
+
+		// Views the code keeps under the scene's 00_PanelObj (MiniChat), while on screen.
+		static List<GameObject> PanelViews()
+		{
+			var l = new List<GameObject>();
+			foreach (Transform t in GameObject.Find("00_PanelObj").transform) if (OnScreen(t.gameObject)) l.Add(t.gameObject);
 			return l;
 		}
 
@@ -212,64 +254,71 @@ namespace Player
 			return null;
 		}
 
-		// Where a scene button may be: the open popups, the panels over the page, the page, its bars.
-		static List<GameObject> Touchable()
+		// The object at PATH in the open popups, then the panels over the page, the page; with a button when one is asked for.
+		static Transform OnScreenAt(string path, bool button)
 		{
 			var roots = OpenPopups();
 			roots.AddRange(Panels());
 			if (NowPage() != null) roots.Add(NowPage());
-			roots.AddRange(Bars());
-			return roots;
-		}
-
-		static Transform FindOnScreen(string path)
-		{
-			foreach (GameObject root in Touchable())
+			roots.AddRange(PanelViews());
+			foreach (GameObject root in roots)
 			{
 				Transform t = Find(root.transform, path.Split('/'), 0);
-				if (t != null) return t;
+				if (t != null && (!button || t.GetComponents<tk2dButton>().Length > 0)) return t;
 			}
 			return null;
 		}
 
 		static void Tap(string path)
 		{
-			var roots = OpenPopups();
-			if (NowPage() != null) roots.Add(NowPage());
-			foreach (GameObject root in roots)
-			{
-				Transform t = Find(root.transform, path.Split('/'), 0);
-				tk2dButton[] buttons = t == null ? new tk2dButton[0] : t.GetComponents<tk2dButton>();
-				if (buttons.Length == 0) continue;
-				buttons[0].Press();
-				return;
-			}
-			Console.WriteLine("! no button " + path);
+			Transform t = OnScreenAt(path, true);
+			if (t == null) Console.WriteLine("! no button " + path);
+			else t.GetComponents<tk2dButton>()[0].Press();
 		}
 
-		// send METHOD: to the open popup, else the panels, the page and its bars (their buttons are the scene's too).
-		// send PATH/METHOD: the object at PATH (a row's button) sends METHOD to the nearest object at or above it that has it.
+		static tk2dButton sHeld;
+
+		// The finger on the object at PATH: where the mouse is and what a ray from it hits.
+		static void Point(string arg, bool down)
+		{
+			string[] a = arg.Split(' ');
+			Transform t = OnScreenAt(a[0], false);
+			if (t == null) { Console.WriteLine("! nothing at " + a[0]); return; }
+			float dx = a.Length > 1 ? float.Parse(a[1], CultureInfo.InvariantCulture) : 0f;
+			Input.mousePosition = t.position + new Vector3(dx, 0f, 0f);
+			Physics.Pointed = t.GetComponent<Collider>();
+			if (down)
+			{
+				Input.SetMouseButton(0, true);
+				tk2dButton[] buttons = t.GetComponents<tk2dButton>();
+				sHeld = buttons.Length > 0 ? buttons[0] : null;
+				if (sHeld != null) sHeld.Down();
+			}
+			EngineLoop.Frame();
+		}
+
+		static void Release()
+		{
+			Input.SetMouseButton(0, false);
+			if (sHeld != null) sHeld.Up();
+			sHeld = null;
+			EngineLoop.Frame();
+		}
+
 		static void Send(string arg)
 		{
 			int sp = arg.IndexOf(' ');
 			string method = sp < 0 ? arg : arg.Substring(0, sp);
 			string value = sp < 0 ? null : arg.Substring(sp + 1);
-			var targets = new List<GameObject>();
-			int slash = method.LastIndexOf('/');
-			if (slash >= 0)
-			{
-				for (Transform t = FindOnScreen(method.Substring(0, slash)); t != null; t = t.parent) targets.Add(t.gameObject);
-				method = method.Substring(slash + 1);
-			}
-			else if (OpenPopups().Count > 0) targets.Add(OpenPopups()[0]);
-			else targets = Touchable();
-			foreach (GameObject t in targets)
-				if (Invoke(t, method, value)) return;
-			Console.WriteLine("! no method " + method);
-		}
-
-		static bool Invoke(GameObject target, string method, string value)
-		{
+			List<GameObject> popups = OpenPopups();
+			GameObject target = popups.Count > 0 ? popups[0] : NowPage();
+			// A method the page lacks is that of a button's target below it or in its bars (the bottom menu's MoveToPost, ...).
+			if (popups.Count == 0 && !Has(target, method))
+				foreach (GameObject root in Screen())
+				{
+					GameObject below = Below(root.transform, method);
+					if (below != null) { target = below; break; }
+				}
 			foreach (MonoBehaviour b in target.GetComponents<MonoBehaviour>())
 				for (Type type = b.GetType(); type != null; type = type.BaseType)
 				{
@@ -280,8 +329,28 @@ namespace Player
 					object[] args = value == null ? null : new[] { Convert.ChangeType(value, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
 					try { m.Invoke(b, args); }
 					catch (TargetInvocationException e) { EngineLoop.Log(e.InnerException); }
-					return true;
+					return;
 				}
+			Console.WriteLine("! no method " + method + " on " + target.tag);
+		}
+
+		static GameObject Below(Transform t, string method)
+		{
+			if (!t.gameObject.activeInHierarchy) return null;
+			if (Has(t.gameObject, method)) return t.gameObject;
+			foreach (Transform c in t)
+			{
+				GameObject found = Below(c, method);
+				if (found != null) return found;
+			}
+			return null;
+		}
+
+		static bool Has(GameObject go, string method)
+		{
+			foreach (MonoBehaviour b in go.GetComponents<MonoBehaviour>())
+				for (Type type = b.GetType(); type != null; type = type.BaseType)
+					if (Array.Exists(type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly), m => m.Name == method)) return true;
 			return false;
 		}
 
