@@ -13,6 +13,9 @@
 //   press PATH [DX] put a finger down on the object at PATH (DX to the right of its middle) and hold it
 //   move PATH [DX]  move the held finger onto the object at PATH
 //   release         lift the finger
+//   key KEY         press KEY (a KeyCode name, such as Escape) for one frame
+//   away S          the program spends S seconds in the background: real time passes, no frame runs
+// The program ends when the game quits.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -30,32 +33,32 @@ namespace Player
 			{ "PageLoading", new[] { "PageLogin/01_Button_Login_01", "BUTTON_100", "PageLogin/01_Button_Change_01", "BUTTON_101", "PageLogin/01_Button_Play_01", "BUTTON_102" } },
 		};
 
-		// Prefab buttons wired to a handler of the prefab's own object: a row's (which `send` can't reach)
-		// and a page's that the code disables (a disabled button doesn't react).
-		static readonly Dictionary<string, string[]> sPrefabButtons = new Dictionary<string, string[]>
+		// Inspector fields of the prefabs that the code reads and never sets: "child:Component.field", value
+		// (a string field takes the value; a list field is empty; an object field the child of that name, "" the prefab itself).
+		static readonly Dictionary<string, string[]> sPrefabFields = new Dictionary<string, string[]>
 		{
-			{ "PageAchievement", new[] { "06_AwardPaging_Button", "award" } },
-			{ "AchievementRow", new[] { "05_Button_Detailed", "showDetailed" } },
-			{ "AchAward", new[] { "03_Button_Receive", "clickButton" } },
-			{ "DailyQuestRow", new[] { "04_Button_Receive", "clickButton" } },
-			{ "DailyAwardRow", new[] { "03_Button_Receive", "clickButton" } },
-			{ "CityBuilding", new[] { "09_Img_Building", "Pop_BuildingInformation", "10_Button_ExecutionBuild", "Command_BuildStart",
-				"10_Button_ExecutionBuild_LackGold", "Build_LackGold", "10_Button_ExecutionBuild_Immadiatly", "Command_ImmadiatlyBuild" } },
-			{ "ResearchTower", new[] { "09_Img_Building", "Pop_ResearchTowerInformation", "10_Button_ExecutionBuild", "Command_ResearchdStart",
-				"10_Button_ExecutionBuild_LackGold", "Research_LackMana" } },
-		};
-
-		// Components the prefabs hold on a child, found by the code with GetComponentInChildren: prefab, child, class.
-		static readonly Dictionary<string, string[]> sPrefabComponents = new Dictionary<string, string[]>
-		{
-			{ "PageCity", new[] { "CitySelectBar", "CitySelectBar" } },
-		};
-
-		// Texts that prefabs hold under a button and the code reaches with GetComponentInChildren.
-		static readonly Dictionary<string, string> sPrefabTexts = new Dictionary<string, string>
-		{
-			{ "DailyQuestRow", "04_Button_Receive/Text" },
-			{ "DailyAwardRow", "03_Button_Receive/Text" },
+			{ "PageAuction", new[] { "02_Text_AuctonSelectedItemSell_Gold:tk2dTextMesh.text", "0" } },
+			{ "PopKeyPad", new[] { ":EpicKeyPad.m_Display_Text", "Display_Text" } },
+			{ "Registered_AuctionItem", new[] { ":tk2dButton.targetObject", "", ":tk2dButton.messageName", "Touch_AuctionItem" } },
+			{ "PopItemNormal_Auction_Registered", new[] { ":PopItemNormal_Auction_Registered.m_Img_Item", "02_Img_Item",
+				":PopItemNormal_Auction_Registered.m_Text_Item_Name", "03_Text_Item_Name", ":PopItemNormal_Auction_Registered.m_Text_Item_Grade", "04_Text_Item_Grade",
+				":PopItemNormal_Auction_Registered.m_Text_Item_BuyPrice", "05_Text_Item_BuyPrice", ":PopItemNormal_Auction_Registered.m_Text_Item_SellPrice", "06_Text_Item_SellPrice",
+				":PopItemNormal_Auction_Registered.m_Text_Item_Kind", "07_Text_Item_Kind", ":PopItemNormal_Auction_Registered.m_Text_Item_Desc", "08_Text_Item_Desc" } },
+			{ "PageAchievement", new[] { "06_AwardPaging_Button:tk2dButton.targetObject", "", "06_AwardPaging_Button:tk2dButton.messageName", "award" } },
+			{ "AchievementRow", new[] { "05_Button_Detailed:tk2dButton.targetObject", "", "05_Button_Detailed:tk2dButton.messageName", "showDetailed" } },
+			{ "AchAward", new[] { "03_Button_Receive:tk2dButton.targetObject", "", "03_Button_Receive:tk2dButton.messageName", "clickButton" } },
+			{ "DailyQuestRow", new[] { "04_Button_Receive:tk2dButton.targetObject", "", "04_Button_Receive:tk2dButton.messageName", "clickButton",
+				"04_Button_Receive/Text:tk2dTextMesh.text", "" } },
+			{ "DailyAwardRow", new[] { "03_Button_Receive:tk2dButton.targetObject", "", "03_Button_Receive:tk2dButton.messageName", "clickButton",
+				"03_Button_Receive/Text:tk2dTextMesh.text", "" } },
+			{ "PageCity", new[] { "CitySelectBar:CitySelectBar.m_CityNumberList", "" } },
+			{ "CityBuilding", new[] { "09_Img_Building:tk2dButton.targetObject", "", "09_Img_Building:tk2dButton.messageName", "Pop_BuildingInformation",
+				"10_Button_ExecutionBuild:tk2dButton.targetObject", "", "10_Button_ExecutionBuild:tk2dButton.messageName", "Command_BuildStart",
+				"10_Button_ExecutionBuild_LackGold:tk2dButton.targetObject", "", "10_Button_ExecutionBuild_LackGold:tk2dButton.messageName", "Build_LackGold",
+				"10_Button_ExecutionBuild_Immadiatly:tk2dButton.targetObject", "", "10_Button_ExecutionBuild_Immadiatly:tk2dButton.messageName", "Command_ImmadiatlyBuild" } },
+			{ "ResearchTower", new[] { "09_Img_Building:tk2dButton.targetObject", "", "09_Img_Building:tk2dButton.messageName", "Pop_ResearchTowerInformation",
+				"10_Button_ExecutionBuild:tk2dButton.targetObject", "", "10_Button_ExecutionBuild:tk2dButton.messageName", "Command_ResearchdStart",
+				"10_Button_ExecutionBuild_LackGold:tk2dButton.targetObject", "", "10_Button_ExecutionBuild_LackGold:tk2dButton.messageName", "Research_LackMana" } },
 		};
 
 		public static int Main(string[] args)
@@ -76,6 +79,7 @@ namespace Player
 			}
 
 			Application.SetDataPath(data);
+			Application.platform = RuntimePlatform.Android; // the game is the Android build (its SDK is Android's)
 			Resources.PrefabMade = GivePrefabValues;
 			MakeScene(start);
 			if (url != null) PlayerPrefs.SetString("url", url);
@@ -89,52 +93,64 @@ namespace Player
 				Console.Out.Flush();
 				try { Run(line); }
 				catch (Exception e) { Console.WriteLine("! " + line + ": " + e.Message); }
+				if (Application.QuitRequested) break;
 			}
 			return 0;
 		}
 
 		static void GivePrefabValues(string path, GameObject prefab)
 		{
-			string[] buttons;
-			if (sPrefabButtons.TryGetValue(Path.GetFileName(path), out buttons))
-				for (int i = 0; i + 1 < buttons.Length; i += 2)
+			if (path.StartsWith("08_Tutorial/Page/") || path.StartsWith("08_Tutorial/Pop/")) { GiveTutorial(prefab); return; }
+			string[] tags, fields;
+			if (sPrefabFields.TryGetValue(Path.GetFileName(path), out fields))
+				for (int i = 0; i + 1 < fields.Length; i += 2)
 				{
-					tk2dButton b = prefab.transform.Find(buttons[i]).GetComponent<tk2dButton>();
-					b.targetObject = prefab;
-					b.messageName = buttons[i + 1];
+					string[] p = fields[i].Split(':', '.');
+					Component c = (p[0].Length == 0 ? prefab : prefab.transform.Find(p[0]).gameObject).GetComponent(p[1]);
+					FieldInfo f = c.GetType().GetField(p[2]);
+					if (f.FieldType == typeof(string)) { f.SetValue(c, fields[i + 1]); continue; }
+					if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) { f.SetValue(c, Activator.CreateInstance(f.FieldType)); continue; }
+					GameObject child = fields[i + 1].Length == 0 ? prefab : prefab.transform.Find(fields[i + 1]).gameObject;
+					f.SetValue(c, f.FieldType == typeof(GameObject) ? (object)child : child.GetComponent(f.FieldType));
 				}
-			string text;
-			if (sPrefabTexts.TryGetValue(Path.GetFileName(path), out text)) prefab.transform.Find(text).GetComponent<tk2dTextMesh>();
-			string[] components;
-			if (sPrefabComponents.TryGetValue(Path.GetFileName(path), out components))
-				for (int i = 0; i + 1 < components.Length; i += 2)
-				{
-					// Its public lists are the inspector's: empty, never null.
-					Component c = prefab.transform.Find(components[i]).gameObject.AddComponent(components[i + 1]);
-					foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
-						if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(c) == null)
-							f.SetValue(c, Activator.CreateInstance(f.FieldType));
-				}
-			string[] tags;
 			if (!sPrefabTags.TryGetValue(Path.GetFileName(path), out tags)) return;
 			for (int i = 0; i + 1 < tags.Length; i += 2) prefab.transform.Find(tags[i]).gameObject.tag = tags[i + 1];
+		}
+
+		// A tutorial prefab: its touch panel and one step, with the step's text, its "next" hint, and
+		// its cursor and finger, shown after the delay its hidden "time" text holds.
+		static void GiveTutorial(GameObject prefab)
+		{
+			prefab.transform.Find("TouchPanel").GetComponent<tk2dButton>();
+			Transform step = prefab.transform.Find("0");
+			foreach (string name in new[] { "text", "click", "time" }) step.Find(name).GetComponent<tk2dTextMesh>();
+			step.Find("time").GetComponent<tk2dTextMesh>().text = "1";
+			foreach (string name in new[] { "time", "cursor", "finger" }) step.Find(name).gameObject.SetActive(false);
+			step.Find("cursor").GetComponent<tk2dSprite>();
+			step.Find("finger").GetComponent<tk2dSprite>();
+			EngineLoop.Given(prefab);
 		}
 
 		// The scene: what GM and the pages find by name or tag.
 		static void MakeScene(string startPage)
 		{
-			EngineLoop.SceneObject("TutorialManager");
+			// The tutorials' texts (TutorialText's inspector values): one step a tutorial, its line
+			// naming its page. The server list's shows before any hero's tutorial flags are known: it
+			// keeps none and ends at once.
+			TutorialText texts = EngineLoop.SceneObject("TutorialManager").GetComponent<TutorialText>();
+			foreach (FieldInfo f in typeof(TutorialText).GetFields())
+				if (f.Name != "mPageServerList") f.SetValue(texts, new[] { new[] { f.Name.Substring(1) } });
 			EngineLoop.SceneObject("GamePlayViewWindow", "GamePlayViewWindow");
 			EngineLoop.SceneObject("LockAll", "LockAll");
 			EngineLoop.SceneObject("LockUnderPopup", "LockUnderPopup");
 			EngineLoop.SceneObject("00_PanelObj");
-			EngineLoop.SceneObject("ActionManager").AddComponent<ActionManager>();
 			GameObject blackGuide = EngineLoop.SceneObject("BlackGuide");
 
 			GameObject go = EngineLoop.SceneObject("GM", "MainCamera");
 			GM gm = go.AddComponent<GM>();
 			gm.mStartPage = startPage;
 			gm.mBlackGuide = blackGuide;
+			go.AddComponent<ActionManager>();
 		}
 
 		static void Run(string line)
@@ -152,6 +168,8 @@ namespace Player
 				case "press": Point(arg, true); break;
 				case "move": Point(arg, false); break;
 				case "release": Release(); break;
+				case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg)); EngineLoop.Frame(); break;
+				case "away": Time.Away(float.Parse(arg, CultureInfo.InvariantCulture)); break;
 				default: Console.WriteLine("! unknown command: " + line); break;
 			}
 		}
@@ -162,12 +180,12 @@ namespace Player
 			return go.activeInHierarchy && go.transform.position.x < GM.mPosFar.x - 500f;
 		}
 
-		// The popups on screen, the topmost (nearest) first.
+		// The popups on screen (and the number keypad), the topmost (nearest) first.
 		static List<GameObject> OpenPopups()
 		{
 			var l = new List<GameObject>();
 			foreach (Transform t in GM.SharedManager.transform)
-				if (OnScreen(t.gameObject) && t.GetComponents<PopManager>().Length > 0) l.Add(t.gameObject);
+				if (OnScreen(t.gameObject) && (t.GetComponents<PopManager>().Length > 0 || t.GetComponents<EpicKeyPad>().Length > 0)) l.Add(t.gameObject);
 			l.Sort((a, b) => a.transform.position.z.CompareTo(b.transform.position.z));
 			return l;
 		}
@@ -178,17 +196,24 @@ namespace Player
 			return pm == null ? null : pm.gameObject;
 		}
 
+		static List<GameObject> Bars()
+		{
+			var l = new List<GameObject>();
+			foreach (string bar in new[] { PageName.PageTopHeroProperityInfo, PageName.PageDisplayHeroState, PageName.PageBottomHeroMenu })
+			{
+				PageManager pm = GMPage.Get(bar, false);
+				if (pm != null && OnScreen(pm.gameObject)) l.Add(pm.gameObject);
+			}
+			return l;
+		}
+
 		static List<GameObject> Screen()
 		{
 			var l = new List<GameObject>();
 			GameObject page = NowPage();
 			if (page != null && page.activeInHierarchy) l.Add(page);
 			l.AddRange(Panels());
-			foreach (string bar in new[] { PageName.PageTopHeroProperityInfo, PageName.PageDisplayHeroState, PageName.PageBottomHeroMenu })
-			{
-				PageManager pm = GMPage.Get(bar, false);
-				if (pm != null && OnScreen(pm.gameObject)) l.Add(pm.gameObject);
-			}
+			l.AddRange(Bars());
 			l.AddRange(OpenPopups());
 			l.AddRange(PanelViews());
 			GameObject tutorial = GameObject.Find("TutorialManager");
@@ -257,7 +282,9 @@ namespace Player
 		// The object at PATH in the open popups, then the panels over the page, the page; with a button when one is asked for.
 		static Transform OnScreenAt(string path, bool button)
 		{
-			var roots = OpenPopups();
+			var roots = new List<GameObject>();
+			foreach (Transform t in GameObject.Find("TutorialManager").transform) roots.Add(t.gameObject);
+			roots.AddRange(OpenPopups());
 			roots.AddRange(Panels());
 			if (NowPage() != null) roots.Add(NowPage());
 			roots.AddRange(PanelViews());
