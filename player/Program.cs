@@ -2,17 +2,20 @@
 // the code finds but never makes, with the inspector values the code reads and never sets,
 // stores the --url setting, runs the frame loop and reads commands, one a line, from stdin:
 //   wait S          run S seconds of frames
-//   show            the current page's name, then every active text under the current page,
-//                   its bars, the open popups and the views under 00_PanelObj (MiniChat), one
+//   show            the current page's name, then every active text under the current page, the
+//                   panels over it, its bars, the open popups and the views under 00_PanelObj (MiniChat), one
 //                   "path = text" a line, and its buttons ("path [button]")
-//   tap PATH        press the tk2dButton at PATH (a name or a/b path) under the open popup, the page
-//                   or a view under 00_PanelObj
+//   tap PATH        press the tk2dButton at PATH (a name or a/b path) under the open popup, the panels
+//                   over the page, the page or a view under 00_PanelObj
 //   send METHOD [A] send METHOD (with A) to the open popup, else the current page; a method the page
 //                   lacks goes to the first object below it or in its bars that has it
 //   type TEXT       type TEXT into the open keyboard and close it
 //   press PATH [DX] put a finger down on the object at PATH (DX to the right of its middle) and hold it
 //   move PATH [DX]  move the held finger onto the object at PATH
 //   release         lift the finger
+//   key KEY         press KEY (a KeyCode name, such as Escape) for one frame
+//   away S          the program spends S seconds in the background: real time passes, no frame runs
+// The program ends when the game quits.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -30,15 +33,67 @@ namespace Player
 			{ "PageLoading", new[] { "PageLogin/01_Button_Login_01", "BUTTON_100", "PageLogin/01_Button_Change_01", "BUTTON_101", "PageLogin/01_Button_Play_01", "BUTTON_102" } },
 		};
 
-		// Arrays of objects that a prefab's inspector fills and the code never sets: the prefab (its class),
-		// the count, then each field and the path of its elements ({0:00} counts from 1).
-		static readonly Dictionary<string, string[]> sPrefabArrays = new Dictionary<string, string[]>
+		// Inspector fields that the code reads and never sets, per prefab: "[child:][Class.]field", value.
+		// The field is of the prefab's own class, or of Class; on the prefab, or on its child. The value of
+		// a string field is the string; of an object field, a child path ("{N}", each time, stands for 01..N; paths
+		// apart by spaces: an array; "" the prefab itself).
+		static readonly Dictionary<string, string[]> sPrefabFields = new Dictionary<string, string[]>
 		{
-			{ "PageSkillBuffAlly", new[] { "19", "m_AllyLsit", "{0:00}_AllianceHero", "m_Ally_HeroRanking", "{0:00}_AllianceHero/02_Text_AllyHeroRanking",
-				"m_First_AllyBuff_Button", "{0:00}_AllianceHero/{0:00}01_Img_AllanceBuff_First", "m_First_AllyBuff_Sprite", "{0:00}_AllianceHero/{0:00}01_Img_AllanceBuff_First",
-				"m_Second_AllyBuff_Button", "{0:00}_AllianceHero/{0:00}02_Img_AllanceBuff_Second", "m_Second_AllyBuff_Sprite", "{0:00}_AllianceHero/{0:00}02_Img_AllanceBuff_Second",
-				"m_Third_AllyBuff_Button", "{0:00}_AllianceHero/{0:00}03_Img_AllanceBuff_Third", "m_Third_AllyBuff_Sprite", "{0:00}_AllianceHero/{0:00}03_Img_AllanceBuff_Third",
-				"m_Text_NoAllyBuff", "{0:00}_AllianceHero/03_Text_NoAllyBuff" } },
+			{ "PageInventory", new[] {
+				"m_Control_QuestSlot", "Quest", "m_Text_QustSlot", "Text_QuestSlot", "m_QusetSlot", "Quest/{9}_QuestSlot",
+				"m_Control_LordSlot", "Lord", "m_Text_LordSlot", "Text_LordSlot", "m_LordSlot", "Lord/{9}_LordSlot",
+				"m_Control_BagSlot_01", "Bag1", "m_Control_BagSlot_02", "Bag2", "m_Control_BagSlot_03", "Bag3",
+				"m_BagSlot_01", "Bag1/{6}_Bag1Slot", "m_BagSlot_02", "Bag2/{6}_Bag2Slot", "m_BagSlot_03", "Bag3/{6}_Bag3Slot",
+				"m_Select_Image", "Bag1/{6}_Bag1Slot/Select Bag2/{6}_Bag2Slot/Select Bag3/{6}_Bag3Slot/Select {3}_Bag/BagIcon_Selected Quest/{9}_QuestSlot/Select Lord/{9}_LordSlot/Select",
+				"m_GoldCoin_Image", "Bag1/{6}_Bag1Slot/Item_Coin Bag2/{6}_Bag2Slot/Item_Coin Bag3/{6}_Bag3Slot/Item_Coin Quest/{9}_QuestSlot/Item_Coin Lord/{9}_LordSlot/Item_Coin",
+				"m_Image_Bag", "{3}_Bag", "m_Text_BagCount", "{3}_Bag/Text_Count", "m_BagPlusImage", "{3}_Bag/Plus",
+				"m_Control_SideBagButton_BlockWindow", "BlockWindow_{2}", "m_Related_SellButton", "{4}_SellMode_Button",
+				"m_Enchant_Associate_Object", "{2}_Enchant_Object", "m_Item_CopyObject", "Item_Copy", "m_HeroState_Viewer_TextList", "Info/{11}_Text_Info" } },
+			{ "PageShop", new[] {
+				"m_Control_BagSlot_01", "Bag1", "m_Control_BagSlot_02", "Bag2", "m_Control_BagSlot_03", "Bag3",
+				"m_BagSlot_01", "Bag1/{6}_Bag1Slot", "m_BagSlot_02", "Bag2/{6}_Bag2Slot", "m_BagSlot_03", "Bag3/{6}_Bag3Slot",
+				"m_Select_Image", "Bag1/{6}_Bag1Slot/Select Bag2/{6}_Bag2Slot/Select Bag3/{6}_Bag3Slot/Select {3}_Bag/BagIcon_Selected",
+				"m_GoldCoin_Image", "Bag1/{6}_Bag1Slot/Item_Coin Bag2/{6}_Bag2Slot/Item_Coin Bag3/{6}_Bag3Slot/Item_Coin",
+				"m_Image_Bag", "{3}_Bag", "m_Text_BagCount", "{3}_Bag/Text_Count", "m_Control_SideBagButton_BlockWindow", "BlockWindow_{2}",
+				"m_Related_SellButton", "{4}_SellMode_Button", "m_Item_CopyObject", "Item_Copy" } },
+			{ "PopItemNormal", new[] {
+				"m_Img_Item", "Img_Item", "m_Text_Item_Name", "Text_Item_Name", "m_Text_Item_Grade", "Text_Item_Grade", "m_Text_Item_BuyPrice", "Text_Item_BuyPrice",
+				"m_Text_Item_SellPrice", "Text_Item_SellPrice", "m_Text_Item_Kind", "Text_Item_Kind", "m_Text_Item_Desc", "Text_Item_Desc", "istate", "",
+				"m_Button_UseItem", "04_Button_UseItem", "m_Button_Use_Possible", "04_Button_UseItem",
+				"m_Button_Division_Posible", "05_Button_Division", "m_Button_Block_Division", "06_Button_BlockDivision" } },
+			{ "PopItemDivision", new[] {
+				"m_Img_Item", "Img_Item", "m_Text_Item_Name", "Text_Item_Name", "m_Text_Item_Grade", "Text_Item_Grade", "m_Text_Item_BuyPrice", "Text_Item_BuyPrice",
+				"m_Text_Item_SellPrice", "Text_Item_SellPrice", "m_Text_Item_Kind", "Text_Item_Kind", "m_InputDate", "Text_InputData" } },
+			{ "PopItem_Normal_Sell", new[] {
+				"m_Img_Item", "Img_Item", "m_Text_Item_Name", "Text_Item_Name", "m_Text_Item_Grade", "Text_Item_Grade", "m_Text_Item_BuyPrice", "Text_Item_BuyPrice",
+				"m_Text_Item_SellPrice", "Text_Item_SellPrice", "m_Text_Item_Kind", "Text_Item_Kind", "m_Text_Item_Total_SellPrice", "Text_Item_Total_SellPrice" } },
+			{ "PopKeyPad", new[] { "EpicKeyPad.m_Display_Text", "Display_Text" } },
+			{ "PageAuction", new[] { "02_Text_AuctonSelectedItemSell_Gold:tk2dTextMesh.text", "0" } },
+			{ "Registered_AuctionItem", new[] { ":tk2dButton.targetObject", "", ":tk2dButton.messageName", "Touch_AuctionItem" } },
+			{ "PopItemNormal_Auction_Registered", new[] { ":PopItemNormal_Auction_Registered.m_Img_Item", "02_Img_Item",
+				":PopItemNormal_Auction_Registered.m_Text_Item_Name", "03_Text_Item_Name", ":PopItemNormal_Auction_Registered.m_Text_Item_Grade", "04_Text_Item_Grade",
+				":PopItemNormal_Auction_Registered.m_Text_Item_BuyPrice", "05_Text_Item_BuyPrice", ":PopItemNormal_Auction_Registered.m_Text_Item_SellPrice", "06_Text_Item_SellPrice",
+				":PopItemNormal_Auction_Registered.m_Text_Item_Kind", "07_Text_Item_Kind", ":PopItemNormal_Auction_Registered.m_Text_Item_Desc", "08_Text_Item_Desc" } },
+			{ "PageAchievement", new[] { "06_AwardPaging_Button:tk2dButton.targetObject", "", "06_AwardPaging_Button:tk2dButton.messageName", "award" } },
+			{ "AchievementRow", new[] { "05_Button_Detailed:tk2dButton.targetObject", "", "05_Button_Detailed:tk2dButton.messageName", "showDetailed" } },
+			{ "AchAward", new[] { "03_Button_Receive:tk2dButton.targetObject", "", "03_Button_Receive:tk2dButton.messageName", "clickButton" } },
+			{ "DailyQuestRow", new[] { "04_Button_Receive:tk2dButton.targetObject", "", "04_Button_Receive:tk2dButton.messageName", "clickButton",
+				"04_Button_Receive/Text:tk2dTextMesh.text", "" } },
+			{ "DailyAwardRow", new[] { "03_Button_Receive:tk2dButton.targetObject", "", "03_Button_Receive:tk2dButton.messageName", "clickButton",
+				"03_Button_Receive/Text:tk2dTextMesh.text", "" } },
+			{ "PageCity", new[] { "CitySelectBar:CitySelectBar.m_CityNumberList", "" } },
+			{ "CityBuilding", new[] { "09_Img_Building:tk2dButton.targetObject", "", "09_Img_Building:tk2dButton.messageName", "Pop_BuildingInformation",
+				"10_Button_ExecutionBuild:tk2dButton.targetObject", "", "10_Button_ExecutionBuild:tk2dButton.messageName", "Command_BuildStart",
+				"10_Button_ExecutionBuild_LackGold:tk2dButton.targetObject", "", "10_Button_ExecutionBuild_LackGold:tk2dButton.messageName", "Build_LackGold",
+				"10_Button_ExecutionBuild_Immadiatly:tk2dButton.targetObject", "", "10_Button_ExecutionBuild_Immadiatly:tk2dButton.messageName", "Command_ImmadiatlyBuild" } },
+			{ "ResearchTower", new[] { "09_Img_Building:tk2dButton.targetObject", "", "09_Img_Building:tk2dButton.messageName", "Pop_ResearchTowerInformation",
+				"10_Button_ExecutionBuild:tk2dButton.targetObject", "", "10_Button_ExecutionBuild:tk2dButton.messageName", "Command_ResearchdStart",
+				"10_Button_ExecutionBuild_LackGold:tk2dButton.targetObject", "", "10_Button_ExecutionBuild_LackGold:tk2dButton.messageName", "Research_LackMana" } },
+			{ "PageSkillBuffAlly", new[] { "m_AllyLsit", "{19}_AllianceHero", "m_Ally_HeroRanking", "{19}_AllianceHero/02_Text_AllyHeroRanking",
+				"m_First_AllyBuff_Button", "{19}_AllianceHero/{19}01_Img_AllanceBuff_First", "m_First_AllyBuff_Sprite", "{19}_AllianceHero/{19}01_Img_AllanceBuff_First",
+				"m_Second_AllyBuff_Button", "{19}_AllianceHero/{19}02_Img_AllanceBuff_Second", "m_Second_AllyBuff_Sprite", "{19}_AllianceHero/{19}02_Img_AllanceBuff_Second",
+				"m_Third_AllyBuff_Button", "{19}_AllianceHero/{19}03_Img_AllanceBuff_Third", "m_Third_AllyBuff_Sprite", "{19}_AllianceHero/{19}03_Img_AllanceBuff_Third",
+				"m_Text_NoAllyBuff", "{19}_AllianceHero/03_Text_NoAllyBuff" } },
 		};
 
 		public static int Main(string[] args)
@@ -59,6 +114,7 @@ namespace Player
 			}
 
 			Application.SetDataPath(data);
+			Application.platform = RuntimePlatform.Android; // the game is the Android build (its SDK is Android's)
 			Resources.PrefabMade = GivePrefabValues;
 			MakeScene(start);
 			if (url != null) PlayerPrefs.SetString("url", url);
@@ -72,48 +128,84 @@ namespace Player
 				Console.Out.Flush();
 				try { Run(line); }
 				catch (Exception e) { Console.WriteLine("! " + line + ": " + e.Message); }
+				if (Application.QuitRequested) break;
 			}
 			return 0;
 		}
 
 		static void GivePrefabValues(string path, GameObject prefab)
 		{
-			string[] tags, arrays;
-			if (sPrefabArrays.TryGetValue(Path.GetFileName(path), out arrays))
-			{
-				Component c = prefab.AddComponent(Path.GetFileName(path));
-				int n = int.Parse(arrays[0]);
-				for (int i = 1; i + 1 < arrays.Length; i += 2)
-				{
-					FieldInfo f = c.GetType().GetField(arrays[i]);
-					Type e = f.FieldType.GetElementType();
-					Array a = Array.CreateInstance(e, n);
-					for (int k = 0; k < n; k++)
-					{
-						GameObject go = prefab.transform.Find(string.Format(arrays[i + 1], k + 1)).gameObject;
-						a.SetValue(e == typeof(GameObject) ? (object)go : go.GetComponent(e), k);
-					}
-					f.SetValue(c, a);
-				}
-			}
+			if (path.StartsWith("08_Tutorial/Page/") || path.StartsWith("08_Tutorial/Pop/")) { GiveTutorial(prefab); return; }
+			string[] tags, fields;
+			if (sPrefabFields.TryGetValue(Path.GetFileName(path), out fields))
+				for (int i = 0; i + 1 < fields.Length; i += 2) GiveField(prefab, fields[i], fields[i + 1]);
 			if (!sPrefabTags.TryGetValue(Path.GetFileName(path), out tags)) return;
 			for (int i = 0; i + 1 < tags.Length; i += 2) prefab.transform.Find(tags[i]).gameObject.tag = tags[i + 1];
+		}
+
+		// A tutorial prefab: its touch panel and one step, with the step's text, its "next" hint, and
+		// its cursor and finger, shown after the delay its hidden "time" text holds.
+		static void GiveTutorial(GameObject prefab)
+		{
+			prefab.transform.Find("TouchPanel").GetComponent<tk2dButton>();
+			Transform step = prefab.transform.Find("0");
+			foreach (string name in new[] { "text", "click", "time" }) step.Find(name).GetComponent<tk2dTextMesh>();
+			step.Find("time").GetComponent<tk2dTextMesh>().text = "1";
+			foreach (string name in new[] { "time", "cursor", "finger" }) step.Find(name).gameObject.SetActive(false);
+			step.Find("cursor").GetComponent<tk2dSprite>();
+			step.Find("finger").GetComponent<tk2dSprite>();
+			EngineLoop.Given(prefab);
+		}
+
+		static void GiveField(GameObject prefab, string name, string value)
+		{
+			int colon = name.IndexOf(':');
+			GameObject holder = colon <= 0 ? prefab : prefab.transform.Find(name.Substring(0, colon)).gameObject;
+			name = name.Substring(colon + 1);
+			int dot = name.IndexOf('.');
+			Component c = holder.GetComponent(dot < 0 ? prefab.name : name.Substring(0, dot));
+			FieldInfo f = c.GetType().GetField(name.Substring(dot + 1));
+			if (f.FieldType == typeof(string)) { f.SetValue(c, value); return; }
+			if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) { f.SetValue(c, Activator.CreateInstance(f.FieldType)); return; } // a list: empty
+			Type type = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+			var objects = new List<object>();
+			foreach (string part in value.Split(' '))
+			{
+				int open = part.IndexOf('{'), close = part.IndexOf('}');
+				int n = open < 0 ? 1 : int.Parse(part.Substring(open + 1, close - open - 1));
+				for (int k = 1; k <= n; k++)
+				{
+					GameObject go = part.Length == 0 ? prefab : prefab.transform.Find(open < 0 ? part : part.Replace(part.Substring(open, close - open + 1), k.ToString("00"))).gameObject;
+					objects.Add(type == typeof(GameObject) ? go : (object)go.GetComponent(type));
+				}
+			}
+			if (!f.FieldType.IsArray) { f.SetValue(c, objects[0]); return; }
+			Array a = Array.CreateInstance(type, objects.Count);
+			for (int k = 0; k < objects.Count; k++) a.SetValue(objects[k], k);
+			f.SetValue(c, a);
 		}
 
 		// The scene: what GM and the pages find by name or tag.
 		static void MakeScene(string startPage)
 		{
-			EngineLoop.SceneObject("TutorialManager");
+			// The tutorials' texts (TutorialText's inspector values): one step a tutorial, its line
+			// naming its page. The server list's shows before any hero's tutorial flags are known: it
+			// keeps none and ends at once.
+			TutorialText texts = EngineLoop.SceneObject("TutorialManager").GetComponent<TutorialText>();
+			foreach (FieldInfo f in typeof(TutorialText).GetFields())
+				if (f.Name != "mPageServerList") f.SetValue(texts, new[] { new[] { f.Name.Substring(1) } });
 			EngineLoop.SceneObject("GamePlayViewWindow", "GamePlayViewWindow");
 			EngineLoop.SceneObject("LockAll", "LockAll");
 			EngineLoop.SceneObject("LockUnderPopup", "LockUnderPopup");
 			EngineLoop.SceneObject("00_PanelObj");
+			EngineLoop.SceneObject("ActionManager").AddComponent<ActionManager>();
 			GameObject blackGuide = EngineLoop.SceneObject("BlackGuide");
 
 			GameObject go = EngineLoop.SceneObject("GM", "MainCamera");
 			GM gm = go.AddComponent<GM>();
 			gm.mStartPage = startPage;
 			gm.mBlackGuide = blackGuide;
+			go.AddComponent<ActionManager>();
 		}
 
 		static void Run(string line)
@@ -131,6 +223,8 @@ namespace Player
 				case "press": Point(arg, true); break;
 				case "move": Point(arg, false); break;
 				case "release": Release(); break;
+				case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg)); EngineLoop.Frame(); break;
+				case "away": Time.Away(float.Parse(arg, CultureInfo.InvariantCulture)); break;
 				default: Console.WriteLine("! unknown command: " + line); break;
 			}
 		}
@@ -141,12 +235,12 @@ namespace Player
 			return go.activeInHierarchy && go.transform.position.x < GM.mPosFar.x - 500f;
 		}
 
-		// The popups on screen, the topmost (nearest) first.
+		// The popups on screen (and the number keypad), the topmost (nearest) first.
 		static List<GameObject> OpenPopups()
 		{
 			var l = new List<GameObject>();
 			foreach (Transform t in GM.SharedManager.transform)
-				if (OnScreen(t.gameObject) && t.GetComponents<PopManager>().Length > 0) l.Add(t.gameObject);
+				if (OnScreen(t.gameObject) && (t.GetComponents<PopManager>().Length > 0 || t.GetComponents<EpicKeyPad>().Length > 0)) l.Add(t.gameObject);
 			l.Sort((a, b) => a.transform.position.z.CompareTo(b.transform.position.z));
 			return l;
 		}
@@ -157,20 +251,38 @@ namespace Player
 			return pm == null ? null : pm.gameObject;
 		}
 
-		static List<GameObject> Screen()
+		static List<GameObject> Bars()
 		{
 			var l = new List<GameObject>();
-			GameObject page = NowPage();
-			if (page != null && page.activeInHierarchy) l.Add(page);
 			foreach (string bar in new[] { PageName.PageTopHeroProperityInfo, PageName.PageDisplayHeroState, PageName.PageBottomHeroMenu })
 			{
 				PageManager pm = GMPage.Get(bar, false);
 				if (pm != null && OnScreen(pm.gameObject)) l.Add(pm.gameObject);
 			}
+			return l;
+		}
+
+		static List<GameObject> Screen()
+		{
+			var l = new List<GameObject>();
+			GameObject page = NowPage();
+			if (page != null && page.activeInHierarchy) l.Add(page);
+			l.AddRange(Panels());
+			l.AddRange(Bars());
 			l.AddRange(OpenPopups());
 			l.AddRange(PanelViews());
 			GameObject tutorial = GameObject.Find("TutorialManager");
 			foreach (Transform t in tutorial.transform) if (t.gameObject.activeInHierarchy) l.Add(t.gameObject);
+			return l;
+		}
+
+		// The panels a page opens over itself (PageManagers under the camera, neither pages, bars nor popups), while on screen.
+		static List<GameObject> Panels()
+		{
+			var l = new List<GameObject>();
+			foreach (Transform t in GM.SharedManager.transform)
+				if (OnScreen(t.gameObject) && t.GetComponents<PageManager>().Length > 0 && t.GetComponents<PopManager>().Length == 0
+					&& GMPage.Get(t.tag, false) != t.GetComponent<PageManager>()) l.Add(t.gameObject);
 			return l;
 		}
 
@@ -222,10 +334,13 @@ namespace Player
 			return null;
 		}
 
-		// The object at PATH in the open popups, then the page; with a button when one is asked for.
+		// The object at PATH in the open popups, then the panels over the page, the page; with a button when one is asked for.
 		static Transform OnScreenAt(string path, bool button)
 		{
-			var roots = OpenPopups();
+			var roots = new List<GameObject>();
+			foreach (Transform t in GameObject.Find("TutorialManager").transform) roots.Add(t.gameObject);
+			roots.AddRange(OpenPopups());
+			roots.AddRange(Panels());
 			if (NowPage() != null) roots.Add(NowPage());
 			roots.AddRange(PanelViews());
 			foreach (GameObject root in roots)

@@ -28,6 +28,7 @@ namespace UnityEngine
 			sRoots.Clear(); sBehaviours.Clear(); sDestroy.Clear(); Errors.Clear();
 			FrameCount = 0;
 			Time.time = 0f;
+			Time.away = 0f;
 			Input.Reset();
 			Resources.Reset();
 			PlayerPrefs.Reload();
@@ -41,6 +42,14 @@ namespace UnityEngine
 			var go = new GameObject(name, false) { tag = tag, mAutoMake = true };
 			AddRoot(go);
 			return go;
+		}
+
+		// Host side: a scene object or prefab whose children and components the host has given in
+		// full; like an object the code makes itself, it no longer makes a missing one.
+		public static void Given(GameObject go)
+		{
+			go.mAutoMake = false;
+			foreach (Transform c in go.transform.mChildren) Given(c.gameObject);
 		}
 
 		internal static void AddRoot(GameObject go)
