@@ -1,0 +1,79 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace Tests
+{
+	// Jobs 31-35: quest zones and lists, running a quest, its loot, quest and monster info, HP recovery,
+	// each from the player's start against the replies of tests/data/quest.
+	public class QuestTests
+	{
+		const string ToZones = GameRun.ToLobby + "send MoveToQuestZone\nwait 2\n";
+		const string ToQuests = ToZones + "tap 03_Illustration_Button_01\nwait 4\n";
+		const string Attack = "tap 07_AttackButton\nwait 6\n";
+		const string Row = "PageQuest/01_Quest_Scroll/QuestRow(Clone)/";
+		const string Loot = "PopDropItemList/08_Item_Scroll/QuestDropItemRow(Clone)/";
+		const string Pf = "do=quests&cmd=pf&request=qtemp:htemp:inCH:h7:mailN.json";
+
+		// A reply of tests/data with one piece of its text replaced: (file name, JSON text).
+		static string[] Changed(string folder, string file, string from, string to)
+		{
+			string text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", folder, file));
+			Assert.Contains(from, text);
+			return new[] { file, text.Replace(from, to) };
+		}
+
+		// The way in's hero with other start values.
+		static string[] Start(string from, string to) { return Changed("wayin", "do=start.json", from, to); }
+
+		// Job 31: a zone opens when the zone list holds it and the hero's level reaches it (else its
+		// entry level shows); the chosen zone lists its quests, a running one with its mobs' state.
+		[Fact]
+		public void ZonesOpenByListAndLevelAndAZoneListsItsQuests()
+		{
+			using (var run = GameRun.On("quest"))
+			{
+				run.Play(ToZones + "show\ntap 03_Illustration_Button_01\nwait 4\nshow\n");
+				var zones = run.Shown(0);
+				Assert.Contains("PageQuestZone/04_Text_AreaName_01 = Meadow", zones);
+				Assert.Contains("PageQuestZone/04_Text_AreaName_02 = Marsh", zones);
+				Assert.Contains("PageQuestZone/05_Text_LimitLevel_03 = 进入等级 9", zones);
+				Assert.Contains("PageQuestZone/05_Text_LimitLevel_04 = 进入等级 20", zones);
+				var list = run.Shown(1);
+				Assert.Equal("PageQuest", list[0]);
+				Assert.Contains(Row + "02_Text_QuestName = Wolves", list);
+				Assert.Contains(Row + "06_Text_LimitParty = 骑士团 1", list);
+				Assert.Contains(Row + "02_Text_QuestName = Ogre", list);
+				Assert.Contains(Row + "05_Text_LimitLevel = 等级 2", list);
+				Assert.Contains(Row + "QuestNormal(Clone)/03_Text_MobNumber_1 = 0", list);
+				Assert.Contains(Row + "QuestNormal(Clone)/03_Text_MobNumber_3 = 3", list);
+				Assert.Contains(Row + "QuestNamed(Clone)/01_MobButton [button]", list);
+				var posts = run.Posts("quests");
+				Assert.Equal(new[] { "zn", "ls" }, posts.Select(p => p.Get("cmd")));
+				Assert.Equal("1", posts[1].Get("qzid"));
+				Assert.Equal("inEH:psH", posts[1].Get("request"));
+			}
+		}
+
+		// Job 31: a hero without a city gets the city-recapture quests from the bottom menu; clearing
+		// one (cmd=pfc, no zone) moves on to the city, whose request goes out.
+		[Fact]
+		public void CityQuestsComeFromTheBottomMenuAndLeadToTheCity()
+		{
+			using (var run = GameRun.On("quest", Start("\"r1\":[\"\",0,1,", "\"r1\":[\"\",0,0,")))
+			{
+				run.Play(GameRun.ToLobby + "send MoveToCity\nwait 3\nshow\n" + Attack);
+				var list = run.Shown(0);
+				Assert.Equal("PageQuestCity", list[0]);
+				Assert.Contains("PageQuestCity/01_Quest_Scroll/QuestRow(Clone)/02_Text_QuestName = Letters", list);
+				Assert.Contains("PageQuestCity/01_Quest_Scroll/QuestRow(Clone)/01_Text_Attack = 执行", list);
+				var posts = run.Posts("quests");
+				Assert.Equal(new[] { "lsc", "pfc" }, posts.Select(p => p.Get("cmd")));
+				Assert.Equal("103", posts[1].Get("qid"));
+				Assert.Null(posts[1].Get("qzid"));
+				Assert.StartsWith("crI:", run.Server.Posted.Last().Get("request"));
+			}
+		}
+	}
+}
