@@ -83,6 +83,8 @@ namespace Player
 			GM gm = go.AddComponent<GM>();
 			gm.mStartPage = startPage;
 			gm.mBlackGuide = blackGuide;
+			// The effects and damage numbers (ActionManager.play...) sit beside GM's 99_LockAll_0, under 98_Buffer_Action.
+			go.AddComponent<ActionManager>();
 		}
 
 		static void Run(string line)

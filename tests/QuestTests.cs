@@ -75,5 +75,56 @@ namespace Tests
 				Assert.StartsWith("crI:", run.Server.Posted.Last().Get("request"));
 			}
 		}
+
+		// Job 32: the attack posts the quest; its rounds bring the mobs down, then the level up, the
+		// loot, the completion with the quest's rewards and the newly opened quest show in turn.
+		[Fact]
+		public void AttackRunsTheQuestToItsResult()
+		{
+			using (var run = GameRun.On("quest"))
+			{
+				run.Play(ToQuests + Attack + "show\nsend ok\nwait 2\nshow\ntap 04_Button_Confirm\nwait 2\nshow\nsend ok\nwait 2\nshow\nsend ok\nwait 2\nshow\n");
+				var pf = run.Posts("quests").Single(p => p.Get("cmd") == "pf");
+				Assert.Equal("1", pf.Get("qzid"));
+				Assert.Equal("101", pf.Get("qid"));
+				Assert.Equal("qtemp:htemp:inCH:h7:mailN", pf.Get("request"));
+				var hit = run.Shown(0);
+				Assert.Contains(Row + "QuestNormal(Clone)/03_Text_MobNumber_1 = 0", hit);
+				Assert.Contains(Row + "QuestNormal(Clone)/03_Text_MobNumber_2 = 0", hit);
+				Assert.Contains("PopLevelUp/01_Text_Level = Lv. 6", hit);
+				Assert.Contains(run.Shown(1), l => l.StartsWith("PopDropItemList/"));
+				var clear = run.Shown(2);
+				Assert.Contains("PopClearAllStep/01_Text_QuestName = Wolves", clear);
+				Assert.Contains("PopClearAllStep/02_Text_Reward_Exp = 经验值   30", clear);
+				Assert.Contains("PopClearAllStep/03_Text_Reward_Gold = 100", clear);
+				Assert.Contains("PopClearAllStep/04_Text_Reward_Mana = 20", clear);
+				Assert.Contains("PopNewQuest/02_Text_Explanation = 任务 : Letters", run.Shown(3));
+				var after = run.Shown(4);
+				Assert.DoesNotContain(after, l => l.StartsWith("Pop"));
+				Assert.Contains(Row + "02_Text_QuestName = Letters", after);
+			}
+		}
+
+		// Jobs 32 check and 35: a quest needing more HP than the hero has opens PopHpLack; its crystal
+		// choice asks for the price (pr 1001) and posts the heal, after which the HP bar is full.
+		[Fact]
+		public void LackingHpIsHealedWithCrystals()
+		{
+			using (var run = GameRun.On("quest", Start(",80,100,", ",3,100,")))
+			{
+				run.Play(ToQuests + "tap 07_AttackButton\nwait 1\nshow\ntap 04_Button\nwait 1\nshow\nsend Ok\nwait 2\nshow\n");
+				var lack = run.Shown(0);
+				Assert.Contains("PopHpLack/03_Content = 执行任务所需的 HP 不足.", lack);
+				Assert.Contains("PopHpLack/06_Text = 打开背包", lack);
+				Assert.DoesNotContain(run.Posts("quests"), p => p.Get("cmd") == "pf");
+				Assert.Contains("PopPayTemple/02_Text_Explanation = 确定消耗 [FF33FF]5[-] 个水晶进行恢复吗?", run.Shown(1));
+				var heal = run.Posts("temple").Single();
+				Assert.Equal("heal:crystal", heal.Get("cmd"));
+				Assert.Equal("tI:crystal:h6", heal.Get("request"));
+				var healed = run.Shown(2);
+				Assert.Contains("PageDisplayHeroState/Text_NowHpPara = 100 / 100", healed);
+				Assert.DoesNotContain(healed, l => l.StartsWith("Pop"));
+			}
+		}
 	}
 }

@@ -1023,7 +1023,7 @@ public class HeroData
 
         if (Last_ISLevel_Up != null && int.Parse(Last_ISLevel_Up) == 1)
         {
-            update("is_level_up", "1");
+            update("is_Level_Up", "1");
             //레벨업했을경우 퀘스트리스트 요청하여 퀘스트리스트를 초기화하여 에러현상을 방지함..
             StatusData.IsTryPostTrue("PageQuestZone");
         }

@@ -69,7 +69,7 @@ public class PopClearAllStep : PopClearStep
 			"/",
 			num2.ToString()
 		});
-		string a = TableData.select("item", this.mRewardItemRow.ItemID, "kind");
+		string a = TableData.select("item", this.mRewardItemRow.ItemID, "kind") ?? string.Empty;
 		if (a.Equals("魔能") || a.Equals("金币"))
 		{
 			this.mRewardItemRow.IsEnableGetButton = true;
