@@ -126,5 +126,53 @@ namespace Tests
 				Assert.DoesNotContain(healed, l => l.StartsWith("Pop"));
 			}
 		}
+
+		// Job 33: the loot lists each item with its price (sell price x count) and the bag's count;
+		// Get and Sell post the item, its row goes, the bag count and the gold follow; the last one
+		// closes the list and the quest's completion shows.
+		[Fact]
+		public void LootIsTakenAndSold()
+		{
+			using (var run = GameRun.On("quest"))
+			{
+				run.Play(ToQuests + Attack + "send ok\nwait 2\nshow\ntap QuestDropItemRow(Clone)/04_Button_Get\nwait 1\nshow\n" +
+					"tap QuestDropItemRow(Clone)/05_Button_Sell\nwait 2\nshow\n");
+				var loot = run.Shown(0);
+				Assert.Contains(Loot + "02_Text_Item_Name =  \\nFang", loot);
+				Assert.Contains(Loot + "03_Text_Item_Price = 30", loot);
+				Assert.Contains(Loot + "02_Text_Item_Name = 默默无闻\\nPelt", loot);
+				Assert.Contains(Loot + "03_Text_Item_Price = 40", loot);
+				Assert.Contains("PopDropItemList/05_Text_Slot_Num = 背包 : 28/30", loot);
+				var got = run.Shown(1);
+				Assert.DoesNotContain(Loot + "02_Text_Item_Name =  \\nFang", got);
+				Assert.Contains("PopDropItemList/05_Text_Slot_Num = 背包 : 29/30", got);
+				var sold = run.Shown(2);
+				Assert.DoesNotContain(sold, l => l.StartsWith("PopDropItemList/"));
+				Assert.Contains("PopClearAllStep/01_Text_QuestName = Wolves", sold);
+				Assert.Contains("PageTopHeroProperityInfo/HeroTotal_Gold = 1,040", sold);
+				var posts = run.Posts("inventory");
+				Assert.Equal(new[] { "get,t1", "sale,t2" }, posts.Select(p => p.Get("cmd")));
+				Assert.Equal(new[] { "qtemp:inCH", "qtemp:r2" }, posts.Select(p => p.Get("request")));
+			}
+		}
+
+		// Job 33 check: with no free bag slot, Get does nothing; confirming posts every item left
+		// (the server sells what the bag can't take).
+		[Fact]
+		public void FullBagDisablesGetAndConfirmSellsAll()
+		{
+			using (var run = GameRun.On("quest", Changed("quest", Pf, "\"inCH\":[2,30", "\"inCH\":[0,30")))
+			{
+				run.Play(ToQuests + Attack + "send ok\nwait 2\ntap QuestDropItemRow(Clone)/04_Button_Get\nwait 1\nshow\ntap 04_Button_Confirm\nwait 2\nshow\n");
+				var full = run.Shown(0);
+				Assert.Contains("PopDropItemList/05_Text_Slot_Num = 背包 : 30/30", full);
+				Assert.Contains(Loot + "02_Text_Item_Name =  \\nFang", full);
+				var post = run.Posts("inventory").Single();
+				Assert.Equal("autook", post.Get("cmd"));
+				Assert.Equal("t1:t2:", post.Get("temp"));
+				Assert.Equal("qtemp:inCH:r2", post.Get("request"));
+				Assert.Contains("PopClearAllStep/01_Text_QuestName = Wolves", run.Shown(1));
+			}
+		}
 	}
 }
