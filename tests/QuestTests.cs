@@ -174,5 +174,42 @@ namespace Tests
 				Assert.Contains("PopClearAllStep/01_Text_QuestName = Wolves", run.Shown(1));
 			}
 		}
+
+		// Job 34: the quest info shows the quest's rewards; abandoning the running quest posts it and
+		// closes; a mob's button shows the monster's info from the table.
+		[Fact]
+		public void QuestInfoAbandonAndMonsterInfo()
+		{
+			using (var run = GameRun.On("quest"))
+			{
+				run.Play(ToQuests + "tap 04_QuestInfo_Button\nwait 1\nshow\ntap 05_Button_Cancel\nwait 2\nshow\ntap 01_MobButton_2\nwait 1\nshow\n");
+				var info = run.Shown(0);
+				Assert.Contains("PopQuestInfo/08_Button_Item [button]", info);
+				Assert.Contains("PopQuestInfo/08_Button_hero [button]", info);
+				Assert.DoesNotContain("PopQuestInfo/08_Button_buff [button]", info);
+				var del = run.Posts("quests").Single(p => p.Get("cmd") == "del");
+				Assert.Equal("101", del.Get("qid"));
+				Assert.Equal("1", del.Get("qzid"));
+				Assert.DoesNotContain(run.Shown(1), l => l.StartsWith("PopQuestInfo/"));
+				var mob = run.Shown(2);
+				Assert.Contains("PopNPCInfo/01_Text_WindowTitle = 怪物信息", mob);
+				Assert.Contains("PopNPCInfo/03_Text_Name_Monster = Bear", mob);
+				Assert.Contains("PopNPCInfo/06_Text_Level = 等级 : 2", mob);
+				Assert.Contains("PopNPCInfo/04_Label_Explain = 种族 : Beast\\n种类 : Normal\\n\\n狩猎经验值 : 25\\n狩猎 金币 : 40", mob);
+				Assert.Contains("PopNPCInfo/00_Text_Ability_List = 攻击力 : 20\\n防御力 : 9\\n体力 : 20", mob);
+			}
+		}
+
+		// Job 34 check: a level 1 hero can't abandon a quest: "该操作暂无法进行！" and nothing is posted.
+		[Fact]
+		public void LevelOneHeroCannotAbandonAQuest()
+		{
+			using (var run = GameRun.On("quest", Start("\"h1\":[\"Bob\",\"1\",\"0\",5,", "\"h1\":[\"Bob\",\"1\",\"0\",1,")))
+			{
+				run.Play(ToQuests + "tap 04_QuestInfo_Button\nwait 1\ntap 05_Button_Cancel\nwait 1\nshow\n");
+				Assert.Contains("PopAlert/02_Text_Explanation = 该操作暂无法进行！", run.Shown());
+				Assert.DoesNotContain(run.Posts("quests"), p => p.Get("cmd") == "del");
+			}
+		}
 	}
 }
