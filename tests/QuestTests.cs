@@ -211,5 +211,38 @@ namespace Tests
 				Assert.DoesNotContain(run.Posts("quests"), p => p.Get("cmd") == "del");
 			}
 		}
+
+		// Job 35: a fallen hero (revive time running) gets the revive price (pr 1002 + 1001); closing
+		// it returns to PopHpLack, whose temple choice opens the temple.
+		[Fact]
+		public void FallenHeroIsOfferedTheReviveAndTheTemple()
+		{
+			using (var run = GameRun.On("quest", Start(",80,100,3,40,30,[],0,1,0,", ",0,100,3,40,30,[],0,1,600,")))
+			{
+				// HpClose has no caller: the popup's close message, sent by its buttons in the scene.
+				run.Play(ToQuests + "tap 07_AttackButton\nwait 1\nshow\ntap 04_Button\nwait 1\nshow\nsend close\nwait 1\n" +
+					"tap 05_Button\nsend HpClose\nwait 3\nshow\n");
+				var lack = run.Shown(0);
+				Assert.Contains("PopHpLack/03_Content = 体力不支倒地，无法继续任务.", lack);
+				Assert.Contains("PopHpLack/06_Text = 返回主界面", lack);
+				Assert.Contains("PopPayTemple/02_Text_Explanation = 确定消耗[FF33FF] 8[-] 个水晶进行恢复?", run.Shown(1));
+				var temple = run.Shown(2);
+				Assert.Equal("PageTemple", temple[0]);
+				Assert.Contains("PageTemple/Text_Recovery_Crystal = x 5", temple);
+				Assert.Equal("tI:rvP", run.Server.Posted.Last().Get("request"));
+			}
+		}
+
+		// Job 35: PopHpLack's bag choice opens the inventory, which asks for the bags.
+		[Fact]
+		public void LackingHpLeadsToTheInventory()
+		{
+			using (var run = GameRun.On("quest", Start(",80,100,", ",3,100,")))
+			{
+				run.Play(ToQuests + "tap 07_AttackButton\nwait 1\ntap 06_Button\nsend HpClose\nwait 3\nshow\n");
+				Assert.Equal("PageInventory", run.Shown()[0]);
+				Assert.Equal("inCH:inEH:inH:inS:r2", run.Server.Posted.Last().Get("request"));
+			}
+		}
 	}
 }
