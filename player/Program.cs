@@ -3,13 +3,19 @@
 // stores the --url setting, runs the frame loop and reads commands, one a line, from stdin:
 //   wait S          run S seconds of frames
 //   show            the current page's name, then every active text under the current page,
-//                   its bars and the open popups, one "path = text" a line, and its buttons ("path [button]")
-//   tap PATH        press the tk2dButton at PATH (a name or a/b path) under the open popup or page
-//   send METHOD [A] send METHOD (with A) to the open popup, else the current page, else its bars
+//                   its bars, the open popups and the views under 00_PanelObj (MiniChat), one
+//                   "path = text" a line, and its buttons ("path [button]")
+//   tap PATH        press the tk2dButton at PATH (a name or a/b path) under the open popup, the page
+//                   or a view under 00_PanelObj
+//   send METHOD [A] send METHOD (with A) to the open popup, else the current page; a method the page
+//                   lacks goes to the first object below it or in its bars that has it
 //   type TEXT       type TEXT into the open keyboard and close it
 //   press PATH [DX] put a finger down on the object at PATH (DX to the right of its middle) and hold it
 //   move PATH [DX]  move the held finger onto the object at PATH
 //   release         lift the finger
+//   key KEY         press KEY (a KeyCode name, such as Escape) for one frame
+//   away S          the program spends S seconds in the background: real time passes, no frame runs
+// The program ends when the game quits.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -25,6 +31,56 @@ namespace Player
 		static readonly Dictionary<string, string[]> sPrefabTags = new Dictionary<string, string[]>
 		{
 			{ "PageLoading", new[] { "PageLogin/01_Button_Login_01", "BUTTON_100", "PageLogin/01_Button_Change_01", "BUTTON_101", "PageLogin/01_Button_Play_01", "BUTTON_102" } },
+		};
+
+		// Inspector fields that the code reads and never sets, per prefab: "[child:][Class.]field", value.
+		// The field is of the prefab's own class, or of Class; on the prefab, or on its child. The value of
+		// a string field is the string; of an object field, a child path ("{N}" stands for 01..N; paths
+		// apart by spaces: an array; "" the prefab itself).
+		static readonly Dictionary<string, string[]> sPrefabFields = new Dictionary<string, string[]>
+		{
+			{ "PageInventory", new[] {
+				"m_Control_QuestSlot", "Quest", "m_Text_QustSlot", "Text_QuestSlot", "m_QusetSlot", "Quest/{9}_QuestSlot",
+				"m_Control_LordSlot", "Lord", "m_Text_LordSlot", "Text_LordSlot", "m_LordSlot", "Lord/{9}_LordSlot",
+				"m_Control_BagSlot_01", "Bag1", "m_Control_BagSlot_02", "Bag2", "m_Control_BagSlot_03", "Bag3",
+				"m_BagSlot_01", "Bag1/{6}_Bag1Slot", "m_BagSlot_02", "Bag2/{6}_Bag2Slot", "m_BagSlot_03", "Bag3/{6}_Bag3Slot",
+				"m_Select_Image", "Bag1/{6}_Bag1Slot/Select Bag2/{6}_Bag2Slot/Select Bag3/{6}_Bag3Slot/Select {3}_Bag/BagIcon_Selected Quest/{9}_QuestSlot/Select Lord/{9}_LordSlot/Select",
+				"m_GoldCoin_Image", "Bag1/{6}_Bag1Slot/Item_Coin Bag2/{6}_Bag2Slot/Item_Coin Bag3/{6}_Bag3Slot/Item_Coin Quest/{9}_QuestSlot/Item_Coin Lord/{9}_LordSlot/Item_Coin",
+				"m_Image_Bag", "{3}_Bag", "m_Text_BagCount", "{3}_Bag/Text_Count", "m_BagPlusImage", "{3}_Bag/Plus",
+				"m_Control_SideBagButton_BlockWindow", "BlockWindow_{2}", "m_Related_SellButton", "{4}_SellMode_Button",
+				"m_Enchant_Associate_Object", "{2}_Enchant_Object", "m_Item_CopyObject", "Item_Copy", "m_HeroState_Viewer_TextList", "Info/{11}_Text_Info" } },
+			{ "PageShop", new[] {
+				"m_Control_BagSlot_01", "Bag1", "m_Control_BagSlot_02", "Bag2", "m_Control_BagSlot_03", "Bag3",
+				"m_BagSlot_01", "Bag1/{6}_Bag1Slot", "m_BagSlot_02", "Bag2/{6}_Bag2Slot", "m_BagSlot_03", "Bag3/{6}_Bag3Slot",
+				"m_Select_Image", "Bag1/{6}_Bag1Slot/Select Bag2/{6}_Bag2Slot/Select Bag3/{6}_Bag3Slot/Select {3}_Bag/BagIcon_Selected",
+				"m_GoldCoin_Image", "Bag1/{6}_Bag1Slot/Item_Coin Bag2/{6}_Bag2Slot/Item_Coin Bag3/{6}_Bag3Slot/Item_Coin",
+				"m_Image_Bag", "{3}_Bag", "m_Text_BagCount", "{3}_Bag/Text_Count", "m_Control_SideBagButton_BlockWindow", "BlockWindow_{2}",
+				"m_Related_SellButton", "{4}_SellMode_Button", "m_Item_CopyObject", "Item_Copy" } },
+			{ "PopItemNormal", new[] {
+				"m_Img_Item", "Img_Item", "m_Text_Item_Name", "Text_Item_Name", "m_Text_Item_Grade", "Text_Item_Grade", "m_Text_Item_BuyPrice", "Text_Item_BuyPrice",
+				"m_Text_Item_SellPrice", "Text_Item_SellPrice", "m_Text_Item_Kind", "Text_Item_Kind", "m_Text_Item_Desc", "Text_Item_Desc", "istate", "",
+				"m_Button_UseItem", "04_Button_UseItem", "m_Button_Use_Possible", "04_Button_UseItem",
+				"m_Button_Division_Posible", "05_Button_Division", "m_Button_Block_Division", "06_Button_BlockDivision" } },
+			{ "PopItemDivision", new[] {
+				"m_Img_Item", "Img_Item", "m_Text_Item_Name", "Text_Item_Name", "m_Text_Item_Grade", "Text_Item_Grade", "m_Text_Item_BuyPrice", "Text_Item_BuyPrice",
+				"m_Text_Item_SellPrice", "Text_Item_SellPrice", "m_Text_Item_Kind", "Text_Item_Kind", "m_InputDate", "Text_InputData" } },
+			{ "PopItem_Normal_Sell", new[] {
+				"m_Img_Item", "Img_Item", "m_Text_Item_Name", "Text_Item_Name", "m_Text_Item_Grade", "Text_Item_Grade", "m_Text_Item_BuyPrice", "Text_Item_BuyPrice",
+				"m_Text_Item_SellPrice", "Text_Item_SellPrice", "m_Text_Item_Kind", "Text_Item_Kind", "m_Text_Item_Total_SellPrice", "Text_Item_Total_SellPrice" } },
+			{ "PopKeyPad", new[] { "EpicKeyPad.m_Display_Text", "Display_Text" } },
+			{ "PageAuction", new[] { "02_Text_AuctonSelectedItemSell_Gold:tk2dTextMesh.text", "0" } },
+			{ "Registered_AuctionItem", new[] { ":tk2dButton.targetObject", "", ":tk2dButton.messageName", "Touch_AuctionItem" } },
+			{ "PopItemNormal_Auction_Registered", new[] { ":PopItemNormal_Auction_Registered.m_Img_Item", "02_Img_Item",
+				":PopItemNormal_Auction_Registered.m_Text_Item_Name", "03_Text_Item_Name", ":PopItemNormal_Auction_Registered.m_Text_Item_Grade", "04_Text_Item_Grade",
+				":PopItemNormal_Auction_Registered.m_Text_Item_BuyPrice", "05_Text_Item_BuyPrice", ":PopItemNormal_Auction_Registered.m_Text_Item_SellPrice", "06_Text_Item_SellPrice",
+				":PopItemNormal_Auction_Registered.m_Text_Item_Kind", "07_Text_Item_Kind", ":PopItemNormal_Auction_Registered.m_Text_Item_Desc", "08_Text_Item_Desc" } },
+			{ "PageAchievement", new[] { "06_AwardPaging_Button:tk2dButton.targetObject", "", "06_AwardPaging_Button:tk2dButton.messageName", "award" } },
+			{ "AchievementRow", new[] { "05_Button_Detailed:tk2dButton.targetObject", "", "05_Button_Detailed:tk2dButton.messageName", "showDetailed" } },
+			{ "AchAward", new[] { "03_Button_Receive:tk2dButton.targetObject", "", "03_Button_Receive:tk2dButton.messageName", "clickButton" } },
+			{ "DailyQuestRow", new[] { "04_Button_Receive:tk2dButton.targetObject", "", "04_Button_Receive:tk2dButton.messageName", "clickButton",
+				"04_Button_Receive/Text:tk2dTextMesh.text", "" } },
+			{ "DailyAwardRow", new[] { "03_Button_Receive:tk2dButton.targetObject", "", "03_Button_Receive:tk2dButton.messageName", "clickButton",
+				"03_Button_Receive/Text:tk2dTextMesh.text", "" } },
 		};
 
 		public static int Main(string[] args)
@@ -45,6 +101,7 @@ namespace Player
 			}
 
 			Application.SetDataPath(data);
+			Application.platform = RuntimePlatform.Android; // the game is the Android build (its SDK is Android's)
 			Resources.PrefabMade = GivePrefabValues;
 			MakeScene(start);
 			if (url != null) PlayerPrefs.SetString("url", url);
@@ -58,32 +115,82 @@ namespace Player
 				Console.Out.Flush();
 				try { Run(line); }
 				catch (Exception e) { Console.WriteLine("! " + line + ": " + e.Message); }
+				if (Application.QuitRequested) break;
 			}
 			return 0;
 		}
 
 		static void GivePrefabValues(string path, GameObject prefab)
 		{
-			string[] tags;
+			if (path.StartsWith("08_Tutorial/Page/") || path.StartsWith("08_Tutorial/Pop/")) { GiveTutorial(prefab); return; }
+			string[] tags, fields;
+			if (sPrefabFields.TryGetValue(Path.GetFileName(path), out fields))
+				for (int i = 0; i + 1 < fields.Length; i += 2) GiveField(prefab, fields[i], fields[i + 1]);
 			if (!sPrefabTags.TryGetValue(Path.GetFileName(path), out tags)) return;
 			for (int i = 0; i + 1 < tags.Length; i += 2) prefab.transform.Find(tags[i]).gameObject.tag = tags[i + 1];
+		}
+
+		// A tutorial prefab: its touch panel and one step, with the step's text, its "next" hint, and
+		// its cursor and finger, shown after the delay its hidden "time" text holds.
+		static void GiveTutorial(GameObject prefab)
+		{
+			prefab.transform.Find("TouchPanel").GetComponent<tk2dButton>();
+			Transform step = prefab.transform.Find("0");
+			foreach (string name in new[] { "text", "click", "time" }) step.Find(name).GetComponent<tk2dTextMesh>();
+			step.Find("time").GetComponent<tk2dTextMesh>().text = "1";
+			foreach (string name in new[] { "time", "cursor", "finger" }) step.Find(name).gameObject.SetActive(false);
+			step.Find("cursor").GetComponent<tk2dSprite>();
+			step.Find("finger").GetComponent<tk2dSprite>();
+			EngineLoop.Given(prefab);
+		}
+
+		static void GiveField(GameObject prefab, string name, string value)
+		{
+			int colon = name.IndexOf(':');
+			GameObject holder = colon <= 0 ? prefab : prefab.transform.Find(name.Substring(0, colon)).gameObject;
+			name = name.Substring(colon + 1);
+			int dot = name.IndexOf('.');
+			Component c = holder.GetComponent(dot < 0 ? prefab.name : name.Substring(0, dot));
+			FieldInfo f = c.GetType().GetField(name.Substring(dot + 1));
+			if (f.FieldType == typeof(string)) { f.SetValue(c, value); return; }
+			Type type = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+			var objects = new List<object>();
+			foreach (string part in value.Split(' '))
+			{
+				int open = part.IndexOf('{'), close = part.IndexOf('}');
+				int n = open < 0 ? 1 : int.Parse(part.Substring(open + 1, close - open - 1));
+				for (int k = 1; k <= n; k++)
+				{
+					GameObject go = part.Length == 0 ? prefab : prefab.transform.Find(open < 0 ? part : part.Substring(0, open) + k.ToString("00") + part.Substring(close + 1)).gameObject;
+					objects.Add(type == typeof(GameObject) ? go : (object)go.GetComponent(type));
+				}
+			}
+			if (!f.FieldType.IsArray) { f.SetValue(c, objects[0]); return; }
+			Array a = Array.CreateInstance(type, objects.Count);
+			for (int k = 0; k < objects.Count; k++) a.SetValue(objects[k], k);
+			f.SetValue(c, a);
 		}
 
 		// The scene: what GM and the pages find by name or tag.
 		static void MakeScene(string startPage)
 		{
-			EngineLoop.SceneObject("TutorialManager");
+			// The tutorials' texts (TutorialText's inspector values): one step a tutorial, its line
+			// naming its page. The server list's shows before any hero's tutorial flags are known: it
+			// keeps none and ends at once.
+			TutorialText texts = EngineLoop.SceneObject("TutorialManager").GetComponent<TutorialText>();
+			foreach (FieldInfo f in typeof(TutorialText).GetFields())
+				if (f.Name != "mPageServerList") f.SetValue(texts, new[] { new[] { f.Name.Substring(1) } });
 			EngineLoop.SceneObject("GamePlayViewWindow", "GamePlayViewWindow");
 			EngineLoop.SceneObject("LockAll", "LockAll");
 			EngineLoop.SceneObject("LockUnderPopup", "LockUnderPopup");
 			EngineLoop.SceneObject("00_PanelObj");
+			EngineLoop.SceneObject("ActionManager").AddComponent<ActionManager>();
 			GameObject blackGuide = EngineLoop.SceneObject("BlackGuide");
 
 			GameObject go = EngineLoop.SceneObject("GM", "MainCamera");
 			GM gm = go.AddComponent<GM>();
 			gm.mStartPage = startPage;
 			gm.mBlackGuide = blackGuide;
-			// The effects and damage numbers (ActionManager.play...) sit beside GM's 99_LockAll_0, under 98_Buffer_Action.
 			go.AddComponent<ActionManager>();
 		}
 
@@ -102,6 +209,8 @@ namespace Player
 				case "press": Point(arg, true); break;
 				case "move": Point(arg, false); break;
 				case "release": Release(); break;
+				case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg)); EngineLoop.Frame(); break;
+				case "away": Time.Away(float.Parse(arg, CultureInfo.InvariantCulture)); break;
 				default: Console.WriteLine("! unknown command: " + line); break;
 			}
 		}
@@ -112,12 +221,12 @@ namespace Player
 			return go.activeInHierarchy && go.transform.position.x < GM.mPosFar.x - 500f;
 		}
 
-		// The popups on screen, the topmost (nearest) first.
+		// The popups on screen (and the number keypad), the topmost (nearest) first.
 		static List<GameObject> OpenPopups()
 		{
 			var l = new List<GameObject>();
 			foreach (Transform t in GM.SharedManager.transform)
-				if (OnScreen(t.gameObject) && t.GetComponents<PopManager>().Length > 0) l.Add(t.gameObject);
+				if (OnScreen(t.gameObject) && (t.GetComponents<PopManager>().Length > 0 || t.GetComponents<EpicKeyPad>().Length > 0)) l.Add(t.gameObject);
 			l.Sort((a, b) => a.transform.position.z.CompareTo(b.transform.position.z));
 			return l;
 		}
@@ -128,19 +237,35 @@ namespace Player
 			return pm == null ? null : pm.gameObject;
 		}
 
-		static List<GameObject> Screen()
+		static List<GameObject> Bars()
 		{
 			var l = new List<GameObject>();
-			GameObject page = NowPage();
-			if (page != null && page.activeInHierarchy) l.Add(page);
 			foreach (string bar in new[] { PageName.PageTopHeroProperityInfo, PageName.PageDisplayHeroState, PageName.PageBottomHeroMenu })
 			{
 				PageManager pm = GMPage.Get(bar, false);
 				if (pm != null && OnScreen(pm.gameObject)) l.Add(pm.gameObject);
 			}
+			return l;
+		}
+
+		static List<GameObject> Screen()
+		{
+			var l = new List<GameObject>();
+			GameObject page = NowPage();
+			if (page != null && page.activeInHierarchy) l.Add(page);
+			l.AddRange(Bars());
 			l.AddRange(OpenPopups());
+			l.AddRange(PanelViews());
 			GameObject tutorial = GameObject.Find("TutorialManager");
 			foreach (Transform t in tutorial.transform) if (t.gameObject.activeInHierarchy) l.Add(t.gameObject);
+			return l;
+		}
+
+		// Views the code keeps under the scene's 00_PanelObj (MiniChat), while on screen.
+		static List<GameObject> PanelViews()
+		{
+			var l = new List<GameObject>();
+			foreach (Transform t in GameObject.Find("00_PanelObj").transform) if (OnScreen(t.gameObject)) l.Add(t.gameObject);
 			return l;
 		}
 
@@ -187,8 +312,11 @@ namespace Player
 		// The object at PATH in the open popups, then the page; with a button when one is asked for.
 		static Transform OnScreenAt(string path, bool button)
 		{
-			var roots = OpenPopups();
+			var roots = new List<GameObject>();
+			foreach (Transform t in GameObject.Find("TutorialManager").transform) roots.Add(t.gameObject);
+			roots.AddRange(OpenPopups());
 			if (NowPage() != null) roots.Add(NowPage());
+			roots.AddRange(PanelViews());
 			foreach (GameObject root in roots)
 			{
 				Transform t = Find(root.transform, path.Split('/'), 0);
@@ -238,24 +366,48 @@ namespace Player
 			int sp = arg.IndexOf(' ');
 			string method = sp < 0 ? arg : arg.Substring(0, sp);
 			string value = sp < 0 ? null : arg.Substring(sp + 1);
-			// The open popup takes the touches; without one, the page, then its bars.
-			List<GameObject> targets = OpenPopups();
-			if (targets.Count > 1) targets.RemoveRange(1, targets.Count - 1);
-			if (targets.Count == 0) targets = Screen().FindAll(g => g.GetComponents<PageManager>().Length > 0);
-			foreach (GameObject target in targets)
-				foreach (MonoBehaviour b in target.GetComponents<MonoBehaviour>())
-					for (Type type = b.GetType(); type != null; type = type.BaseType)
-					{
-						MethodInfo m = null;
-						foreach (MethodInfo x in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-							if (x.Name == method && x.GetParameters().Length == (value == null ? 0 : 1)) { m = x; break; }
-						if (m == null) continue;
-						object[] args = value == null ? null : new[] { Convert.ChangeType(value, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
-						try { m.Invoke(b, args); }
-						catch (TargetInvocationException e) { EngineLoop.Log(e.InnerException); }
-						return;
-					}
-			Console.WriteLine("! no method " + method + " on " + (targets.Count > 0 ? targets[0].tag : "the screen"));
+			List<GameObject> popups = OpenPopups();
+			GameObject target = popups.Count > 0 ? popups[0] : NowPage();
+			// A method the page lacks is that of a button's target below it or in its bars (the bottom menu's MoveToPost, ...).
+			if (popups.Count == 0 && !Has(target, method))
+				foreach (GameObject root in Screen())
+				{
+					GameObject below = Below(root.transform, method);
+					if (below != null) { target = below; break; }
+				}
+			foreach (MonoBehaviour b in target.GetComponents<MonoBehaviour>())
+				for (Type type = b.GetType(); type != null; type = type.BaseType)
+				{
+					MethodInfo m = null;
+					foreach (MethodInfo x in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (x.Name == method && x.GetParameters().Length == (value == null ? 0 : 1)) { m = x; break; }
+					if (m == null) continue;
+					object[] args = value == null ? null : new[] { Convert.ChangeType(value, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
+					try { m.Invoke(b, args); }
+					catch (TargetInvocationException e) { EngineLoop.Log(e.InnerException); }
+					return;
+				}
+			Console.WriteLine("! no method " + method + " on " + target.tag);
+		}
+
+		static GameObject Below(Transform t, string method)
+		{
+			if (!t.gameObject.activeInHierarchy) return null;
+			if (Has(t.gameObject, method)) return t.gameObject;
+			foreach (Transform c in t)
+			{
+				GameObject found = Below(c, method);
+				if (found != null) return found;
+			}
+			return null;
+		}
+
+		static bool Has(GameObject go, string method)
+		{
+			foreach (MonoBehaviour b in go.GetComponents<MonoBehaviour>())
+				for (Type type = b.GetType(); type != null; type = type.BaseType)
+					if (Array.Exists(type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly), m => m.Name == method)) return true;
+			return false;
 		}
 
 		static void Type(string text)
