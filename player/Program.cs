@@ -2,11 +2,11 @@
 // the code finds but never makes, with the inspector values the code reads and never sets,
 // stores the --url setting, runs the frame loop and reads commands, one a line, from stdin:
 //   wait S          run S seconds of frames
-//   show            the current page's name, then every active text under the current page,
-//                   its bars, the open popups and the views under 00_PanelObj (MiniChat), one
+//   show            the current page's name, then every active text under the current page, the
+//                   panels over it, its bars, the open popups and the views under 00_PanelObj (MiniChat), one
 //                   "path = text" a line, and its buttons ("path [button]")
-//   tap PATH        press the tk2dButton at PATH (a name or a/b path) under the open popup, the page
-//                   or a view under 00_PanelObj
+//   tap PATH        press the tk2dButton at PATH (a name or a/b path) under the open popup, the panels
+//                   over the page, the page or a view under 00_PanelObj
 //   send METHOD [A] send METHOD (with A) to the open popup, else the current page; a method the page
 //                   lacks goes to the first object below it or in its bars that has it
 //   type TEXT       type TEXT into the open keyboard and close it
@@ -81,6 +81,14 @@ namespace Player
 				"04_Button_Receive/Text:tk2dTextMesh.text", "" } },
 			{ "DailyAwardRow", new[] { "03_Button_Receive:tk2dButton.targetObject", "", "03_Button_Receive:tk2dButton.messageName", "clickButton",
 				"03_Button_Receive/Text:tk2dTextMesh.text", "" } },
+			{ "PageCity", new[] { "CitySelectBar:CitySelectBar.m_CityNumberList", "" } },
+			{ "CityBuilding", new[] { "09_Img_Building:tk2dButton.targetObject", "", "09_Img_Building:tk2dButton.messageName", "Pop_BuildingInformation",
+				"10_Button_ExecutionBuild:tk2dButton.targetObject", "", "10_Button_ExecutionBuild:tk2dButton.messageName", "Command_BuildStart",
+				"10_Button_ExecutionBuild_LackGold:tk2dButton.targetObject", "", "10_Button_ExecutionBuild_LackGold:tk2dButton.messageName", "Build_LackGold",
+				"10_Button_ExecutionBuild_Immadiatly:tk2dButton.targetObject", "", "10_Button_ExecutionBuild_Immadiatly:tk2dButton.messageName", "Command_ImmadiatlyBuild" } },
+			{ "ResearchTower", new[] { "09_Img_Building:tk2dButton.targetObject", "", "09_Img_Building:tk2dButton.messageName", "Pop_ResearchTowerInformation",
+				"10_Button_ExecutionBuild:tk2dButton.targetObject", "", "10_Button_ExecutionBuild:tk2dButton.messageName", "Command_ResearchdStart",
+				"10_Button_ExecutionBuild_LackGold:tk2dButton.targetObject", "", "10_Button_ExecutionBuild_LackGold:tk2dButton.messageName", "Research_LackMana" } },
 		};
 
 		public static int Main(string[] args)
@@ -153,6 +161,7 @@ namespace Player
 			Component c = holder.GetComponent(dot < 0 ? prefab.name : name.Substring(0, dot));
 			FieldInfo f = c.GetType().GetField(name.Substring(dot + 1));
 			if (f.FieldType == typeof(string)) { f.SetValue(c, value); return; }
+			if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) { f.SetValue(c, Activator.CreateInstance(f.FieldType)); return; } // a list: empty
 			Type type = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
 			var objects = new List<object>();
 			foreach (string part in value.Split(' '))
@@ -253,11 +262,22 @@ namespace Player
 			var l = new List<GameObject>();
 			GameObject page = NowPage();
 			if (page != null && page.activeInHierarchy) l.Add(page);
+			l.AddRange(Panels());
 			l.AddRange(Bars());
 			l.AddRange(OpenPopups());
 			l.AddRange(PanelViews());
 			GameObject tutorial = GameObject.Find("TutorialManager");
 			foreach (Transform t in tutorial.transform) if (t.gameObject.activeInHierarchy) l.Add(t.gameObject);
+			return l;
+		}
+
+		// The panels a page opens over itself (PageManagers under the camera, neither pages, bars nor popups), while on screen.
+		static List<GameObject> Panels()
+		{
+			var l = new List<GameObject>();
+			foreach (Transform t in GM.SharedManager.transform)
+				if (OnScreen(t.gameObject) && t.GetComponents<PageManager>().Length > 0 && t.GetComponents<PopManager>().Length == 0
+					&& GMPage.Get(t.tag, false) != t.GetComponent<PageManager>()) l.Add(t.gameObject);
 			return l;
 		}
 
@@ -309,12 +329,13 @@ namespace Player
 			return null;
 		}
 
-		// The object at PATH in the open popups, then the page; with a button when one is asked for.
+		// The object at PATH in the open popups, then the panels over the page, the page; with a button when one is asked for.
 		static Transform OnScreenAt(string path, bool button)
 		{
 			var roots = new List<GameObject>();
 			foreach (Transform t in GameObject.Find("TutorialManager").transform) roots.Add(t.gameObject);
 			roots.AddRange(OpenPopups());
+			roots.AddRange(Panels());
 			if (NowPage() != null) roots.Add(NowPage());
 			roots.AddRange(PanelViews());
 			foreach (GameObject root in roots)
