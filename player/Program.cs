@@ -198,7 +198,6 @@ namespace Player
 			EngineLoop.SceneObject("LockAll", "LockAll");
 			EngineLoop.SceneObject("LockUnderPopup", "LockUnderPopup");
 			EngineLoop.SceneObject("00_PanelObj");
-			EngineLoop.SceneObject("ActionManager").AddComponent<ActionManager>();
 			GameObject blackGuide = EngineLoop.SceneObject("BlackGuide");
 
 			GameObject go = EngineLoop.SceneObject("GM", "MainCamera");
