@@ -81,6 +81,8 @@ namespace Player
 				"04_Button_Receive/Text:tk2dTextMesh.text", "" } },
 			{ "DailyAwardRow", new[] { "03_Button_Receive:tk2dButton.targetObject", "", "03_Button_Receive:tk2dButton.messageName", "clickButton",
 				"03_Button_Receive/Text:tk2dTextMesh.text", "" } },
+			{ "PageCity", new[] { "CitySelectBar:CitySelectBar.m_CityNumberList", "" } },
+			{ "PageArmy", new[] { "CitySelectBar:CitySelectBar.m_CityNumberList", "" } },
 		};
 
 		public static int Main(string[] args)
@@ -153,6 +155,7 @@ namespace Player
 			Component c = holder.GetComponent(dot < 0 ? prefab.name : name.Substring(0, dot));
 			FieldInfo f = c.GetType().GetField(name.Substring(dot + 1));
 			if (f.FieldType == typeof(string)) { f.SetValue(c, value); return; }
+			if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) { f.SetValue(c, Activator.CreateInstance(f.FieldType)); return; } // a list: empty
 			Type type = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
 			var objects = new List<object>();
 			foreach (string part in value.Split(' '))
