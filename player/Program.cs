@@ -36,7 +36,7 @@ namespace Player
 		// Inspector fields that the code reads and never sets, per prefab: "[child:][Class.]field", value.
 		// The field is of the prefab's own class, or of Class; on the prefab, or on its child. The value of
 		// a string field is the string; of an object field, a child path ("{N}" stands for 01..N; paths
-		// apart by spaces: an array; "" the prefab itself).
+		// apart by spaces: an array; "" the prefab itself); of a position (Transform.localPosition), "x y z".
 		static readonly Dictionary<string, string[]> sPrefabFields = new Dictionary<string, string[]>
 		{
 			{ "PageInventory", new[] {
@@ -68,6 +68,7 @@ namespace Player
 				"m_Img_Item", "Img_Item", "m_Text_Item_Name", "Text_Item_Name", "m_Text_Item_Grade", "Text_Item_Grade", "m_Text_Item_BuyPrice", "Text_Item_BuyPrice",
 				"m_Text_Item_SellPrice", "Text_Item_SellPrice", "m_Text_Item_Kind", "Text_Item_Kind", "m_Text_Item_Total_SellPrice", "Text_Item_Total_SellPrice" } },
 			{ "PopKeyPad", new[] { "EpicKeyPad.m_Display_Text", "Display_Text" } },
+			{ "PopConscript", new[] { "11_Scroll_MaxLeftPosition:Transform.localPosition", "-100 0 0", "12_Scroll_Max_RightPosition:Transform.localPosition", "100 0 0" } },
 			{ "PageAuction", new[] { "02_Text_AuctonSelectedItemSell_Gold:tk2dTextMesh.text", "0" } },
 			{ "Registered_AuctionItem", new[] { ":tk2dButton.targetObject", "", ":tk2dButton.messageName", "Touch_AuctionItem" } },
 			{ "PopItemNormal_Auction_Registered", new[] { ":PopItemNormal_Auction_Registered.m_Img_Item", "02_Img_Item",
@@ -154,6 +155,7 @@ namespace Player
 			int dot = name.IndexOf('.');
 			Component c = holder.GetComponent(dot < 0 ? prefab.name : name.Substring(0, dot));
 			FieldInfo f = c.GetType().GetField(name.Substring(dot + 1));
+			if (f == null) { float[] v = Array.ConvertAll(value.Split(' '), float.Parse); c.GetType().GetProperty(name.Substring(dot + 1)).SetValue(c, new Vector3(v[0], v[1], v[2])); return; } // a position: "x y z"
 			if (f.FieldType == typeof(string)) { f.SetValue(c, value); return; }
 			if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) { f.SetValue(c, Activator.CreateInstance(f.FieldType)); return; } // a list: empty
 			Type type = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;

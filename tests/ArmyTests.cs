@@ -39,5 +39,78 @@ namespace Tests
 				Assert.Equal(new[] { "r1:caI", "armysummary1-1" }, run.Server.Posted.Skip(6).Select(p => p.Get("request")));
 			}
 		}
+
+		// Job 22: a unit dearer than the hero's gold is refused; the drag picks a share of what the
+		// gold, mana and room allow (the right end all of it), the keypad a number, which is drafted.
+		[Fact]
+		public void ConscriptsTheDraggedOrTypedCount()
+		{
+			using (var run = GameRun.On("army"))
+			{
+				run.Play(ToArmy + "send MoveToDraft06\nwait 2\nsend PopUpConscript\nwait 1\nshow\nsend ok\nwait 1\nsend MoveToBack\nwait 2\n" +
+					"send MoveToDraft01\nwait 2\nshow\nsend PopUpConscript\nwait 1\npress 06_Button_Scroll_Area -50\nshow\nmove 06_Button_Scroll_Area 150\nrelease\nshow\n" +
+					"send SummonKeyPad\nsend TouchNum04\nsend TouchNum11\nsend close\nwait 1\nshow\nsend Touch_DraftButton\nwait 2\nshow\n");
+				var refused = run.Shown(0);
+				Assert.Contains("PageDraft/10_Text_Need_Gold = 4,000", refused);
+				Assert.Contains("PopAlert/02_Text_Explanation = 资源不足，无法征兵", refused);
+				Assert.DoesNotContain(refused, l => l.StartsWith("PopConscript"));
+				var draft = run.Shown(1);
+				Assert.Contains("PageDraft/10_Text_Need_Gold = 8", draft);
+				Assert.Contains("PageDraft/00_Text_ArmyOption = 体力 : 100\\n", draft);
+				var quarter = run.Shown(2);
+				Assert.Contains("PopConscript/16_Text_Max_Posible_Now_Count = 最多可征召兵力 : 125", quarter);
+				Assert.Contains("PopConscript/03_Text_Count = 31", quarter);
+				Assert.Contains("PopConscript/19_Text_Need_Gold = 248", quarter);
+				Assert.Contains("PopConscript/03_Text_Count = 125", run.Shown(3));
+				Assert.Contains("PopConscript/21_Text_Need_Mana = 500", run.Shown(3));
+				var typed = run.Shown(4);
+				Assert.Contains("PopConscript/03_Text_Count = 40", typed);
+				Assert.Contains("PopConscript/19_Text_Need_Gold = 320", typed);
+				var sent = run.Posts("town").Single();
+				Assert.Equal("draft:1:1:40", sent.Get("cmd"));
+				Assert.Equal("r1:caI-1", sent.Get("request"));
+				var drafting = run.Shown(5);
+				Assert.Equal("PageDraft", drafting[0]);
+				Assert.Contains("PageDraft/02_Text_ArmyDrafting = 剩余征召倒计时 : 40", drafting);
+				Assert.DoesNotContain(drafting, l => l.StartsWith("PopConscript"));
+			}
+		}
+
+		// Job 22: the archers being drafted are finished at once at the price the server asks.
+		[Fact]
+		public void CrystalsFinishTheDraftingAtOnce()
+		{
+			using (var run = GameRun.On("army"))
+			{
+				run.Play(ToArmy + "send MoveToDraft02\nwait 2\nshow\nsend TouchButton_ImmediatelyConscripted\nwait 2\nshow\nsend TouchButton_ImmedatelyCoscript\nwait 3\nshow\n");
+				Assert.Contains("PageDraft/02_Text_ArmyDrafting = 剩余征召倒计时 : 2", run.Shown(0));
+				Assert.Contains("PopArmy_Immediately_Conscripted/04_Text_PriceCrystal = x12", run.Shown(1));
+				var sent = run.Posts("town").Single();
+				Assert.Equal("pdraft:1:2:2", sent.Get("cmd"));
+				Assert.Equal("r2:caI-1:armysummary1-1", sent.Get("request"));
+				var army = run.Shown(2);
+				Assert.Equal("PageArmy", army[0]);
+				Assert.Contains("PageArmy/02_Text_Figure_Now = 7", army);
+				Assert.Contains("PageArmy/02_Text_Figure_Production = 0", army);
+				Assert.Contains("PageTopHeroProperityInfo/Text_Cristal = 8", army);
+			}
+		}
+
+		// Job 22: when the last unit's time runs out the page asks the city once and shows none drafting.
+		[Fact]
+		public void DraftingThatRunsOutIsFetchedOnce()
+		{
+			using (var run = GameRun.On("army",
+				"request=caI-1:armysummary1-1.json", "{\"armysummary1\":[1,\"Bobton\",0,0,0,0,0,0,2,0,3,0,4,0,5,0,6,0,7,0,0,0],\"caI\":[[1,1,300,1000,2,5,40,60,30,45,[10,5,0,0,0,3],[0,2,0,0,0,0],[60,90,60,60,60,60],[0,1,0,0,0,0]]]}",
+				"request=caI-1.json", "{\"caI\":[[1,1,300,1000,2,5,40,60,30,45,[10,6,0,0,0,3],[0,0,0,0,0,0],[60,90,60,60,60,60],[0,0,0,0,0,0]]]}"))
+			{
+				run.Play(ToArmy + "send MoveToDraft02\nwait 1\nshow\nwait 3\nshow\n");
+				Assert.Contains("PageDraft/02_Text_ArmyDrafting = 剩余征召倒计时 : 1", run.Shown(0));
+				Assert.Single(run.Server.Posted, p => p.Get("request") == "caI-1");
+				var done = run.Shown(1);
+				Assert.Contains("PageDraft/02_Text_ArmyDrafting = ", done);
+				Assert.Contains(done, l => l.StartsWith("PageDraft/03_Text_RemainDraftTime = 当前没有征召中的兵力."));
+			}
+		}
 	}
 }
