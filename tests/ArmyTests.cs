@@ -112,5 +112,35 @@ namespace Tests
 				Assert.Contains(done, l => l.StartsWith("PageDraft/03_Text_RemainDraftTime = 当前没有征召中的兵力."));
 			}
 		}
+
+		// Job 23: each troop's hero, race and size and their total; a troop's detail; one sent home.
+		[Fact]
+		public void ReinforcementsAreListedDetailedAndSentHome()
+		{
+			using (var run = GameRun.On("army"))
+			{
+				run.Play(ToArmy + "send MoveToVolunteerSummary\nwait 2\nshow\ntap 02_Button_CountArmy_TouchArea\nwait 2\nshow\n" +
+					"send MoveToPageVolunteerSummary\nwait 2\ntap 04_Button_ReturnArmy\nwait 2\nshow\n");
+				var list = run.Shown(0);
+				Assert.Contains("PageVolunteerSummary/02_Text_Cout_VolunteerArmy = (最大容纳部队: 2/5部队)", list);
+				Assert.Contains("PageVolunteerSummary/04_TextInfo_Area/ReinforcementTab(Clone)/Text_HeroName_TouchArea = Carl", list);
+				Assert.Contains("PageVolunteerSummary/04_TextInfo_Area/ReinforcementTab(Clone)/Text_CountArmy_TouchArea = 1,100", list);
+				Assert.Contains("PageVolunteerSummary/04_TextInfo_Area/ReinforcementTab(Clone)/Text_HeroName_TouchArea = Dana", list);
+				Assert.Contains("PageVolunteerSummary/04_TextInfo_Area/ReinforcementTab(Clone)/03_Text_Race = 블랙", list);
+				Assert.Contains("PageVolunteerSummary/03_Text_Total_Soldial = 1,150兵力", list);
+				var troop = run.Shown(1);
+				Assert.Contains("PageVolunteer/02_Text_CityName = Carlton", troop);
+				Assert.Contains("PageVolunteer/04_Text_Count_EliteCrossbow = Archer", troop);
+				Assert.Contains("PageVolunteer/Text_Count_HollyKnight = 1,000", troop);
+				Assert.Contains("PageVolunteer/Text_TotalCount_Army = 1,100", troop);
+				var home = run.Posts("town").Single();
+				Assert.Equal("backhome:1:7", home.Get("cmd"));
+				Assert.Equal("bbI:caI-1:aidinfo-1", home.Get("request"));
+				var left = run.Shown(2);
+				Assert.Contains("PageVolunteerSummary/02_Text_Cout_VolunteerArmy = (最大容纳部队: 1/5部队)", left);
+				Assert.DoesNotContain(left, l => l.EndsWith("= Carl"));
+				Assert.Contains("PageVolunteerSummary/03_Text_Total_Soldial = 50兵力", left);
+			}
+		}
 	}
 }
