@@ -2,11 +2,11 @@
 // the code finds but never makes, with the inspector values the code reads and never sets,
 // stores the --url setting, runs the frame loop and reads commands, one a line, from stdin:
 //   wait S          run S seconds of frames
-//   show            the current page's name, then every active text under the current page,
-//                   its bars, the open popups and the views under 00_PanelObj (MiniChat), one
+//   show            the current page's name, then every active text under the current page, the
+//                   panels over it, its bars, the open popups and the views under 00_PanelObj (MiniChat), one
 //                   "path = text" a line, and its buttons ("path [button]")
-//   tap PATH        press the tk2dButton at PATH (a name or a/b path) under the open popup, the page
-//                   or a view under 00_PanelObj
+//   tap PATH        press the tk2dButton at PATH (a name or a/b path) under the open popup, the panels
+//                   over the page, the page or a view under 00_PanelObj
 //   send METHOD [A] send METHOD (with A) to the open popup, else the current page; a method the page
 //                   lacks goes to the first object below it or in its bars that has it
 //   type TEXT       type TEXT into the open keyboard and close it
@@ -35,7 +35,7 @@ namespace Player
 
 		// Inspector fields that the code reads and never sets, per prefab: "[child:][Class.]field", value.
 		// The field is of the prefab's own class, or of Class; on the prefab, or on its child. The value of
-		// a string field is the string; of an object field, a child path ("{N}" stands for 01..N; paths
+		// a string field is the string; of an object field, a child path ("{N}", each time, stands for 01..N; paths
 		// apart by spaces: an array; "" the prefab itself); of a position (Transform.localPosition), "x y z".
 		static readonly Dictionary<string, string[]> sPrefabFields = new Dictionary<string, string[]>
 		{
@@ -83,6 +83,18 @@ namespace Player
 			{ "DailyAwardRow", new[] { "03_Button_Receive:tk2dButton.targetObject", "", "03_Button_Receive:tk2dButton.messageName", "clickButton",
 				"03_Button_Receive/Text:tk2dTextMesh.text", "" } },
 			{ "PageCity", new[] { "CitySelectBar:CitySelectBar.m_CityNumberList", "" } },
+			{ "CityBuilding", new[] { "09_Img_Building:tk2dButton.targetObject", "", "09_Img_Building:tk2dButton.messageName", "Pop_BuildingInformation",
+				"10_Button_ExecutionBuild:tk2dButton.targetObject", "", "10_Button_ExecutionBuild:tk2dButton.messageName", "Command_BuildStart",
+				"10_Button_ExecutionBuild_LackGold:tk2dButton.targetObject", "", "10_Button_ExecutionBuild_LackGold:tk2dButton.messageName", "Build_LackGold",
+				"10_Button_ExecutionBuild_Immadiatly:tk2dButton.targetObject", "", "10_Button_ExecutionBuild_Immadiatly:tk2dButton.messageName", "Command_ImmadiatlyBuild" } },
+			{ "ResearchTower", new[] { "09_Img_Building:tk2dButton.targetObject", "", "09_Img_Building:tk2dButton.messageName", "Pop_ResearchTowerInformation",
+				"10_Button_ExecutionBuild:tk2dButton.targetObject", "", "10_Button_ExecutionBuild:tk2dButton.messageName", "Command_ResearchdStart",
+				"10_Button_ExecutionBuild_LackGold:tk2dButton.targetObject", "", "10_Button_ExecutionBuild_LackGold:tk2dButton.messageName", "Research_LackMana" } },
+			{ "PageSkillBuffAlly", new[] { "m_AllyLsit", "{19}_AllianceHero", "m_Ally_HeroRanking", "{19}_AllianceHero/02_Text_AllyHeroRanking",
+				"m_First_AllyBuff_Button", "{19}_AllianceHero/{19}01_Img_AllanceBuff_First", "m_First_AllyBuff_Sprite", "{19}_AllianceHero/{19}01_Img_AllanceBuff_First",
+				"m_Second_AllyBuff_Button", "{19}_AllianceHero/{19}02_Img_AllanceBuff_Second", "m_Second_AllyBuff_Sprite", "{19}_AllianceHero/{19}02_Img_AllanceBuff_Second",
+				"m_Third_AllyBuff_Button", "{19}_AllianceHero/{19}03_Img_AllanceBuff_Third", "m_Third_AllyBuff_Sprite", "{19}_AllianceHero/{19}03_Img_AllanceBuff_Third",
+				"m_Text_NoAllyBuff", "{19}_AllianceHero/03_Text_NoAllyBuff" } },
 			{ "PageArmy", new[] { "CitySelectBar:CitySelectBar.m_CityNumberList", "" } },
 		};
 
@@ -166,7 +178,7 @@ namespace Player
 				int n = open < 0 ? 1 : int.Parse(part.Substring(open + 1, close - open - 1));
 				for (int k = 1; k <= n; k++)
 				{
-					GameObject go = part.Length == 0 ? prefab : prefab.transform.Find(open < 0 ? part : part.Substring(0, open) + k.ToString("00") + part.Substring(close + 1)).gameObject;
+					GameObject go = part.Length == 0 ? prefab : prefab.transform.Find(open < 0 ? part : part.Replace(part.Substring(open, close - open + 1), k.ToString("00"))).gameObject;
 					objects.Add(type == typeof(GameObject) ? go : (object)go.GetComponent(type));
 				}
 			}
@@ -258,11 +270,22 @@ namespace Player
 			var l = new List<GameObject>();
 			GameObject page = NowPage();
 			if (page != null && page.activeInHierarchy) l.Add(page);
+			l.AddRange(Panels());
 			l.AddRange(Bars());
 			l.AddRange(OpenPopups());
 			l.AddRange(PanelViews());
 			GameObject tutorial = GameObject.Find("TutorialManager");
 			foreach (Transform t in tutorial.transform) if (t.gameObject.activeInHierarchy) l.Add(t.gameObject);
+			return l;
+		}
+
+		// The panels a page opens over itself (PageManagers under the camera, neither pages, bars nor popups), while on screen.
+		static List<GameObject> Panels()
+		{
+			var l = new List<GameObject>();
+			foreach (Transform t in GM.SharedManager.transform)
+				if (OnScreen(t.gameObject) && t.GetComponents<PageManager>().Length > 0 && t.GetComponents<PopManager>().Length == 0
+					&& GMPage.Get(t.tag, false) != t.GetComponent<PageManager>()) l.Add(t.gameObject);
 			return l;
 		}
 
@@ -314,12 +337,13 @@ namespace Player
 			return null;
 		}
 
-		// The object at PATH in the open popups, then the page; with a button when one is asked for.
+		// The object at PATH in the open popups, then the panels over the page, the page; with a button when one is asked for.
 		static Transform OnScreenAt(string path, bool button)
 		{
 			var roots = new List<GameObject>();
 			foreach (Transform t in GameObject.Find("TutorialManager").transform) roots.Add(t.gameObject);
 			roots.AddRange(OpenPopups());
+			roots.AddRange(Panels());
 			if (NowPage() != null) roots.Add(NowPage());
 			roots.AddRange(PanelViews());
 			foreach (GameObject root in roots)
