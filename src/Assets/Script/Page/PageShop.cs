@@ -1273,7 +1273,7 @@ public class PageShop : PageManager
 				end_Touch_SlotLocation = Touch_SlotLocation.Slot08_Bag02;
 				
 				m_SlotNumber = Return_Number_EmptySlot(m_List_Bag_02);
-				if (m_SlotNumber >= m_List_Bag_01.Count) {
+				if (m_SlotNumber >= m_List_Bag_02.Count) {
 					PopAnnouncement_Small_BagFull();
 					return;
 				}
@@ -1295,7 +1295,7 @@ public class PageShop : PageManager
 				end_Touch_SlotLocation = Touch_SlotLocation.Slot09_Bag03;
 				
 				m_SlotNumber = Return_Number_EmptySlot(m_List_Bag_03);
-				if (m_SlotNumber >= m_List_Bag_01.Count) {
+				if (m_SlotNumber >= m_List_Bag_03.Count) {
 					PopAnnouncement_Small_BagFull();
 					return;
 				}
@@ -1800,11 +1800,11 @@ public class PageShop : PageManager
 		if(selected_Shop == Selected_Shop.RandomArmorShop || selected_Shop == Selected_Shop.RandomWeaponShop){
 			PopItemBuy_RandomItem popItemBuy_RandomItem = (PopItemBuy_RandomItem)GMPop.Get("PopItemBuy_RandomItem");
 			popItemBuy_RandomItem.ItemNum 				= int.Parse(currentShop_SlotInitializationItemNumber);
-			popItemBuy_RandomItem.ItemBuyPrice 			= m_ShopItemPriceList[itemCount - 1].ToString();
+			popItemBuy_RandomItem.ItemBuyPrice 			= m_RandomItemPriceList[itemCount - 1];
 			Set_IetmBuyButton(popItemBuy_RandomItem.Button_ItemBuy);
 			
 			gm.ShowPopUp("PopItemBuy_RandomItem");
-		} else if (!tmp_ItemType.Equals("普通道具")) { //장비
+		} else if (!tmp_ItemType.Equals("일반아이템")) { //장비
 			PopItem_WeaponAmor_Default weaponItemPopUp	= (PopItem_WeaponAmor_Default)GMPop.Get("PopItem_WeaponAmor_Default");
 			
 			weaponItemPopUp.m_ItemNum   = int.Parse (currentShop_SlotInitializationItemNumber);
@@ -1853,7 +1853,7 @@ public class PageShop : PageManager
 			int itemBuyCount = 0;
 			string itemKind = TableData.select("item", currentShop_SlotInitializationItemNumber, "kind");
 
-			if(itemKind.Equals("물약") || itemKind.Contains("주문서")){
+			if(itemKind.Equals("药水") || itemKind.Contains("주문서")){
 				PopItemBuy_ItemPotion popItemBuy_ItemPotion = (PopItemBuy_ItemPotion)GMPop.Get("PopItemBuy_ItemPotion");
 				itemBuyCount = int.Parse(popItemBuy_ItemPotion.m_InputDate.text);
 			}else{

@@ -1,0 +1,90 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	// Jobs 39-44: buying in the shops, hiring a hero, the level gate's packs, crystals from the
+	// store, the crystal shop and the point exchange, each from the lobby.
+	public class ShopTests
+	{
+		const string ToShopList = GameRun.ToLobby + "send MoveToShopList\nwait 2\n";
+		const string ToLevelGate = GameRun.ToLobby + "send MoveToLevelGate\nwait 4\n";
+
+		// Job 39: the daily-goods shop lists its stacks at the discounted price; a potion opens the
+		// count popup, the keypad's count is bought and the shop shows what is left.
+		[Fact]
+		public void EtcShopSellsTheTypedCountOfAPotion()
+		{
+			using (var run = GameRun.On("shop"))
+			{
+				run.Play(ToShopList + "send MoveToPageShopEtc\nwait 3\nshow\ntap 001_Button_ItemIcon\nwait 1\n" +
+					"send SummonKeyPad\nsend TouchNum03\nsend close\nwait 1\nshow\ntap 05_Button_ItemBuy\nwait 2\nshow\n");
+				var shop = run.Shown(0);
+				Assert.Contains("PageShop/001_Text_ItemName = 红药水", shop);
+				Assert.Contains("PageShop/001_Text_ItemCost = 45", shop);
+				Assert.Contains("PageShop/001_Text_ItemAmount = 11", shop);
+				Assert.Contains("PageShop/002_Text_ItemName = 武器强化咒书", shop);
+				Assert.Contains("PageShop/002_Text_ItemCost = 90", shop);
+				var pop = run.Shown(1);
+				Assert.Contains("PopItemBuy_ItemPotion/Text_Item_Name = 红药水 (11个)", pop);
+				Assert.Contains("PopItemBuy_ItemPotion/Text_Item_BuyPrice = 价格 : 45 金币", pop);
+				Assert.Contains("PopItemBuy_ItemPotion/12_Text_Total_Price = 135", pop);
+				var buy = run.Posts("shop").Single();
+				Assert.Equal("buy:etc:1:5000110:3", buy.Get("cmd"));
+				Assert.Equal("inS:sG:gold", buy.Get("request"));
+				Assert.Contains("PageShop/001_Text_ItemAmount = 8", run.Shown(2));
+				Assert.Contains("PageShop/01_Bag/Text_Count = 2", run.Shown(2));
+			}
+		}
+
+		// Job 39: a sword dearer than the hero's gold shows only the grey button; the other is
+		// bought; the catalogue page lists the shop's goods by page.
+		[Fact]
+		public void WeaponDearerThanTheGoldShowsTheGreyButtonAndTheOtherIsBought()
+		{
+			using (var run = GameRun.On("shop"))
+			{
+				run.Play(ToShopList + "send MoveToPageShopWeapon\nwait 3\ntap 002_Button_ItemIcon\nwait 1\nshow\nsend close\nwait 1\n" +
+					"tap 001_Button_ItemIcon\nwait 1\nshow\ntap 09_Button_ItemBuy\nwait 2\nshow\nsend Touch_ItemListButton\nwait 2\nshow\n");
+				var dear = run.Shown(0);
+				Assert.Contains("PageShop/002_Text_ItemCost = 1,350", dear);
+				Assert.Contains("PopItem_WeaponAmor_Default/97_Button_BlockDivision [button]", dear);
+				Assert.DoesNotContain("PopItem_WeaponAmor_Default/09_Button_ItemBuy [button]", dear);
+				var cheap = run.Shown(1);
+				Assert.Contains("PopItem_WeaponAmor_Default/09_Button_ItemBuy [button]", cheap);
+				Assert.Contains("PopItem_WeaponAmor_Default/01_Button_Text = 购买", cheap);
+				var buy = run.Posts("shop").Single();
+				Assert.Equal("buy:weapon:1:1010100", buy.Get("cmd"));
+				Assert.Equal("inS:sA:gold", buy.Get("request"));
+				Assert.Contains("PageShop/001_Text_ItemName = ", run.Shown(2));
+				var list = run.Shown(3);
+				Assert.Contains("PageItemList/02_Text_PageNumber = 1 >> 3", list);
+				Assert.Contains("PageItemList/00_Text_ItemName = 短剑", list);
+				Assert.Contains("PageItemList/09_Text_ItemCost = 4,000", list);
+			}
+		}
+
+		// Job 39: the exchange asks the price the shop shows for its random goods; the bag takes
+		// nothing into a locked bag.
+		[Fact]
+		public void RandomShopAsksItsOwnPriceAndALockedBagTakesNothing()
+		{
+			using (var run = GameRun.On("shop"))
+			{
+				run.Play(ToShopList + "send MoveToPageShopRamud\nwait 3\nshow\ntap 001_Button_ItemIcon\nwait 1\nshow\ntap 05_Button_ItemBuy\nwait 2\n" +
+					"press 01_Bag1Slot/Select\nmove 02_Bag/BagIcon_Selected\nwait 0.1\nrelease\nwait 1\nshow\n");
+				var shop = run.Shown(0);
+				Assert.Contains("PageShop/001_Text_ItemName = 锋利长剑", shop);
+				Assert.Contains("PageShop/001_Text_ItemCost = 800", shop);
+				Assert.Contains("PageShop/002_Text_ItemCost = 1200", shop);
+				Assert.Contains("PopItemBuy_RandomItem/Text_Item_BuyPrice = 价格 : 800 金币", run.Shown(1));
+				Assert.Equal("buy:gWeapon:1:1010105", run.Posts("shop").Single().Get("cmd"));
+				Assert.Contains("PopAnnouncement_Small/02_Text_Explanation = 背包已满", run.Shown(2));
+				Assert.Empty(run.Posts("inventory"));
+			}
+		}
+	}
+}
