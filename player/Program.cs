@@ -31,6 +31,10 @@ namespace Player
 		static readonly Dictionary<string, string[]> sPrefabTags = new Dictionary<string, string[]>
 		{
 			{ "PageLoading", new[] { "PageLogin/01_Button_Login_01", "BUTTON_100", "PageLogin/01_Button_Change_01", "BUTTON_101", "PageLogin/01_Button_Play_01", "BUTTON_102" } },
+			{ "PageLevelGate", new[] { "01_Button_BuffTime", "BUTTON_1", "02_Button_BuffTime", "BUTTON_2", "03_Button_BuffTime", "BUTTON_3", "04_Button_BuffTime", "BUTTON_4",
+				"01_Button_City", "BUTTON_13", "02_Button_City", "BUTTON_14", "03_Button_City", "BUTTON_15", "04_Button_City", "BUTTON_16", "05_Button_City", "BUTTON_17", "06_Button_City", "BUTTON_18",
+				"01_IF_Seleted_Crystal/01_Button_Price", "BUTTON_28", "01_IF_Seleted_Crystal/02_Button_Price", "BUTTON_29", "01_IF_Seleted_Crystal/03_Button_Price", "BUTTON_30",
+				"01_IF_Seleted_Crystal/04_Button_Price", "BUTTON_31", "01_IF_Seleted_Crystal/05_Button_Price", "BUTTON_32" } },
 		};
 
 		// Inspector fields that the code reads and never sets, per prefab: "[child:][Class.]field", value.

@@ -86,5 +86,51 @@ namespace Tests
 				Assert.Empty(run.Posts("inventory"));
 			}
 		}
+
+		// Job 41: the support tab lists the gold and mana packs (a discounted one with its old
+		// price); a gold pack is bought with crystals.
+		[Fact]
+		public void ResourcePacksAreListedAndBought()
+		{
+			using (var run = GameRun.On("shop"))
+			{
+				run.Play(ToLevelGate + "send Touched_ResourceButton\nwait 1\nshow\ntap 01_Button_Resource\nwait 1\nshow\nsend ok\nwait 2\nshow\n");
+				var tab = run.Shown(0);
+				Assert.Contains("PageLevelGate/01_Button_Resource/01_Label_Resource_Amount = x  [ffff00]10,000[-]", tab);
+				Assert.Contains("PageLevelGate/01_Button_Resource/01_Label_Crystal_Amount = x  [ffffff]5[-]", tab);
+				Assert.Contains("PageLevelGate/01_Button_Resource(Clone)/01_Label_Resource_Amount = x  [ffff00]50,000[-][00FF00] + 5,000[-]", tab);
+				Assert.Contains("PageLevelGate/01_Button_Resource(Clone)/01_Label_Crystal_Amount_Origin = 20[FF0000] (X)", tab);
+				Assert.Contains("PageLevelGate/01_Button_Resource(Clone)/01_Label_Resource_Amount = x  [00ffff]8,000[-]", tab);
+				Assert.Contains("PopNormal/04_Text_Explanation_Alignment_Left = 购买金币 : [ffff00]10,000[-]\\n\\n消耗水晶\\n正在购买金币.", run.Shown(1));
+				Assert.Equal("r2:se", run.Posts("inapp").Single(p => p.Get("cmd") == "res:1").Get("request"));
+				var bought = run.Shown(2);
+				Assert.Contains("PopAlert/02_Text_Explanation =  购买了[ffff00]10,000[-]金币.", bought);
+				Assert.Contains("PageTopHeroProperityInfo/HeroTotal_Gold = 11,000", bought);
+			}
+		}
+
+		// Job 41: with the support tab closed by the server it says so; an ally-buff pack with its
+		// bonus days is bought.
+		[Fact]
+		public void ClosedSupportTabSaysSoAndAnAllyBuffPackIsBought()
+		{
+			string ppl = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "shop", "request=ppl:isRB:se.json")).Replace("\"isRB\":1", "\"isRB\":0");
+			using (var run = GameRun.On("shop", "request=ppl:isRB:se.json", ppl))
+			{
+				run.Play(ToLevelGate + "send Touched_ResourceButton\nwait 1\nshow\nsend ok\nwait 1\nsend Touched_AllianceBuff\nwait 1\nshow\n" +
+					"tap 02_Button_BuffTime\nwait 1\nshow\nsend ok\nwait 2\nshow\n");
+				Assert.Contains("PopAlert/02_Text_Explanation = 此功能暂未开放", run.Shown(0));
+				var buffs = run.Shown(1);
+				Assert.Contains("PageLevelGate/01_Text_BuffTime = 30 天", buffs);
+				Assert.Contains("PageLevelGate/01_Text_CrystalCount = X 30", buffs);
+				Assert.Contains("PageLevelGate/02_Text_BuffTime = 15 + 2 天", buffs);
+				Assert.Contains("PageLevelGate/02_Text_CrystalCount = X 12", buffs);
+				Assert.Contains("PopNormal/04_Text_Explanation_Alignment_Left = 15天 同盟BUFF套餐\\n\\n消耗水晶\\n正在购买商品.", run.Shown(2));
+				Assert.Equal("buff:2", run.Posts("inapp").Single().Get("cmd"));
+				var bought = run.Shown(3);
+				Assert.Contains("PopAlert/02_Text_Explanation =  购买了15天同盟BUFF套餐.", bought);
+				Assert.Contains("PageTopHeroProperityInfo/Text_Cristal = 8", bought);
+			}
+		}
 	}
 }
