@@ -87,6 +87,53 @@ namespace Tests
 			}
 		}
 
+		// Job 40: the tavern lists its heroes; the affordable one is hired; the dear one says
+		// "费用不足", whose window leads to the level gate.
+		[Fact]
+		public void AffordableHeroIsHiredAndTheDearOneLeadsToTheShop()
+		{
+			using (var run = GameRun.On("shop"))
+			{
+				run.Play(ToShopList + "send MovePageToShopHero\nwait 3\nshow\ntap 01_Manage_Button\nwait 1\nshow\ntap 98_Button_ConFirm\nwait 2\nshow\n" +
+					"tap 02_Manage_Button\nwait 1\nshow\ntap 98_Button_ConFirm\nwait 1\nshow\ntap 04_Button_MoveToShop\nwait 4\nshow\n");
+				var tavern = run.Shown(0);
+				Assert.Contains("PageShopHero/01_Text_Name = 艾琳", tavern);
+				Assert.Contains("PageShopHero/01_Text_Cost = 800", tavern);
+				Assert.Contains("PageShopHero/02_Text_Name = 巴德", tavern);
+				Assert.Contains("PageShopHero/02_Text_Cost = 1,500", tavern);
+				var hire = run.Shown(1);
+				Assert.Contains("PopNPCInfo/Text_Title = 可雇佣", hire);
+				Assert.Contains("PopNPCInfo/04_Label_Explain = 雇佣费用 : [FFFF00]800[-] 金币\\n\\n所需经验值 : 0\\n\\n属性 : 光\\n职业 : 骑士\\n种族 : 人类\\n", hire);
+				Assert.Contains("PopNPCInfo/00_Text_Ability_List = 攻击力 : 25\\n防御力 : 18", hire);
+				var buy = run.Posts("shop").Single();
+				Assert.Equal("buy:hero:1", buy.Get("cmd"));
+				Assert.Equal("sH:gold:ps:sf", buy.Get("request"));
+				Assert.Contains("PageShopHero/01_Text_Name = ", run.Shown(2));
+				Assert.Contains("PopNPCInfo/Text_Title = 费用不足", run.Shown(3));
+				Assert.Contains("Pop_Lake_Payment/02_Text_Explanation = 所需的费用不足.\\n是否前往商城?", run.Shown(4));
+				Assert.Equal("PageLevelGate", run.Shown(5)[0]);
+				Assert.Single(run.Posts("shop"));
+			}
+		}
+
+		// Job 40: the tavern is renewed for gold through the payment window, which then closes.
+		[Fact]
+		public void TavernIsRenewedForGold()
+		{
+			using (var run = GameRun.On("shop"))
+			{
+				run.Play(ToShopList + "send MovePageToShopHero\nwait 3\nsend Touch_RenewalItem\nwait 1\nshow\ntap 03_Button_Gold\nwait 2\nshow\n");
+				var window = run.Shown(0);
+				Assert.Contains("Pop_PurchaseWindow/01_Text_WindowTitle = 更新酒馆", window);
+				Assert.Contains("Pop_PurchaseWindow/03_Button_Gold/Text_Cost = 100", window);
+				Assert.Equal("sH:gold", run.Posts("shop").Single(p => p.Get("cmd") == "renew:hero:1").Get("request"));
+				var renewed = run.Shown(1);
+				Assert.Contains("PageShopHero/01_Text_Name = 巴德", renewed);
+				Assert.Contains("PageShopHero/02_Text_Name = 艾琳", renewed);
+				Assert.DoesNotContain(renewed, l => l.StartsWith("Pop_PurchaseWindow"));
+			}
+		}
+
 		// Job 41: the support tab lists the gold and mana packs (a discounted one with its old
 		// price); a gold pack is bought with crystals.
 		[Fact]
