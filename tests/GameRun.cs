@@ -66,6 +66,29 @@ namespace Tests
 			return Output;
 		}
 
+		// Runs the player in this process instead (once a process: the game keeps its state in
+		// statics), so that the test can make a stand-in's own call that only code in the process can make.
+		public string PlayHere(string commands)
+		{
+			TextReader input = Console.In;
+			TextWriter output = Console.Out, errors = Console.Error;
+			var o = new StringWriter();
+			var e = new StringWriter();
+			Console.SetIn(new StringReader(commands.Replace("\r", "")));
+			Console.SetOut(o);
+			Console.SetError(e);
+			try { Player.Program.Main(new[] { "--url", "127.0.0.1:" + Port, "--data", Path.Combine(DataFolder, "player") }); }
+			finally
+			{
+				Console.SetIn(input);
+				Console.SetOut(output);
+				Console.SetError(errors);
+			}
+			Output = o.ToString();
+			Errors = e.ToString();
+			return Output;
+		}
+
 		// The texts of one `show`: path = text, for the n-th show (0-based; -1 the last).
 		public List<string> Shown(int n = -1)
 		{

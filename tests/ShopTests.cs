@@ -179,5 +179,51 @@ namespace Tests
 				Assert.Contains("PageTopHeroProperityInfo/Text_Cristal = 8", bought);
 			}
 		}
+
+		// Job 42: the crystal tab lists the packs; cancelling the confirmation, or the store
+		// refusing the payment, ends with "取消购买" and nothing reaches the server.
+		[Fact]
+		public void CrystalPackCancelledOrRefusedByTheStoreIsNotBought()
+		{
+			using (var run = GameRun.On("shop"))
+			{
+				run.Play(ToLevelGate + "show\ntap 02_Button_Price\nwait 1\nshow\nsend cancel\nwait 1\nshow\nsend ok\nwait 1\n" +
+					"tap 01_Button_Price\nwait 1\nsend ok\nwait 2\nshow\n");
+				var tab = run.Shown(0);
+				Assert.Contains("PageLevelGate/01_Text_Explanation =  X  60 个", tab);
+				Assert.Contains("PageLevelGate/01_Text_Price = 6元", tab);
+				Assert.Contains("PageLevelGate/02_Text_BonusExplanation = +  30 个", tab);
+				Assert.Contains("PageLevelGate/02_Text_BonusPrice = 25元", tab);
+				Assert.Contains("PopNormal/02_Text_Explanation = 购买 [00ff00]330[-]个水晶需支付[00ff00]25[-],\\n\\n确认是否购买", run.Shown(1));
+				Assert.Contains("PopAlert/02_Text_Explanation = 取消购买", run.Shown(2));
+				Assert.Contains("PopAlert/02_Text_Explanation = 取消购买", run.Shown(3));
+				Assert.Empty(run.Posts("iap"));
+			}
+		}
+
+		// Job 42: when the test makes the store pay, the store is asked for the pack's product and
+		// price, the receipt goes to the server and its message is shown. The player runs in this
+		// process: the store stand-in's PayNext is a call only code in the process can make.
+		[Fact]
+		public void CrystalPackPaidInTheStoreIsSentToTheServer()
+		{
+			using (var run = GameRun.On("shop"))
+			{
+				UnionSDK.PayNext("order-7");
+				run.PlayHere(ToLevelGate + "tap 02_Button_Price\nwait 1\nsend ok\nwait 2\nshow\n");
+				AndroidJavaObject pay = UnionSDK.unionSDKClass.GetStatic<AndroidJavaObject>("payInfo");
+				Assert.Equal("epic002", pay.Call<string>("getItemId"));
+				Assert.Equal(25, pay.Call<int>("getItemPrice"));
+				Assert.Equal("330水晶", pay.Call<string>("getItemName"));
+				var iap = run.Posts("iap").Single();
+				Assert.Equal("pay", iap.Get("cmd"));
+				Assert.Equal("epic002", iap.Get("pid"));
+				Assert.Equal("order-7", iap.Get("receipt"));
+				Assert.Equal("android", iap.Get("store"));
+				var paid = run.Shown();
+				Assert.Contains("PopAlert/02_Text_Explanation = 成功购买330个水晶", paid);
+				Assert.Contains("PageTopHeroProperityInfo/Text_Cristal = 350", paid);
+			}
+		}
 	}
 }

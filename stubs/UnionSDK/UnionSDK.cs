@@ -1,7 +1,7 @@
 // Stand-in for the UnionSDK sign-in and payment SDK (an Android plug-in reached through
 // AndroidJavaClass). There is no SDK here: a sign-in succeeds at once with a stand-in account,
-// a payment is always refused, and the rest does nothing. Results go back the way the plug-in
-// sends them, as a message to the GameObject "UnionSDKCallBackClz".
+// a payment is refused (only a test's own PayNext call makes one pay), and the rest does nothing.
+// Results go back the way the plug-in sends them, as a message to the GameObject "UnionSDKCallBackClz".
 using UnityEngine;
 
 public static class UnionSDK
@@ -34,10 +34,19 @@ public static class UnionSDK
 		sLoggedIn = false;
 	}
 
-	// The store answers unpaid.
+	static string sPaidOrder;
+
+	// A test's own call (nothing in the game or the player makes it): the next payment is made,
+	// answered with this order number.
+	public static void PayNext(string orderId) { sPaidOrder = orderId; }
+
+	// The store answers unpaid, unless a test has asked for one payment to be made.
 	public static void doPayment(AndroidJavaObject payInfo)
 	{
-		CallBack("onPayFail", "payment refused");
+		string order = sPaidOrder;
+		sPaidOrder = null;
+		if (order == null) CallBack("onPayFail", "payment refused");
+		else CallBack("onPaySuccess", order);
 	}
 
 	public static void doReportRoleInfo(AndroidJavaObject roleInfo) { }

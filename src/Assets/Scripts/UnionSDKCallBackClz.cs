@@ -79,10 +79,18 @@ public class UnionSDKCallBackClz : MonoBehaviour
 		if (page != null) page.logout_success();
 	}
 
+	// 결제 성공 : 영수증(주문 번호)을 서버에 보낸다.
+	void onPaySuccess(string receipt)
+	{
+		PageCrystal.Summit_Server(receipt);
+	}
+
+	// 결제 실패 : 수정 페이지의 구매 취소와 같다.
 	void onPayFail(string message)
 	{
 		Util.Log("[ UnionSDKCallBackClz ] pay fail : ", message);
 		ActivityIndicator.end();
 		GM.SharedManager.isLockAllButtons = false;
+		if (PageCrystal._instance != null) PageCrystal._instance.SendMessage("Crystal_Cancel");
 	}
 }
