@@ -225,5 +225,32 @@ namespace Tests
 				Assert.Contains("PageTopHeroProperityInfo/Text_Cristal = 350", paid);
 			}
 		}
+
+		// Job 43: the crystal shop lists its buffs, item and hero with their prices; an empty place
+		// is not on sale; a double buff is bought.
+		[Fact]
+		public void CrystalShopListsItsGoodsAndSellsADoubleBuff()
+		{
+			using (var run = GameRun.On("shop"))
+			{
+				run.Play(ToLevelGate + "send Touched_CrystalShopButton\nwait 1\nshow\ntap 05_ShopImage\nwait 1\nshow\nsend ok\nwait 1\n" +
+					"tap 01_Crystal_Price\nwait 1\nshow\nsend ok\nwait 2\nshow\n");
+				var shop = run.Shown(0);
+				Assert.Contains("PageLevelGate/05_IF_Seleted_CrystalShop/01_Shop_Text_Price = x 8", shop);
+				Assert.Contains("PageLevelGate/05_IF_Seleted_CrystalShop/02_Shop_Text_Price = x 10", shop);
+				Assert.Contains("PageLevelGate/05_IF_Seleted_CrystalShop/04_Crystal_Text = 精良\\n长剑", shop);
+				Assert.Contains("PageLevelGate/05_IF_Seleted_CrystalShop/05_Shop_Text_Price =  x 0", shop);
+				Assert.Contains("PageLevelGate/05_IF_Seleted_CrystalShop/06_Level_Text = 艾琳", shop);
+				Assert.Contains("PageLevelGate/05_IF_Seleted_CrystalShop/06_Shop_Text_Price = x 50", shop);
+				Assert.Contains("PopAlert/02_Text_Explanation = 抱歉，这不是出售中的商品", run.Shown(1));
+				Assert.Contains("PopNormal/02_Text_Explanation = 购买道具 : [00ff00]双倍经验[-]\\n\\n[-]确定购买?", run.Shown(2));
+				var buy = run.Posts("inapp").Single();
+				Assert.Equal("double:1", buy.Get("cmd"));
+				Assert.Equal("r2:mybfI", buy.Get("request"));
+				var bought = run.Shown(3);
+				Assert.Contains("PopAlert/02_Text_Explanation = 完成购买 : [00ff00]双倍经验[-]", bought);
+				Assert.Contains("PageTopHeroProperityInfo/Text_Cristal = 12", bought);
+			}
+		}
 	}
 }
