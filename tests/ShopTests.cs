@@ -252,5 +252,33 @@ namespace Tests
 				Assert.Contains("PageTopHeroProperityInfo/Text_Cristal = 12", bought);
 			}
 		}
+
+		// Job 44: the exchange lists its goods and the hero's points; a potion dearer than the
+		// points shows only the grey button; the ally buff is exchanged and the points asked again.
+		[Fact]
+		public void PointsExchangeTheBuffAndTooFewGreyThePotion()
+		{
+			string achievements = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "alliance", "do=achievement.json")).Replace("\"sum_cpoint\":300", "\"sum_cpoint\":12");
+			using (var run = GameRun.On("shop", "do=achievement.json", achievements))
+			{
+				run.Play(GameRun.ToLobby + "send MoveToAchievement\nwait 2\nsend MoveToExchange\nwait 2\nshow\ntap 07_Img_ItemIcon\nwait 1\nshow\n" +
+					"send close\nwait 1\ntap 09_Img_ItemIcon\nwait 1\nsend ok\nwait 2\nshow\n");
+				var list = run.Shown(0);
+				Assert.Contains("PageExchangeItemList/07_Text_Score = 成就积分:12", list);
+				Assert.Contains("PageExchangeItemList/00_Text_ItemName = 荣誉之剑", list);
+				Assert.Contains("PageExchangeItemList/00_Text_ItemCost = 1,000", list);
+				Assert.Contains("PageExchangeItemList/09_Text_ItemName = 1日同盟BUFF", list);
+				var potion = run.Shown(1);
+				Assert.Contains("PopItem_WeaponAmor_Default/03_Text_Explanation_Top_2 = [FFFF00]价格 : 15积分[FFFFaa](出售时 : 0 金币)[-]\\n[FFFFFF]所需力量 : 0[-]", potion);
+				Assert.Contains("PopItem_WeaponAmor_Default/97_Button_BlockDivision [button]", potion);
+				Assert.DoesNotContain("PopItem_WeaponAmor_Default/09_Button_ItemBuy [button]", potion);
+				var reward = run.Posts("achievement_reward").Single();
+				Assert.Equal("2", reward.Get("achievement_type"));
+				Assert.Equal("10", reward.Get("achievement_id"));
+				Assert.Equal("inS", reward.Get("request"));
+				Assert.Contains("PopAlert/02_Text_Explanation = 兑换成功", run.Shown(2));
+				Assert.Equal(2, run.Posts("achievement").Count);
+			}
+		}
 	}
 }
