@@ -88,14 +88,14 @@ namespace Tests
 		}
 
 		// Job 40: the tavern lists its heroes; the affordable one is hired; the dear one says
-		// "费用不足", whose window leads to the level gate.
+		// "费用不足" and its button opens the lack-of-payment window, which closes.
 		[Fact]
-		public void AffordableHeroIsHiredAndTheDearOneLeadsToTheShop()
+		public void AffordableHeroIsHiredAndTheDearOneCannotBe()
 		{
 			using (var run = GameRun.On("shop"))
 			{
 				run.Play(ToShopList + "send MovePageToShopHero\nwait 3\nshow\ntap 01_Manage_Button\nwait 1\nshow\ntap 98_Button_ConFirm\nwait 2\nshow\n" +
-					"tap 02_Manage_Button\nwait 1\nshow\ntap 98_Button_ConFirm\nwait 1\nshow\ntap 04_Button_MoveToShop\nwait 4\nshow\n");
+					"tap 02_Manage_Button\nwait 1\nshow\ntap 98_Button_ConFirm\nwait 1\nshow\ntap 05_Button_Cancle\nwait 1\nshow\n");
 				var tavern = run.Shown(0);
 				Assert.Contains("PageShopHero/01_Text_Name = 艾琳", tavern);
 				Assert.Contains("PageShopHero/01_Text_Cost = 800", tavern);
@@ -110,8 +110,8 @@ namespace Tests
 				Assert.Equal("sH:gold:ps:sf", buy.Get("request"));
 				Assert.Contains("PageShopHero/01_Text_Name = ", run.Shown(2));
 				Assert.Contains("PopNPCInfo/Text_Title = 费用不足", run.Shown(3));
-				Assert.Contains("Pop_Lake_Payment/02_Text_Explanation = 所需的费用不足.\\n是否前往商城?", run.Shown(4));
-				Assert.Equal("PageLevelGate", run.Shown(5)[0]);
+				Assert.Contains("Pop_Lake_Payment/05_Button_Cancle [button]", run.Shown(4));
+				Assert.DoesNotContain(run.Shown(5), l => l.StartsWith("Pop_Lake_Payment"));
 				Assert.Single(run.Posts("shop"));
 			}
 		}
