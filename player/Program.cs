@@ -36,7 +36,7 @@ namespace Player
 		// Inspector fields that the code reads and never sets, per prefab: "[child:][Class.]field", value.
 		// The field is of the prefab's own class, or of Class; on the prefab, or on its child. The value of
 		// a string field is the string; of an object field, a child path ("{N}", each time, stands for 01..N; paths
-		// apart by spaces: an array; "" the prefab itself).
+		// apart by spaces: an array; "" the prefab itself). An empty field: the children sit at those paths.
 		static readonly Dictionary<string, string[]> sPrefabFields = new Dictionary<string, string[]>
 		{
 			{ "PageInventory", new[] {
@@ -89,6 +89,8 @@ namespace Player
 			{ "ResearchTower", new[] { "09_Img_Building:tk2dButton.targetObject", "", "09_Img_Building:tk2dButton.messageName", "Pop_ResearchTowerInformation",
 				"10_Button_ExecutionBuild:tk2dButton.targetObject", "", "10_Button_ExecutionBuild:tk2dButton.messageName", "Command_ResearchdStart",
 				"10_Button_ExecutionBuild_LackGold:tk2dButton.targetObject", "", "10_Button_ExecutionBuild_LackGold:tk2dButton.messageName", "Research_LackMana" } },
+			{ "PageRank", new[] { "", "{10}_Button_AllanceHero/{10}_Text_HeroName" } },
+			{ "PageSkillBuff", new[] { "", "00_AllianceHero/0001_Img_AllanceBuff_First_Hero 00_AllianceHero/0002_Img_AllanceBuff_Second_Hero 00_AllianceHero/0003_Img_AllanceBuff_Third_Hero" } },
 			{ "PageSkillBuffAlly", new[] { "m_AllyLsit", "{19}_AllianceHero", "m_Ally_HeroRanking", "{19}_AllianceHero/02_Text_AllyHeroRanking",
 				"m_First_AllyBuff_Button", "{19}_AllianceHero/{19}01_Img_AllanceBuff_First", "m_First_AllyBuff_Sprite", "{19}_AllianceHero/{19}01_Img_AllanceBuff_First",
 				"m_Second_AllyBuff_Button", "{19}_AllianceHero/{19}02_Img_AllanceBuff_Second", "m_Second_AllyBuff_Sprite", "{19}_AllianceHero/{19}02_Img_AllanceBuff_Second",
@@ -159,6 +161,7 @@ namespace Player
 
 		static void GiveField(GameObject prefab, string name, string value)
 		{
+			if (name.Length == 0) { foreach (string path in Paths(value)) prefab.transform.Find(path); return; }
 			int colon = name.IndexOf(':');
 			GameObject holder = colon <= 0 ? prefab : prefab.transform.Find(name.Substring(0, colon)).gameObject;
 			name = name.Substring(colon + 1);
@@ -169,20 +172,28 @@ namespace Player
 			if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) { f.SetValue(c, Activator.CreateInstance(f.FieldType)); return; } // a list: empty
 			Type type = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
 			var objects = new List<object>();
-			foreach (string part in value.Split(' '))
+			foreach (string path in Paths(value))
 			{
-				int open = part.IndexOf('{'), close = part.IndexOf('}');
-				int n = open < 0 ? 1 : int.Parse(part.Substring(open + 1, close - open - 1));
-				for (int k = 1; k <= n; k++)
-				{
-					GameObject go = part.Length == 0 ? prefab : prefab.transform.Find(open < 0 ? part : part.Replace(part.Substring(open, close - open + 1), k.ToString("00"))).gameObject;
-					objects.Add(type == typeof(GameObject) ? go : (object)go.GetComponent(type));
-				}
+				GameObject go = path.Length == 0 ? prefab : prefab.transform.Find(path).gameObject;
+				objects.Add(type == typeof(GameObject) ? go : (object)go.GetComponent(type));
 			}
 			if (!f.FieldType.IsArray) { f.SetValue(c, objects[0]); return; }
 			Array a = Array.CreateInstance(type, objects.Count);
 			for (int k = 0; k < objects.Count; k++) a.SetValue(objects[k], k);
 			f.SetValue(c, a);
+		}
+
+		// The child paths of a value, each "{N}" written out as 01..N.
+		static List<string> Paths(string value)
+		{
+			var paths = new List<string>();
+			foreach (string part in value.Split(' '))
+			{
+				int open = part.IndexOf('{'), close = part.IndexOf('}');
+				int n = open < 0 ? 1 : int.Parse(part.Substring(open + 1, close - open - 1));
+				for (int k = 1; k <= n; k++) paths.Add(open < 0 ? part : part.Replace(part.Substring(open, close - open + 1), k.ToString("00")));
+			}
+			return paths;
 		}
 
 		// The scene: what GM and the pages find by name or tag.

@@ -60,7 +60,7 @@ namespace Tests
 		}
 
 		// Job 53: the weekly reward page, taking the reward, the total ranking and a search that
-		// moves to the page of the hero found (an empty search sends nothing).
+		// moves to the page of the hero found (an empty search sends nothing); a row asks for its hero's info.
 		[Fact]
 		public void RankingShowsWeekRewardListsAndFindsAHero()
 		{
@@ -68,7 +68,7 @@ namespace Tests
 			{
 				run.Play(ToLobby + "send MoveToRank\nwait 2\nshow\nsend Touch_RewardReceive\nwait 1\nshow\nsend ok\nwait 1\n"
 					+ "send Touch_TotalRankButton\nwait 1\nshow\nsend Touch_HeroRankingButton\n"
-					+ "tap 03_Button_SearchHeroName_Imput\ntype Ann\nsend Touch_HeroRankingButton\nwait 2\nshow\n");
+					+ "tap 03_Button_SearchHeroName_Imput\ntype Ann\nsend Touch_HeroRankingButton\nwait 2\nshow\ntap 01_Button_AllanceHero\nwait 1\n");
 				var week = run.Shown(0);
 				Assert.Contains("PageRank/01_Text_MyWeekRanking = 我的周排名:5", week);
 				Assert.Contains("PageRank/01_Text_UserCount = 80人", week);
@@ -77,17 +77,18 @@ namespace Tests
 				Assert.Contains("PageRank/01_Reward = x 5\\nx 3\\n", week);
 				Assert.Contains("PopAlert/02_Text_Explanation = 获得3个Gem", run.Shown(1));
 				var total = run.Shown(2);
-				Assert.Contains("PageRank/01_Text_HeroName = Zed", total);
+				Assert.Contains("PageRank/01_Button_AllanceHero/01_Text_HeroName = Zed", total);
 				Assert.Contains("PageRank/02_Text_Race = 暗夜", total);
 				Assert.Contains("PageRank/02_Text_RankingPoint = 180,000", total);
 				Assert.Contains("PageRank/02_Txt_Area_Number = 1 >> 2", total);
 				Assert.Contains("PageRank/03_Text_MyRanking_Point = 12", total);
 				var found = run.Shown(3);
-				Assert.Contains("PageRank/01_Text_HeroName = Ann", found);
+				Assert.Contains("PageRank/01_Button_AllanceHero/01_Text_HeroName = Ann", found);
 				Assert.Contains("PageRank/02_Txt_Area_Number = 2 >> 2", found);
 				var ranks = run.Server.Posted.Where(p => p.Get("t") != null).Select(p => p.Get("request") + " " + p.Get("t") + " " + p.Get("p")).ToList();
 				Assert.Equal(new[] { "wr:rank:hR-Bob r 1", "rank t 1", "rank:hR-Ann t 1", "rank t 2" }, ranks);
 				Assert.Equal("wr:r2", run.Posts("ranking").Single().Get("request"));
+				Assert.Equal("inEH:udinfo-Ann", run.Server.Posted.Last().Get("request"));
 			}
 		}
 

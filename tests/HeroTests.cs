@@ -39,14 +39,15 @@ namespace Tests
 		}
 
 		// Job 11: the buff page shows the alliance buffs and the hero's own (a potion apart), a buff's
-		// popup its remaining time; when an alliance buff runs out the buffs are asked for again.
+		// popup its remaining time; when an alliance buff runs out the buffs are asked for again; an
+		// alliance buff's icon opens its popup.
 		[Fact]
 		public void BuffPageCountsDownAndAsksAgainWhenABuffEnds()
 		{
 			using (var run = GameRun.On("hero"))
 			{
 				run.Play(ToLobby + "send MoveToSkillBuff\nwait 1\nshow\npress 02_HeroBuff/Button_HeroBuff_SkillImage\nrelease\nwait 1\nshow\n"
-					+ "send close\nwait 8\nshow\n");
+					+ "send close\nwait 8\nshow\npress 0002_Img_AllanceBuff_Second_Hero\nrelease\nwait 1\nshow\n");
 				var page = run.Shown(0);
 				Assert.Contains("PageSkillBuff/01_Text_Title_HeroName = Bob", page);
 				Assert.Contains("PageSkillBuff/0002_Img_AllanceBuff_Second_Hero_Text = 30分 0秒", page);
@@ -62,6 +63,9 @@ namespace Tests
 				var again = run.Shown(2);
 				Assert.Contains("PageSkillBuff/0003_Img_AllanceBuff_Third_Hero_Text = 9分 57秒", again);
 				Assert.DoesNotContain(again, l => l.StartsWith("PageSkillBuff/02_HeroBuff"));
+				var ally = run.Shown(3);
+				Assert.Contains("PopSkillBuff/02_Text_Buff_Name = 守护祝福", ally);
+				Assert.Contains("PopSkillBuff/02_Text_Buff_Time = 剩余时间 : 29分 46秒", ally);
 			}
 		}
 

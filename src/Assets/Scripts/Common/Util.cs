@@ -20,15 +20,29 @@ public class Util
 	}
 
 	// 자식 오브젝트(name 또는 "a/b" 경로)의 컴포넌트. T 가 GameObject 면 오브젝트 자체.
+	// 이름은 손자 아래까지 찾는다 (가까운 것 먼저).
 	public static T FindComponent<T>(GameObject go, string name, bool isLog = true) where T : UnityEngine.Object
 	{
-		Transform t = go.transform.Find(name);
+		Transform t = Below(go.transform, name) ?? go.transform.Find(name);
 		if (t == null)
 		{
 			if (isLog) Log("[ Util ] FindComponent() : no child ", name, " in ", go.name);
 			return null;
 		}
 		return FindComponent<T>(t.gameObject);
+	}
+
+	static Transform Below(Transform root, string name)
+	{
+		Queue<Transform> queue = new Queue<Transform>();
+		queue.Enqueue(root);
+		while (queue.Count > 0)
+			foreach (Transform c in queue.Dequeue())
+			{
+				if (c.name == name) return c;
+				queue.Enqueue(c);
+			}
+		return null;
 	}
 
 	public static T FindComponent<T>(GameObject go) where T : UnityEngine.Object
