@@ -188,6 +188,27 @@ namespace Tests
 			}
 		}
 
+		// Job 13: a quest whose result drops a sub-hero (htemp: its id and the drop's number) offers him
+		// with the free party slots; taking him posts the drop's number and the quest goes on to its end.
+		[Fact]
+		public void QuestDropsASubHeroWhoIsTaken()
+		{
+			using (var run = GameRun.On("quest", QuestTests.Changed("quest", QuestTests.Pf, "\"qtemp\":[7001,2,\"t1\",7002,1,\"t2\"]", "\"qtemp\":[],\"htemp\":[801,\"55\"]")
+				.Concat(new[] { "do=party&cmd=hget:55&request=htemp.json", "{\"htemp\":[]}" }).ToArray()))
+			{
+				run.Play(QuestTests.ToQuests + QuestTests.Attack + "send ok\nwait 2\nshow\nsend Button_Get\nwait 2\nshow\n");
+				var pop = run.Shown(0);
+				Assert.Contains("PopRewardHero/02_Label_Hero_Name = [00ff00]Courier[-]英雄希望加入您的骑士团.", pop);
+				Assert.Contains("PopRewardHero/03_Text_Slot_Num = 组队栏位 : 0/20", pop);
+				Assert.Contains("PopRewardHero/01_Text_Confirm = 加入", pop);
+				var get = run.Posts("party").Single();
+				Assert.Equal("hget:55", get.Get("cmd"));
+				Assert.Equal("htemp", get.Get("request"));
+				Assert.DoesNotContain(run.Shown(1), l => l.StartsWith("PopRewardHero/"));
+				Assert.Contains("PopClearAllStep/01_Text_QuestName = Wolves", run.Shown(1));
+			}
+		}
+
 		// Job 13: the hero shop's info button opens the sub-hero catalogue: a page of six from the table.
 		[Fact]
 		public void SubHeroListShowsTheCatalogue()

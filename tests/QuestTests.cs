@@ -10,14 +10,14 @@ namespace Tests
 	public class QuestTests
 	{
 		const string ToZones = GameRun.ToLobby + "send MoveToQuestZone\nwait 2\n";
-		const string ToQuests = ToZones + "tap 03_Illustration_Button_01\nwait 4\n";
-		const string Attack = "tap 07_AttackButton\nwait 6\n";
+		internal const string ToQuests = ToZones + "tap 03_Illustration_Button_01\nwait 4\n";
+		internal const string Attack = "tap 07_AttackButton\nwait 6\n";
 		const string Row = "PageQuest/01_Quest_Scroll/QuestRow(Clone)/";
 		const string Loot = "PopDropItemList/08_Item_Scroll/QuestDropItemRow(Clone)/";
-		const string Pf = "do=quests&cmd=pf&request=qtemp:htemp:inCH:h7:mailN.json";
+		internal const string Pf = "do=quests&cmd=pf&request=qtemp:htemp:inCH:h7:mailN.json";
 
 		// A reply of tests/data with one piece of its text replaced: (file name, JSON text).
-		static string[] Changed(string folder, string file, string from, string to)
+		internal static string[] Changed(string folder, string file, string from, string to)
 		{
 			string text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", folder, file));
 			Assert.Contains(from, text);
