@@ -854,19 +854,19 @@ public class PageAuction : PageManager
 
 		if(emptySlot_BagNumber1 < m_Bag01_ItemNumberList.Count)
 		{
-			string divisionCommand_EmptySlotInventory = Util.StringBuild("s-", inventoryNumber.ToString(),"-",emptySlot_BagNumber1.ToString());
+			string divisionCommand_EmptySlotInventory = Util.StringBuild("s-", "0","-",emptySlot_BagNumber1.ToString());
 			string severLanguage					  = Util.StringBuild("p,", divisionCommand_Inventory_ActionInventory, ",",divisionCommand_EmptySlotInventory, ",", item_DivisionAmount.ToString());
 			Request_DevisionItem_ToSever("inS", severLanguage);
 		}
 		else if(emptySlot_BagNumber2 < m_Bag02_ItemNumberList.Count)
 		{
-			string divisionCommand_EmptySlotInventory = Util.StringBuild("s-", inventoryNumber.ToString(),"-",emptySlot_BagNumber2.ToString());
+			string divisionCommand_EmptySlotInventory = Util.StringBuild("s-", "1","-",emptySlot_BagNumber2.ToString());
 			string severLanguage					  = Util.StringBuild("p,", divisionCommand_Inventory_ActionInventory, ",",divisionCommand_EmptySlotInventory, ",", item_DivisionAmount.ToString());
 			Request_DevisionItem_ToSever("inS", severLanguage);
 		}
 		else if(emptySlot_BagNumber3 < m_Bag03_ItemNumberList.Count)
 		{
-			string divisionCommand_EmptySlotInventory = Util.StringBuild("s-", inventoryNumber.ToString(),"-",emptySlot_BagNumber3.ToString());
+			string divisionCommand_EmptySlotInventory = Util.StringBuild("s-", "2","-",emptySlot_BagNumber3.ToString());
 			string severLanguage					  = Util.StringBuild("p,", divisionCommand_Inventory_ActionInventory, ",",divisionCommand_EmptySlotInventory, ",", item_DivisionAmount.ToString());
 			Request_DevisionItem_ToSever("inS", severLanguage);
 		}
