@@ -39,14 +39,15 @@ namespace Tests
 		}
 
 		// Job 11: the buff page shows the alliance buffs and the hero's own (a potion apart), a buff's
-		// popup its remaining time; when an alliance buff runs out the buffs are asked for again.
+		// popup its remaining time; when an alliance buff runs out the buffs are asked for again; an
+		// alliance buff's icon opens its popup.
 		[Fact]
 		public void BuffPageCountsDownAndAsksAgainWhenABuffEnds()
 		{
 			using (var run = GameRun.On("hero"))
 			{
 				run.Play(ToLobby + "send MoveToSkillBuff\nwait 1\nshow\npress 02_HeroBuff/Button_HeroBuff_SkillImage\nrelease\nwait 1\nshow\n"
-					+ "send close\nwait 8\nshow\n");
+					+ "send close\nwait 8\nshow\npress 0002_Img_AllanceBuff_Second_Hero\nrelease\nwait 1\nshow\n");
 				var page = run.Shown(0);
 				Assert.Contains("PageSkillBuff/01_Text_Title_HeroName = Bob", page);
 				Assert.Contains("PageSkillBuff/0002_Img_AllanceBuff_Second_Hero_Text = 30分 0秒", page);
@@ -62,6 +63,9 @@ namespace Tests
 				var again = run.Shown(2);
 				Assert.Contains("PageSkillBuff/0003_Img_AllanceBuff_Third_Hero_Text = 9分 57秒", again);
 				Assert.DoesNotContain(again, l => l.StartsWith("PageSkillBuff/02_HeroBuff"));
+				var ally = run.Shown(3);
+				Assert.Contains("PopSkillBuff/02_Text_Buff_Name = 守护祝福", ally);
+				Assert.Contains("PopSkillBuff/02_Text_Buff_Time = 剩余时间 : 29分 46秒", ally);
 			}
 		}
 
@@ -181,6 +185,27 @@ namespace Tests
 				var posts = run.Posts("party");
 				Assert.Equal(new[] { "leave:1", "kick:2" }, posts.Select(p => p.Get("cmd")));
 				Assert.Equal(new[] { "ps:psH:h1", "ps:psH" }, posts.Select(p => p.Get("request")));
+			}
+		}
+
+		// Job 13: a quest whose result drops a sub-hero (htemp: its id and the drop's number) offers him
+		// with the free party slots; taking him posts the drop's number and the quest goes on to its end.
+		[Fact]
+		public void QuestDropsASubHeroWhoIsTaken()
+		{
+			using (var run = GameRun.On("quest", QuestTests.Changed("quest", QuestTests.Pf, "\"qtemp\":[7001,2,\"t1\",7002,1,\"t2\"]", "\"qtemp\":[],\"htemp\":[801,\"55\"]")
+				.Concat(new[] { "do=party&cmd=hget:55&request=htemp.json", "{\"htemp\":[]}" }).ToArray()))
+			{
+				run.Play(QuestTests.ToQuests + QuestTests.Attack + "send ok\nwait 2\nshow\nsend Button_Get\nwait 2\nshow\n");
+				var pop = run.Shown(0);
+				Assert.Contains("PopRewardHero/02_Label_Hero_Name = [00ff00]Courier[-]英雄希望加入您的骑士团.", pop);
+				Assert.Contains("PopRewardHero/03_Text_Slot_Num = 组队栏位 : 0/20", pop);
+				Assert.Contains("PopRewardHero/01_Text_Confirm = 加入", pop);
+				var get = run.Posts("party").Single();
+				Assert.Equal("hget:55", get.Get("cmd"));
+				Assert.Equal("htemp", get.Get("request"));
+				Assert.DoesNotContain(run.Shown(1), l => l.StartsWith("PopRewardHero/"));
+				Assert.Contains("PopClearAllStep/01_Text_QuestName = Wolves", run.Shown(1));
 			}
 		}
 
