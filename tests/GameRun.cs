@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using GameServer;
 
 namespace Tests
@@ -63,6 +64,7 @@ namespace Tests
 				if (!p.WaitForExit(120000)) p.Kill();
 				Errors = err.Result;
 			}
+			Threw();
 			return Output;
 		}
 
@@ -86,7 +88,15 @@ namespace Tests
 			}
 			Output = o.ToString();
 			Errors = e.ToString();
+			Threw();
 			return Output;
+		}
+
+		// A run in which game code threw fails its test: the engine logs each exception (its type, then its trace).
+		void Threw()
+		{
+			Match m = Regex.Match(Errors, @"^[\w.]+Exception: .*(\n\s+at .*)*", RegexOptions.Multiline);
+			if (m.Success) throw new Xunit.Sdk.XunitException("the game threw: " + m.Value);
 		}
 
 		// The texts of one `show`: path = text, for the n-th show (0-based; -1 the last).
