@@ -48,6 +48,7 @@ namespace Tests
 				Assert.Single(run.Server.Posted, p => p.Get("request") == "mupI:mybfI:h1:stPR:r2:e1");
 				Assert.Contains("PageHeroLobby/02_Text_HeroRank = 排行 2", run.Shown(4));
 				Assert.Contains("PageHeroLobby/03_Text_AttackDef = 攻 50 / 防 35", run.Shown(4));
+				Assert.Contains("PageDisplayHeroState/HeroLevel = 6", run.Shown(4));
 			}
 		}
 
@@ -122,19 +123,22 @@ namespace Tests
 		}
 
 		// Job 9: Escape asks before quitting and Cancel goes back; three idle minutes in the
-		// background lead back to the server list; OK quits the game.
+		// background, a popup open, lead back to the server list, and the popup opens again; OK quits the game.
 		[Fact]
 		public void QuitAsksAndIdleTimeOutLeadsToTheServerList()
 		{
 			using (var run = GameRun.On("lobby"))
 			{
-				run.Play(ToLobby + "key Escape\nwait 1\nshow\nsend cancel\nwait 1\naway 200\nwait 2\nshow\nkey Escape\nwait 1\nsend ok\nwait 1\nshow\n");
+				run.Play(ToLobby + "key Escape\nwait 1\nshow\nsend cancel\nwait 1\nsend PopLevelUp\nwait 1\naway 200\nwait 2\nshow\n" +
+					"tap 03_Button_Enter_01\nwait 2\ntap 01_Button_HeroSelect\nwait 3\nsend PopLevelUp\nwait 1\nshow\nsend ok\nwait 1\nkey Escape\nwait 1\nsend ok\nwait 1\nshow\n");
 				Assert.Contains("PopQuit/02_Text_Explanation = 结束游戏?", run.Shown(0));
 				var list = run.Shown(1);
 				Assert.Equal("PageServerList", list[0]);
 				Assert.DoesNotContain(list, l => l.StartsWith("PopQuit"));
 				Assert.Equal(2, run.Posts("sL").Count);
-				Assert.Equal(run.Shown(1), run.Shown(-1));
+				Assert.DoesNotContain(list, l => l.StartsWith("PopLevelUp"));
+				Assert.Contains("PopLevelUp/01_Text_Level = Lv. 5", run.Shown(2));
+				Assert.Equal(run.Shown(2), run.Shown(-1));
 			}
 		}
 

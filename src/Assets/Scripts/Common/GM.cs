@@ -836,6 +836,7 @@ public class GM : MonoBehaviour
 
 			pm.disappear() ;
 			pm.gameObject.SetActiveRecursively( false );		
+			mIsAlertPop = false ;
 		}
 
 		if( !string.IsNullOrEmpty(mOverPopupName) ){
@@ -854,6 +855,8 @@ public class GM : MonoBehaviour
 
 			pm.disappear() ;
 			pm.gameObject.SetActiveRecursively( false );
+			mNowPopupName = null ;
+			mPrePopupName = null ;
 		}
 		
 		mIsRun_Page_Animagin = false ;
@@ -1043,17 +1046,6 @@ public class GM : MonoBehaviour
 
 
 
-		if( mIsNextTryURL == true ){
-			mIsNextTryURL = false ;
-			
-			StatusData.IsTryPostFalse(mNextPageName);
-			
-			MoveToPage( mNextPageName, mDurationPageAni );
-			
-			mURLRequest.IsRunning = false ;
-			
-			return ;
-		}
 
 
 
@@ -1078,6 +1070,17 @@ public class GM : MonoBehaviour
 		if( pm.isShow_BottomMenu ){
 			PageManager ui = GMPage.Get(PageName.PageBottomHeroMenu) as PageManager ;
 			ui.updatePage();
+		}
+		if( mIsNextTryURL == true ){
+			mIsNextTryURL = false ;
+			
+			StatusData.IsTryPostFalse(mNextPageName);
+			
+			MoveToPage( mNextPageName, mDurationPageAni );
+			
+			mURLRequest.IsRunning = false ;
+			
+			return ;
 		}
 		
 		

@@ -113,9 +113,9 @@ public class PageCitySummary : PageManager
 	
 	public override void Post_Before_Appear()
 	{
-		if (HeroData.select_time("townsummary_time", true) == 0)
+		if (HeroData.select_time("townsummary_time/" + m_CityNumber, true) == 0)
 		{
-			HeroData.update("townsummary_time", "10");
+			HeroData.update("townsummary_time/" + m_CityNumber, "10");
 			WWWForm form = Util.Post("request", "townsummary-" + m_CityNumber.ToString());
 			gm.URL(form);
 		}
