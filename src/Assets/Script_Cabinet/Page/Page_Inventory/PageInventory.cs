@@ -3395,6 +3395,10 @@ public class PageInventory : PageManager
 				StartCoroutine("Start_EnchantEvent");
 				break;
 
+			case SeverComunicationList.Command_EnchantCancle:
+				Initialization_EnchantEvent();
+				break;
+
 			case SeverComunicationList.Command_UseItem:
 				if (m_ItemKind.Equals("宝箱"))
 				{
