@@ -140,7 +140,7 @@ namespace Player
 				if (line.Length == 0 || line.StartsWith("#")) continue;
 				Console.Out.Flush();
 				try { Run(line); }
-				catch (Exception e) { Console.WriteLine("! " + line + ": " + e.Message); }
+				catch (Exception e) { Console.WriteLine("! " + line + ": " + e.Message); EngineLoop.Log(e); }
 				if (Application.QuitRequested) break;
 			}
 			return 0;

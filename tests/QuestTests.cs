@@ -136,7 +136,7 @@ namespace Tests
 			using (var run = GameRun.On("quest"))
 			{
 				run.Play(ToQuests + Attack + "send ok\nwait 2\nshow\ntap QuestDropItemRow(Clone)/04_Button_Get\nwait 1\nshow\n" +
-					"tap QuestDropItemRow(Clone)/05_Button_Sell\nwait 2\nshow\n");
+					"tap QuestDropItemRow(Clone)/01_Button_Item\nwait 1\nshow\nsend close\nwait 1\ntap QuestDropItemRow(Clone)/05_Button_Sell\nwait 2\nshow\n");
 				var loot = run.Shown(0);
 				Assert.Contains(Loot + "02_Text_Item_Name =  \\nFang", loot);
 				Assert.Contains(Loot + "03_Text_Item_Price = 30", loot);
@@ -146,7 +146,10 @@ namespace Tests
 				var got = run.Shown(1);
 				Assert.DoesNotContain(Loot + "02_Text_Item_Name =  \\nFang", got);
 				Assert.Contains("PopDropItemList/05_Text_Slot_Num = 背包 : 29/30", got);
-				var sold = run.Shown(2);
+				var info = run.Shown(2); // an item's info opens over the loot, which stays
+				Assert.Contains("PopItemNormal/Text_Item_Name = Pelt (1个)", info);
+				Assert.Contains(Loot + "03_Text_Item_Price = 40", info);
+				var sold = run.Shown(3);
 				Assert.DoesNotContain(sold, l => l.StartsWith("PopDropItemList/"));
 				Assert.Contains("PopClearAllStep/01_Text_QuestName = Wolves", sold);
 				Assert.Contains("PageTopHeroProperityInfo/HeroTotal_Gold = 1,040", sold);

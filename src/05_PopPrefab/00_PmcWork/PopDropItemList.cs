@@ -212,7 +212,7 @@ public class PopDropItemList : PopFlexible
 				lPopItemNormal.m_ItemNum = int.Parse(item_id) ;
 				lPopItemNormal.m_Button_Confirm.SetActiveRecursively(true);
 
-				gm.ShowPopUp("PopItemNormal");
+				gm.ShowPopUp("PopItemNormal", true);
 			}
 		}
 		else if (sKind.Equals("무기및방어구아이템"))
@@ -220,7 +220,7 @@ public class PopDropItemList : PopFlexible
 			PopItem_WeaponAmor_Default pop = (PopItem_WeaponAmor_Default)GMPop.Get("PopItem_WeaponAmor_Default");
 			pop.m_ItemNum = int.Parse(item_id);
 
-			gm.ShowPopUp("PopItem_WeaponAmor_Default");
+			gm.ShowPopUp("PopItem_WeaponAmor_Default", true);
 		}
 	}
 
