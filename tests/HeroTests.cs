@@ -188,6 +188,21 @@ namespace Tests
 			}
 		}
 
+		// Job 13: a member who leaves the party and joins again shows in his slot with his level.
+		[Fact]
+		public void PartyMemberWhoRejoinsShowsAgain()
+		{
+			using (var run = GameRun.On("hero"))
+			{
+				run.Play(ToParty + "tap 00_Slot/06_Manage_Button\nwait 2\ntap 01_Slot/06_Manage_Button\ntap 00_Slot/06_Manage_Button\nwait 1\nsend ok\nwait 2\nsend MoveToBack\nwait 2\nshow\n"
+					+ "tap 00_Slot/06_Manage_Button\nwait 2\ntap 00_Slot/06_Manage_Button\nwait 1\nsend ok\nwait 2\nsend MoveToBack\nwait 2\nshow\n");
+				Assert.Contains("PageParty/00_Slot/01_Text_Name = 安排", run.Shown(0));
+				Assert.Equal(new[] { "leave:1", "join:1" }, run.Posts("party").Select(p => p.Get("cmd")));
+				Assert.Contains("PageParty/00_Slot/01_Text_Name = Arthur", run.Shown(1));
+				Assert.Contains("PageParty/00_Slot/02_Text_Level = Lv. 1", run.Shown(1));
+			}
+		}
+
 		// Job 13: a quest whose result drops a sub-hero (htemp: its id and the drop's number) offers him
 		// with the free party slots; taking him posts the drop's number and the quest goes on to its end.
 		[Fact]

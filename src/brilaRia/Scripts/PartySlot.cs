@@ -128,6 +128,7 @@ public class PartySlot : MonoBehaviour {
     public void Lock(string crystal_count)
     {
         mState = "lock";
+        mSubHeroID = 0;
 
         if (Group_Lock != null)
             Group_Lock.SetActiveRecursively(true);
@@ -159,6 +160,7 @@ public class PartySlot : MonoBehaviour {
     public void Open()
     {
         mState = "open";
+        mSubHeroID = 0;
 
         set_crystal_price( false );
 
