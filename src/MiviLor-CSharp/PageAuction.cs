@@ -481,7 +481,7 @@ public class PageAuction : PageManager
 		}
 
 
-		if(m_Current_InventorySelectedSlot_ItemNumber == 0)
+		if(m_AuctionItemPrice == 0)
 		{
 			PopAnnouncement_Small_AuctionPriceZero();
 			return;
