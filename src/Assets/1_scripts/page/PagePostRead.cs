@@ -1137,7 +1137,7 @@ public class PagePostRead : PageManager
 			{
 				ret.Append("[0000FF]占领了");
 				ret.Append("同盟 [-]");
-				ret.Append(detail[5]);
+				ret.Append(detail[6]);
 				ret.Append("[0000FF]玩家的城池.[-]");
 				SetHeroName(detail[6], "ally");
 			}			
