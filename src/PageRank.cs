@@ -637,7 +637,7 @@ public class PageRank : PageManager
 			rewardButton.messageName = string.Empty;
 			rewardButtonS.spriteId = rewardButtonS.GetSpriteIdByName("95_Item_small_box05");
 		}
-		EventManager.Change_TextMesh(m_Text_MyReward_Button, Util.SB(kind.ToString(), "个"));
+		EventManager.Change_TextMesh(m_Text_MyReward_Button, Util.SB(EventManager.Item_Amount(kind).ToString(), "个"));
 	}
 
 	private void Update_LastWeekInfo()

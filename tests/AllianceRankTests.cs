@@ -73,6 +73,7 @@ namespace Tests
 				Assert.Contains("PageRank/01_Text_MyWeekRanking = 我的周排名:5", week);
 				Assert.Contains("PageRank/01_Text_UserCount = 80人", week);
 				Assert.Contains("PageRank/02_Text_RCrystal = 3", week);
+				Assert.Contains("PageRank/02_Text_BCrystal = 3个", week);
 				Assert.Contains("PageRank/00_Target = 第1  :\\n第2 ~ 第10  :\\n", week);
 				Assert.Contains("PageRank/01_Reward = x 5\\nx 3\\n", week);
 				Assert.Contains("PopAlert/02_Text_Explanation = 获得3个Gem", run.Shown(1));
