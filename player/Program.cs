@@ -6,7 +6,8 @@
 //                   panels over it, its bars, the open popups and the views under 00_PanelObj (MiniChat), one
 //                   "path = text" a line, and its buttons ("path [button]")
 //   tap PATH        press the tk2dButton at PATH (a name or a/b path) under the open popup, the panels
-//                   over the page, the page or a view under 00_PanelObj
+//                   over the page, the page or a view under 00_PanelObj; a part "name#N" is the N-th
+//                   (N > 1) of like-named siblings, in the order show prints them
 //   send METHOD [A] send METHOD (with A) to the open popup, else the current page; a method the page
 //                   lacks goes to the first object below it or in its bars that has it
 //   type TEXT       type TEXT into the open keyboard and close it
@@ -331,6 +332,18 @@ namespace Player
 			foreach (Transform c in t) ShowTexts(c, path + "/" + c.name);
 		}
 
+		// A child's name in a path; the N-th (N > 1) of its active like-named siblings, in the order show prints them, is "name#N".
+		static string Name(Transform c)
+		{
+			int n = 0;
+			foreach (Transform s in c.parent)
+			{
+				if (s.name == c.name && s.gameObject.activeInHierarchy) n++;
+				if (s == c) break;
+			}
+			return n > 1 ? c.name + "#" + n : c.name;
+		}
+
 		static void Print(string path, string text)
 		{
 			Console.WriteLine(path + " = " + (text ?? "").Replace("\r", "").Replace("\n", "\\n"));
@@ -341,7 +354,7 @@ namespace Player
 			if (!t.gameObject.activeInHierarchy) return null;
 			foreach (Transform c in t)
 			{
-				if (c.name == path[i] && c.gameObject.activeInHierarchy)
+				if ((c.name == path[i] || Name(c) == path[i]) && c.gameObject.activeInHierarchy)
 				{
 					if (i == path.Length - 1) return c;
 					Transform deeper = Find(c, path, i + 1);

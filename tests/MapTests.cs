@@ -86,22 +86,22 @@ namespace Tests
 			}
 		}
 
-		// Job 26: supporting my own city leaves it out of the departure list and sends gold and mana.
+		// Job 26: supporting my own city leaves it out of the departure list and sends gold, mana and troops from the third city.
 		[Fact]
 		public void SupportSendsGoldAndManaFromAnotherCity()
 		{
-			using (var run = GameRun.On("map", "request=aL.json", "{\"aL\":[1,\"Bobton\",1,0,\"1/1/1\",\"10/5/0/0/0/0\", 2,\"\",1,0,\"1/2/6\",\"0/0/3/0/0/0\"]}"))
+			using (var run = GameRun.On("map", "request=aL.json", "{\"aL\":[1,\"Bobton\",1,0,\"1/1/1\",\"10/5/0/0/0/0\", 2,\"\",1,0,\"1/2/6\",\"0/0/3/0/0/0\", 3,\"\",1,0,\"1/3/7\",\"0/0/3/0/0/0\"]}"))
 			{
-				run.Play(ToMap + "tap 00_Button_MapTile\nwait 2\nsend MoveToCityList_ForSupport\nwait 2\nshow\ntap 00_CityRow(Clone)/05_Button_SelectCity\nwait 2\n" +
-					"tap 00_ArmyRow/03_Button_Max\ntap 00_ArmyRow(Clone)/03_Button_Max\nshow\nsend MoveToMapAttack\nwait 2\nsend MoveToTargetCityMap\nwait 3\nshow\n");
+				run.Play(ToMap + "tap 00_Button_MapTile\nwait 2\nsend MoveToCityList_ForSupport\nwait 2\nshow\ntap 00_CityRow(Clone)#2/05_Button_SelectCity\nwait 2\n" +
+					"tap 00_ArmyRow/03_Button_Max\ntap 00_ArmyRow(Clone)/03_Button_Max\ntap 00_ArmyRow(Clone)#4/03_Button_Max\nshow\nsend MoveToMapAttack\nwait 2\nsend MoveToTargetCityMap\nwait 3\nshow\n");
 				Assert.DoesNotContain("PageMapCityList/00_CityRow/05_Button_SelectCity [button]", run.Shown(0));
 				var amounts = run.Shown(1);
-				Assert.Contains("PageMapVolunteer/03_Text_Start_City = 出征城池 : [默默无闻城池] (1,2,2:2)\\n", amounts);
+				Assert.Contains("PageMapVolunteer/03_Text_Start_City = 出征城池 : [默默无闻城池] (1,3,3:2)\\n", amounts);
 				Assert.Contains("PageMapVolunteer/00_ArmyRow/00_Text_Start_Number = 1000", amounts);
 				Assert.Contains("PageMapVolunteer/00_ArmyRow(Clone)/02_Label_Name = [00ffFF]0", amounts);
-				Assert.Contains(amounts, l => l.EndsWith("02_Label_Name = Knight : [00ff00]3"));
+				Assert.Contains("PageMapVolunteer/00_ArmyRow(Clone)/02_Label_Name = Knight : [00ff00]0", amounts);
 				var support = run.Posts("map").Single();
-				Assert.Equal("volun:2:1:1:1:0:0:0:0:0:0", support.Get("cmd"));
+				Assert.Equal("volun:3:1:1:1:0:0:3:0:0:0", support.Get("cmd"));
 				Assert.Equal("1000", support.Get("g"));
 				Assert.Equal("500", support.Get("m"));
 				Assert.Contains("PopAlert/02_Text_Explanation = 支援部队已出发.", run.Shown(2));
