@@ -92,6 +92,7 @@ namespace Player
 				"04_Button_Receive/Text:tk2dTextMesh.text", "" } },
 			{ "DailyAwardRow", new[] { "03_Button_Receive:tk2dButton.targetObject", "", "03_Button_Receive:tk2dButton.messageName", "clickButton",
 				"03_Button_Receive/Text:tk2dTextMesh.text", "" } },
+			{ "PageMap", new[] { "03_\u0010Txt_Continent_Number:tk2dTextMesh.text", "1", "03_\u0010Txt_Area_Number:tk2dTextMesh.text", "1" } },
 			{ "PageCity", new[] { "CitySelectBar:CitySelectBar.m_CityNumberList", "" } },
 			{ "CityBuilding", new[] { "09_Img_Building:tk2dButton.targetObject", "", "09_Img_Building:tk2dButton.messageName", "Pop_BuildingInformation",
 				"10_Button_ExecutionBuild:tk2dButton.targetObject", "", "10_Button_ExecutionBuild:tk2dButton.messageName", "Command_BuildStart",
