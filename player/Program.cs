@@ -93,7 +93,7 @@ namespace Player
 			{ "DailyAwardRow", new[] { "03_Button_Receive:tk2dButton.targetObject", "", "03_Button_Receive:tk2dButton.messageName", "clickButton",
 				"03_Button_Receive/Text:tk2dTextMesh.text", "" } },
 			{ "PageMap", new[] { "03_\u0010Txt_Continent_Number:tk2dTextMesh.text", "1", "03_\u0010Txt_Area_Number:tk2dTextMesh.text", "1" } },
-			{ "PageCity", new[] { "CitySelectBar:CitySelectBar.m_CityNumberList", "" } },
+			{ "PageCity", new[] { "CitySelectBar:CitySelectBar.m_CityNumberList", "", "", "CitySelectBar/{6}_CityButton/{6}_Image_City CitySelectBar/{6}_CityButton/{6}_Image_City_Select CitySelectBar/{6}_CityButton/{6}_Text_City_Number CitySelectBar/{6}_CityButton/{6}_Text_City_Number_Back" } },
 			{ "CityBuilding", new[] { "09_Img_Building:tk2dButton.targetObject", "", "09_Img_Building:tk2dButton.messageName", "Pop_BuildingInformation",
 				"10_Button_ExecutionBuild:tk2dButton.targetObject", "", "10_Button_ExecutionBuild:tk2dButton.messageName", "Command_BuildStart",
 				"10_Button_ExecutionBuild_LackGold:tk2dButton.targetObject", "", "10_Button_ExecutionBuild_LackGold:tk2dButton.messageName", "Build_LackGold",
@@ -108,7 +108,7 @@ namespace Player
 				"m_Second_AllyBuff_Button", "{19}_AllianceHero/{19}02_Img_AllanceBuff_Second", "m_Second_AllyBuff_Sprite", "{19}_AllianceHero/{19}02_Img_AllanceBuff_Second",
 				"m_Third_AllyBuff_Button", "{19}_AllianceHero/{19}03_Img_AllanceBuff_Third", "m_Third_AllyBuff_Sprite", "{19}_AllianceHero/{19}03_Img_AllanceBuff_Third",
 				"m_Text_NoAllyBuff", "{19}_AllianceHero/03_Text_NoAllyBuff" } },
-			{ "PageArmy", new[] { "CitySelectBar:CitySelectBar.m_CityNumberList", "" } },
+			{ "PageArmy", new[] { "CitySelectBar:CitySelectBar.m_CityNumberList", "", "", "CitySelectBar/{6}_CityButton/{6}_Image_City CitySelectBar/{6}_CityButton/{6}_Image_City_Select CitySelectBar/{6}_CityButton/{6}_Text_City_Number CitySelectBar/{6}_CityButton/{6}_Text_City_Number_Back" } },
 		};
 
 		public static int Main(string[] args)
