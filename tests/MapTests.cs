@@ -110,14 +110,15 @@ namespace Tests
 			}
 		}
 
-		// Job 27: no scouts is refused; the slider hires them at the table's price.
+		// Job 27: no scouts is refused; the slider hires them at the table's price; reopened, the page starts again at 0.
 		[Fact]
 		public void ScoutsAreHiredWithTheSlider()
 		{
 			using (var run = GameRun.On("map"))
 			{
 				run.Play(ToEve + "send MoveToCityList_Reconnaissance\nwait 2\ntap 00_CityRow(Clone)/05_Button_SelectCity\nwait 2\n" +
-					"send MoveToRun\nshow\nsend ok\nwait 1\npress 06_Button_Scroll_Area\nmove 06_Button_Scroll_Area 50\nrelease\nshow\nsend MoveToRun\nwait 3\nshow\n");
+					"send MoveToRun\nshow\nsend ok\nwait 1\npress 06_Button_Scroll_Area\nmove 06_Button_Scroll_Area 50\nrelease\nshow\nsend MoveToRun\nwait 3\nshow\n" +
+					"send ok\nwait 1\ntap 00_Button_MapTile(Clone)\nwait 2\nsend MoveToCityList_Reconnaissance\nwait 2\ntap 00_CityRow(Clone)/05_Button_SelectCity\nwait 2\nshow\n");
 				Assert.Contains("PopAlert/02_Text_Explanation = 缺少侦察兵", run.Shown(0));
 				var hired = run.Shown(1);
 				Assert.Contains("PageMapReconnaissance/03_Text_Select_Count = 10", hired);
@@ -127,6 +128,8 @@ namespace Tests
 				Assert.Equal("recon:2:1:1:5:10", scout.Get("cmd"));
 				Assert.Equal("bbI:r2:mailN", scout.Get("request"));
 				Assert.Contains("PopAlert/02_Text_Explanation = 侦察兵已出发", run.Shown(2));
+				Assert.Contains("PageMapReconnaissance/03_Text_Select_Count = 0", run.Shown(3));
+				Assert.Contains("PageMapReconnaissance/09_Text_Remain_Gold = 1000", run.Shown(3));
 			}
 		}
 

@@ -17,6 +17,7 @@ public class Slider : MonoBehaviour
 	public void Init()
 	{
 		SetRatio(0f);
+		if (Delegate_TouchMoved != null) Delegate_TouchMoved(mRatio); // the page's count follows the knob
 		if (Button != null)
 		{
 			Button.ButtonDownEvent -= ButtonDown;
