@@ -6,7 +6,8 @@
 //                   panels over it, its bars, the open popups and the views under 00_PanelObj (MiniChat), one
 //                   "path = text" a line, and its buttons ("path [button]")
 //   tap PATH        press the tk2dButton at PATH (a name or a/b path) under the open popup, the panels
-//                   over the page, the page or a view under 00_PanelObj
+//                   over the page, the page or a view under 00_PanelObj; a part "name#N" is the N-th
+//                   (N > 1) of like-named siblings, in the order show prints them
 //   send METHOD [A] send METHOD (with A) to the open popup, else the current page; a method the page
 //                   lacks goes to the first object below it or in its bars that has it
 //   type TEXT       type TEXT into the open keyboard and close it
@@ -91,7 +92,8 @@ namespace Player
 				"04_Button_Receive/Text:tk2dTextMesh.text", "" } },
 			{ "DailyAwardRow", new[] { "03_Button_Receive:tk2dButton.targetObject", "", "03_Button_Receive:tk2dButton.messageName", "clickButton",
 				"03_Button_Receive/Text:tk2dTextMesh.text", "" } },
-			{ "PageCity", new[] { "CitySelectBar:CitySelectBar.m_CityNumberList", "" } },
+			{ "PageMap", new[] { "03_\u0010Txt_Continent_Number:tk2dTextMesh.text", "1", "03_\u0010Txt_Area_Number:tk2dTextMesh.text", "1" } },
+			{ "PageCity", new[] { "CitySelectBar:CitySelectBar.m_CityNumberList", "", "", "CitySelectBar/{6}_CityButton/{6}_Image_City CitySelectBar/{6}_CityButton/{6}_Image_City_Select CitySelectBar/{6}_CityButton/{6}_Text_City_Number CitySelectBar/{6}_CityButton/{6}_Text_City_Number_Back" } },
 			{ "CityBuilding", new[] { "09_Img_Building:tk2dButton.targetObject", "", "09_Img_Building:tk2dButton.messageName", "Pop_BuildingInformation",
 				"10_Button_ExecutionBuild:tk2dButton.targetObject", "", "10_Button_ExecutionBuild:tk2dButton.messageName", "Command_BuildStart",
 				"10_Button_ExecutionBuild_LackGold:tk2dButton.targetObject", "", "10_Button_ExecutionBuild_LackGold:tk2dButton.messageName", "Build_LackGold",
@@ -106,7 +108,7 @@ namespace Player
 				"m_Second_AllyBuff_Button", "{19}_AllianceHero/{19}02_Img_AllanceBuff_Second", "m_Second_AllyBuff_Sprite", "{19}_AllianceHero/{19}02_Img_AllanceBuff_Second",
 				"m_Third_AllyBuff_Button", "{19}_AllianceHero/{19}03_Img_AllanceBuff_Third", "m_Third_AllyBuff_Sprite", "{19}_AllianceHero/{19}03_Img_AllanceBuff_Third",
 				"m_Text_NoAllyBuff", "{19}_AllianceHero/03_Text_NoAllyBuff" } },
-			{ "PageArmy", new[] { "CitySelectBar:CitySelectBar.m_CityNumberList", "" } },
+			{ "PageArmy", new[] { "CitySelectBar:CitySelectBar.m_CityNumberList", "", "", "CitySelectBar/{6}_CityButton/{6}_Image_City CitySelectBar/{6}_CityButton/{6}_Image_City_Select CitySelectBar/{6}_CityButton/{6}_Text_City_Number CitySelectBar/{6}_CityButton/{6}_Text_City_Number_Back" } },
 		};
 
 		public static int Main(string[] args)
@@ -331,6 +333,18 @@ namespace Player
 			foreach (Transform c in t) ShowTexts(c, path + "/" + c.name);
 		}
 
+		// A child's name in a path; the N-th (N > 1) of its active like-named siblings, in the order show prints them, is "name#N".
+		static string Name(Transform c)
+		{
+			int n = 0;
+			foreach (Transform s in c.parent)
+			{
+				if (s.name == c.name && s.gameObject.activeInHierarchy) n++;
+				if (s == c) break;
+			}
+			return n > 1 ? c.name + "#" + n : c.name;
+		}
+
 		static void Print(string path, string text)
 		{
 			Console.WriteLine(path + " = " + (text ?? "").Replace("\r", "").Replace("\n", "\\n"));
@@ -341,7 +355,7 @@ namespace Player
 			if (!t.gameObject.activeInHierarchy) return null;
 			foreach (Transform c in t)
 			{
-				if (c.name == path[i] && c.gameObject.activeInHierarchy)
+				if ((c.name == path[i] || Name(c) == path[i]) && c.gameObject.activeInHierarchy)
 				{
 					if (i == path.Length - 1) return c;
 					Transform deeper = Find(c, path, i + 1);

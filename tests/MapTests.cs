@@ -11,26 +11,28 @@ namespace Tests
 		const string ToMap = GameRun.ToLobby + "send MaveToMap\nwait 2\n";
 		const string ToEve = ToMap + "tap 00_Button_MapTile(Clone)\nwait 2\n";
 
-		// Job 24: each cell's owner and city; the keypad keeps the continent and area on the map.
+		// Job 24: the map opens at continent 1, area 1 (a warp there stays); each cell's owner and city; the keypad keeps the continent and area on the map.
 		[Fact]
 		public void CellsShowTheirCityAndTheKeypadStaysOnTheMap()
 		{
 			using (var run = GameRun.On("map"))
 			{
-				run.Play(ToMap + "tap 00_Button_MapTile\nwait 2\nshow\nsend MoveToMap\nwait 2\ntap 00_Button_MapTile(Clone)\nwait 2\nshow\nsend MoveToMap\nwait 2\n" +
+				run.Play(ToMap + "send Message_Warp\nwait 1\nshow\ntap 00_Button_MapTile\nwait 2\nshow\nsend MoveToMap\nwait 2\ntap 00_Button_MapTile(Clone)\nwait 2\nshow\nsend MoveToMap\nwait 2\n" +
 					"send Message_Continent\nsend TouchNum04\nsend TouchNum05\nshow\nsend close\n" +
 					"send Message_Area\nsend TouchNum02\nsend TouchNum05\nsend TouchNum11\nsend close\nsend Message_Warp\nwait 2\nshow\n");
-				var mine = run.Shown(0);
+				Assert.Contains("PageMap/03_\u0010Txt_Continent_Number = 1", run.Shown(0));
+				Assert.Contains("PageMap/03_\u0010Txt_Area_Number = 1", run.Shown(0));
+				var mine = run.Shown(1);
 				Assert.Contains("PageMapCityInfo/Text_HeroName = Bob (Lv. 5)", mine);
 				Assert.Contains("PageMapCityInfo/01_Text_CityName = 城池名称 : Bobton", mine);
 				Assert.Contains("PageMapCityInfo/04_Text_Coor = (1大陆 1地区 1:1)", mine);
-				var eve = run.Shown(1);
+				var eve = run.Shown(2);
 				Assert.Contains("PageMapCityInfo/Text_HeroName = Eve (Lv. 9)", eve);
 				Assert.Contains("PageMapCityInfo/Text_Total_Rank = 总排行 : 1", eve);
 				Assert.Contains("PageMapCityInfo/04_Text_Coor = (1大陆 1地区 1:2)", eve);
-				Assert.Contains("PopKeyPad/Display_Text = 45", run.Shown(2));
-				Assert.Contains("PageMap/03_\u0010Txt_Continent_Number = 30", run.Shown(2));
-				Assert.Contains("PageMap/03_\u0010Txt_Area_Number = 220", run.Shown(3));
+				Assert.Contains("PopKeyPad/Display_Text = 45", run.Shown(3));
+				Assert.Contains("PageMap/03_\u0010Txt_Continent_Number = 30", run.Shown(3));
+				Assert.Contains("PageMap/03_\u0010Txt_Area_Number = 220", run.Shown(4));
 				Assert.Equal(new[] { "mI-1-1", "mcI-1-1-1", "mI-1-1", "mcI-1-1-5", "mI-30-220" },
 					run.Server.Posted.Skip(5).Select(p => p.Get("request")));
 			}
@@ -86,36 +88,37 @@ namespace Tests
 			}
 		}
 
-		// Job 26: supporting my own city leaves it out of the departure list and sends gold and mana.
+		// Job 26: supporting my own city leaves it out of the departure list and sends gold, mana and troops from the third city.
 		[Fact]
 		public void SupportSendsGoldAndManaFromAnotherCity()
 		{
-			using (var run = GameRun.On("map", "request=aL.json", "{\"aL\":[1,\"Bobton\",1,0,\"1/1/1\",\"10/5/0/0/0/0\", 2,\"\",1,0,\"1/2/6\",\"0/0/3/0/0/0\"]}"))
+			using (var run = GameRun.On("map", "request=aL.json", "{\"aL\":[1,\"Bobton\",1,0,\"1/1/1\",\"10/5/0/0/0/0\", 2,\"\",1,0,\"1/2/6\",\"0/0/3/0/0/0\", 3,\"\",1,0,\"1/3/7\",\"0/0/3/0/0/0\"]}"))
 			{
-				run.Play(ToMap + "tap 00_Button_MapTile\nwait 2\nsend MoveToCityList_ForSupport\nwait 2\nshow\ntap 00_CityRow(Clone)/05_Button_SelectCity\nwait 2\n" +
-					"tap 00_ArmyRow/03_Button_Max\ntap 00_ArmyRow(Clone)/03_Button_Max\nshow\nsend MoveToMapAttack\nwait 2\nsend MoveToTargetCityMap\nwait 3\nshow\n");
+				run.Play(ToMap + "tap 00_Button_MapTile\nwait 2\nsend MoveToCityList_ForSupport\nwait 2\nshow\ntap 00_CityRow(Clone)#2/05_Button_SelectCity\nwait 2\n" +
+					"tap 00_ArmyRow/03_Button_Max\ntap 00_ArmyRow(Clone)/03_Button_Max\ntap 00_ArmyRow(Clone)#4/03_Button_Max\nshow\nsend MoveToMapAttack\nwait 2\nsend MoveToTargetCityMap\nwait 3\nshow\n");
 				Assert.DoesNotContain("PageMapCityList/00_CityRow/05_Button_SelectCity [button]", run.Shown(0));
 				var amounts = run.Shown(1);
-				Assert.Contains("PageMapVolunteer/03_Text_Start_City = 出征城池 : [默默无闻城池] (1,2,2:2)\\n", amounts);
+				Assert.Contains("PageMapVolunteer/03_Text_Start_City = 出征城池 : [默默无闻城池] (1,3,3:2)\\n", amounts);
 				Assert.Contains("PageMapVolunteer/00_ArmyRow/00_Text_Start_Number = 1000", amounts);
 				Assert.Contains("PageMapVolunteer/00_ArmyRow(Clone)/02_Label_Name = [00ffFF]0", amounts);
-				Assert.Contains(amounts, l => l.EndsWith("02_Label_Name = Knight : [00ff00]3"));
+				Assert.Contains("PageMapVolunteer/00_ArmyRow(Clone)/02_Label_Name = Knight : [00ff00]0", amounts);
 				var support = run.Posts("map").Single();
-				Assert.Equal("volun:2:1:1:1:0:0:0:0:0:0", support.Get("cmd"));
+				Assert.Equal("volun:3:1:1:1:0:0:3:0:0:0", support.Get("cmd"));
 				Assert.Equal("1000", support.Get("g"));
 				Assert.Equal("500", support.Get("m"));
 				Assert.Contains("PopAlert/02_Text_Explanation = 支援部队已出发.", run.Shown(2));
 			}
 		}
 
-		// Job 27: no scouts is refused; the slider hires them at the table's price.
+		// Job 27: no scouts is refused; the slider hires them at the table's price; reopened, the page starts again at 0.
 		[Fact]
 		public void ScoutsAreHiredWithTheSlider()
 		{
 			using (var run = GameRun.On("map"))
 			{
 				run.Play(ToEve + "send MoveToCityList_Reconnaissance\nwait 2\ntap 00_CityRow(Clone)/05_Button_SelectCity\nwait 2\n" +
-					"send MoveToRun\nshow\nsend ok\nwait 1\npress 06_Button_Scroll_Area\nmove 06_Button_Scroll_Area 50\nrelease\nshow\nsend MoveToRun\nwait 3\nshow\n");
+					"send MoveToRun\nshow\nsend ok\nwait 1\npress 06_Button_Scroll_Area\nmove 06_Button_Scroll_Area 50\nrelease\nshow\nsend MoveToRun\nwait 3\nshow\n" +
+					"send ok\nwait 1\ntap 00_Button_MapTile(Clone)\nwait 2\nsend MoveToCityList_Reconnaissance\nwait 2\ntap 00_CityRow(Clone)/05_Button_SelectCity\nwait 2\nshow\n");
 				Assert.Contains("PopAlert/02_Text_Explanation = 缺少侦察兵", run.Shown(0));
 				var hired = run.Shown(1);
 				Assert.Contains("PageMapReconnaissance/03_Text_Select_Count = 10", hired);
@@ -125,6 +128,8 @@ namespace Tests
 				Assert.Equal("recon:2:1:1:5:10", scout.Get("cmd"));
 				Assert.Equal("bbI:r2:mailN", scout.Get("request"));
 				Assert.Contains("PopAlert/02_Text_Explanation = 侦察兵已出发", run.Shown(2));
+				Assert.Contains("PageMapReconnaissance/03_Text_Select_Count = 0", run.Shown(3));
+				Assert.Contains("PageMapReconnaissance/09_Text_Remain_Gold = 1000", run.Shown(3));
 			}
 		}
 
