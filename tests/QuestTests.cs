@@ -77,11 +77,12 @@ namespace Tests
 		}
 
 		// Job 32: the attack posts the quest; its rounds bring the mobs down, then the level up, the
-		// loot, the completion with the quest's rewards and the newly opened quest show in turn.
+		// loot, the completion with the quest's rewards and the newly opened quest show in turn; an
+		// empty mob slot (no bears) holds nothing up.
 		[Fact]
 		public void AttackRunsTheQuestToItsResult()
 		{
-			using (var run = GameRun.On("quest"))
+			using (var run = GameRun.On("quest", Changed("quest", "do=tablelist.json", "\"501\",\"1\",\"502\"", "\"501\",\"0\",\"502\"")))
 			{
 				run.Play(ToQuests + Attack + "show\nsend ok\nwait 2\nshow\ntap 04_Button_Confirm\nwait 2\nshow\nsend ok\nwait 2\nshow\nsend ok\nwait 2\nshow\n");
 				var pf = run.Posts("quests").Single(p => p.Get("cmd") == "pf");

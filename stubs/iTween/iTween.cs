@@ -102,7 +102,7 @@ public class iTween : MonoBehaviour
 			if (mDone) return;
 		}
 		mRun += Time.deltaTime;
-		bool end = mRun >= mTime - 1e-4f;
+		bool end = !(mRun < mTime - 1e-4f); // a time of NaN ends at once, as in iTween
 		float p = end ? 1f : mRun / mTime;
 		Apply(mReverse ? 1f - p : p);
 		if (!end) return;
