@@ -19,7 +19,8 @@ namespace Tests
 		}
 
 		// Job 7: the lobby, its three bars and the chat ticker show the start reply; the level-up and
-		// revive popups open from the lobby; shown again after 45 s, the lobby asks for the hero anew.
+		// revive popups open from the lobby; shown again after 45 s, the lobby asks for the hero anew;
+		// HP regenerates tick after tick under the bottom menu.
 		// A hero whose tutorial flags are all passed sees no tutorial.
 		[Fact]
 		public void LobbyAndBarsShowTheHero()
@@ -27,7 +28,7 @@ namespace Tests
 			using (var run = GameRun.On("lobby"))
 			{
 				run.Play(ToLobby + "show\nwait 12\nshow\nsend PopLevelUp\nwait 1\nshow\nsend ok\nwait 1\nsend Touch_ReviveButton\nwait 1\nshow\n" +
-					"send ok\nwait 1\naway 46\nsend MoveToHelp\nwait 2\nsend MoveToBack\nwait 3\nshow\n");
+					"send ok\nwait 1\naway 46\nsend MoveToHelp\nwait 2\nsend MoveToBack\nwait 3\nshow\nwait 100\nshow\n");
 				var lobby = run.Shown(0);
 				Assert.Equal("PageHeroLobby", lobby[0]);
 				Assert.Contains("PageHeroLobby/02_Text_HeroRank = 排行 3", lobby);
@@ -48,6 +49,9 @@ namespace Tests
 				Assert.Single(run.Server.Posted, p => p.Get("request") == "mupI:mybfI:h1:stPR:r2:e1");
 				Assert.Contains("PageHeroLobby/02_Text_HeroRank = 排行 2", run.Shown(4));
 				Assert.Contains("PageHeroLobby/03_Text_AttackDef = 攻 50 / 防 35", run.Shown(4));
+				Assert.Contains("PageDisplayHeroState/Text_NowHpPara = 82 / 100", run.Shown(4));
+				Assert.Contains("PageDisplayHeroState/Text_NowHpPara = 86 / 100", run.Shown(5));
+				Assert.Contains("PageBottomHeroMenu/Text_Mail_Num = 2", run.Shown(5));
 			}
 		}
 
