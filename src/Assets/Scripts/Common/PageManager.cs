@@ -93,12 +93,14 @@ public class PageManager : MonoBehaviour
 	public bool isEnoughMana(int need) { return HeroData.select_int("mana") >= need; }
 	public bool isEnoughCrystal(int need) { return HeroData.select_int("crystal") >= need; }
 
-	// 이전 페이지가 정해져 있으면 그리로 간다.
+	// 이전 페이지가 정해져 있으면 그리로 돌아간다 : GM 의 뒤로 가기처럼 (스택에서 꺼내고, 떠나는 페이지는 넣지 않는다).
 	public bool MoveTo_PrePagename()
 	{
 		if (string.IsNullOrEmpty(PrePageName)) return false;
 		string page = PrePageName;
 		PrePageName = null;
+		if (GM.mPageStack.Count > 0 && page.Equals(GM.mPageStack.Peek())) GM.mPageStack.Pop();
+		gm.IsBack = true;
 		gm.MoveToPage(page);
 		return true;
 	}
