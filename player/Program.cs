@@ -34,7 +34,9 @@ namespace Player
 			{ "PageLevelGate", new[] { "01_Button_BuffTime", "BUTTON_1", "02_Button_BuffTime", "BUTTON_2", "03_Button_BuffTime", "BUTTON_3", "04_Button_BuffTime", "BUTTON_4",
 				"01_Button_City", "BUTTON_13", "02_Button_City", "BUTTON_14", "03_Button_City", "BUTTON_15", "04_Button_City", "BUTTON_16", "05_Button_City", "BUTTON_17", "06_Button_City", "BUTTON_18",
 				"01_IF_Seleted_Crystal/01_Button_Price", "BUTTON_28", "01_IF_Seleted_Crystal/02_Button_Price", "BUTTON_29", "01_IF_Seleted_Crystal/03_Button_Price", "BUTTON_30",
-				"01_IF_Seleted_Crystal/04_Button_Price", "BUTTON_31", "01_IF_Seleted_Crystal/05_Button_Price", "BUTTON_32" } },
+				"01_IF_Seleted_Crystal/04_Button_Price", "BUTTON_31", "01_IF_Seleted_Crystal/05_Button_Price", "BUTTON_32",
+				"01_Button_FirstBuffIcon", "BUTTON_19", "01_Button_SecondBuffIcon", "BUTTON_20", "01_Button_ThirdBuffIcon", "BUTTON_21", "02_Button_FirstBuffIcon", "BUTTON_22", "02_Button_SecondBuffIcon", "BUTTON_23", "02_Button_ThirdBuffIcon", "BUTTON_24",
+				"03_Button_FirstBuffIcon", "BUTTON_25", "03_Button_SecondBuffIcon", "BUTTON_26", "03_Button_ThirdBuffIcon", "BUTTON_27", "04_Button_FirstBuffIcon", "BUTTON_28", "04_Button_SecondBuffIcon", "BUTTON_29", "04_Button_ThirdBuffIcon", "BUTTON_30" } },
 		};
 
 		// Inspector fields that the code reads and never sets, per prefab: "[child:][Class.]field", value.
@@ -99,6 +101,7 @@ namespace Player
 			{ "ResearchTower", new[] { "09_Img_Building:tk2dButton.targetObject", "", "09_Img_Building:tk2dButton.messageName", "Pop_ResearchTowerInformation",
 				"10_Button_ExecutionBuild:tk2dButton.targetObject", "", "10_Button_ExecutionBuild:tk2dButton.messageName", "Command_ResearchdStart",
 				"10_Button_ExecutionBuild_LackGold:tk2dButton.targetObject", "", "10_Button_ExecutionBuild_LackGold:tk2dButton.messageName", "Research_LackMana" } },
+			{ "CollectAlly_Information", new[] { "01_Button_HeroName_TouchArea:tk2dButton.targetObject", "", "01_Button_HeroName_TouchArea:tk2dButton.messageName", "Move_TargetHeroInformation" } },
 			{ "PageRank", new[] { "", "{10}_Button_AllanceHero/{10}_Text_HeroName" } },
 			{ "PageSkillBuff", new[] { "", "00_AllianceHero/0001_Img_AllanceBuff_First_Hero 00_AllianceHero/0002_Img_AllanceBuff_Second_Hero 00_AllianceHero/0003_Img_AllanceBuff_Third_Hero" } },
 			{ "PageSkillBuffAlly", new[] { "m_AllyLsit", "{19}_AllianceHero", "m_Ally_HeroRanking", "{19}_AllianceHero/02_Text_AllyHeroRanking",

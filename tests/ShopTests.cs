@@ -157,7 +157,7 @@ namespace Tests
 		}
 
 		// Job 41: with the support tab closed by the server it says so; an ally-buff pack with its
-		// bonus days is bought.
+		// bonus days is bought; a pack's buff icon shows its own buff.
 		[Fact]
 		public void ClosedSupportTabSaysSoAndAnAllyBuffPackIsBought()
 		{
@@ -165,7 +165,7 @@ namespace Tests
 			using (var run = GameRun.On("shop", "request=ppl:isRB:se.json", ppl))
 			{
 				run.Play(ToLevelGate + "send Touched_ResourceButton\nwait 1\nshow\nsend ok\nwait 1\nsend Touched_AllianceBuff\nwait 1\nshow\n" +
-					"tap 02_Button_BuffTime\nwait 1\nshow\nsend ok\nwait 2\nshow\n");
+					"tap 02_Button_BuffTime\nwait 1\nshow\nsend ok\nwait 2\nshow\ntap 02_Button_SecondBuffIcon\nwait 1\nshow\n");
 				Assert.Contains("PopAlert/02_Text_Explanation = 此功能暂未开放", run.Shown(0));
 				var buffs = run.Shown(1);
 				Assert.Contains("PageLevelGate/01_Text_BuffTime = 30 天", buffs);
@@ -177,6 +177,7 @@ namespace Tests
 				var bought = run.Shown(3);
 				Assert.Contains("PopAlert/02_Text_Explanation =  购买了15天同盟BUFF套餐.", bought);
 				Assert.Contains("PageTopHeroProperityInfo/Text_Cristal = 8", bought);
+				Assert.Contains("PopSkillBuff/02_Text_Buff_Name = 坚盾祝福", run.Shown(4));
 			}
 		}
 
