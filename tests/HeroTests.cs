@@ -137,6 +137,21 @@ namespace Tests
 			}
 		}
 
+		// Jobs 11, 12: two allies with the same buff show each his own time, on the alliance page and in his info.
+		[Fact]
+		public void AlliesWithTheSameBuffShowTheirOwnTimes()
+		{
+			using (var run = GameRun.On("hero", QuestTests.Changed("hero", "do=start.json", "[\"Dave\",9,[]", "[\"Dave\",9,[301,900]")
+				.Concat(QuestTests.Changed("hero", "request=inEH:udinfo-Dave.json", ",900,0,0,0]", ",900,301,0,0]")).ToArray()))
+			{
+				run.Play(ToAllyBuffs + "press 02_AllianceHero/0201_Img_AllanceBuff_First\nrelease\nwait 1\nshow\nsend close\nwait 1\n"
+					+ "press 02_AllianceHero/01_Text_AllyHeroName\nsend PopUp_HeroInfo\nrelease\nwait 2\npress 01_Img_AllanceBuff_First\nrelease\nwait 1\nshow\n");
+				Assert.Contains("PopSkillBuff/02_Text_Buff_Name = 力量祝福", run.Shown(0));
+				Assert.Contains("PopSkillBuff/02_Text_Buff_Time = 剩余时间 : 14分 55秒", run.Shown(0));
+				Assert.Contains("PopSkillBuff/02_Text_Buff_Time = 剩余时间 : 14分 52秒", run.Shown(1));
+			}
+		}
+
 		// Job 13: the party shows its slots (a member, an open one, locked ones with their price) and
 		// what the members add; a slot above the hero's level can't be bought, the tapped one is
 		// unlocked by its own number and opens.

@@ -429,6 +429,7 @@ public class PageHeroInfo : PageManager
         else
         {
             PopSkillBuff.whatKindSkillBuffTimer = "OtherHeroBuffTIme";
+            PopSkillBuff.whoseSkillBuffTimer = m_HeroName;
         }
     }
     //========================================================================================

@@ -457,6 +457,7 @@ public class PageSkillBuffAlly : PageManager
 			else
 			{
 				PopSkillBuff.whatKindSkillBuffTimer = "OtherHeroBuffTIme";
+				PopSkillBuff.whoseSkillBuffTimer = this.m_HeroName;
 			}
 		}
 		else if (HeroData.select("name", false).Equals(this.m_AllyHeroNames[this.m_TouchBuffButton_LineNumber - 1]))
@@ -466,6 +467,7 @@ public class PageSkillBuffAlly : PageManager
 		else
 		{
 			PopSkillBuff.whatKindSkillBuffTimer = "OtherHeroBuffTIme";
+			PopSkillBuff.whoseSkillBuffTimer = this.m_AllyHeroNames[this.m_TouchBuffButton_LineNumber - 1];
 		}
 	}
 	private int Extraction_SkillButtonNumber_Parent()

@@ -1,10 +1,9 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 // 버프(스킬 버프) 정보 창 : TableData "skill_buff" 의 이름, 아이콘, 설명, 지속 시간을 보여 준다.
 // 부르는 쪽은 m_SkillID 를 넣고, 버프 아이콘을 누를 때 whatKindSkillBuffTimer 로 어느 버프의 남은 시간인지 알려 준다 :
 //   "MyHeroBuffTime"    : 내 영웅의 동맹 버프 (ally_buff/.../내 이름/...)
-//   "OtherHeroBuffTIme" : 다른(동맹) 영웅의 동맹 버프
+//   "OtherHeroBuffTIme" : 다른(동맹) 영웅의 동맹 버프 (whoseSkillBuffTimer : 그 영웅의 이름)
 //   "Normal"            : 내 영웅에 걸린 버프 목록 (buff/...)
 //   그 밖(상점, 보상)    : 남은 시간 없이 버프의 지속 시간만.
 public class PopSkillBuff : PopManager
@@ -13,6 +12,7 @@ public class PopSkillBuff : PopManager
 	const int MAX_BUFFCOUNT = 20;
 
 	public static string whatKindSkillBuffTimer;
+	public static string whoseSkillBuffTimer;
 
 	public int m_SkillID;
 
@@ -79,6 +79,7 @@ public class PopSkillBuff : PopManager
 
 		// 아이콘을 누를 때마다 다시 정해진다 : 상점, 보상처럼 정하지 않는 쪽에 남지 않도록.
 		whatKindSkillBuffTimer = null;
+		whoseSkillBuffTimer = null;
 	}
 
 	// 버프의 남은 시간(초). 찾지 못하면 0.
@@ -97,23 +98,7 @@ public class PopSkillBuff : PopManager
 		case "MyHeroBuffTime":
 			return Find_AllyBuffRemainTime(myName, id);
 		case "OtherHeroBuffTIme":
-			{
-				List<string> allyList = HeroData.select_list(Util.SB("ally_list/", myName));
-				if(allyList == null)
-				{
-					return 0f;
-				}//if
-
-				foreach(string allyName in allyList)
-				{
-					float time = Find_AllyBuffRemainTime(allyName, id);
-					if(time > 0f)
-					{
-						return time;
-					}//if
-				}//foreach
-				return 0f;
-			}
+			return Find_AllyBuffRemainTime(whoseSkillBuffTimer, id);
 		case "Normal":
 			for(int i = 0; i < MAX_BUFFCOUNT; i++)
 			{
