@@ -19,7 +19,8 @@ namespace Tests
 		}
 
 		// Job 7: the lobby, its three bars and the chat ticker show the start reply; the level-up and
-		// revive popups open from the lobby; shown again after 45 s, the lobby asks for the hero anew.
+		// revive popups open from the lobby; shown again after 45 s, the lobby asks for the hero anew;
+		// HP regenerates tick after tick under the bottom menu.
 		// A hero whose tutorial flags are all passed sees no tutorial.
 		[Fact]
 		public void LobbyAndBarsShowTheHero()
@@ -27,7 +28,7 @@ namespace Tests
 			using (var run = GameRun.On("lobby"))
 			{
 				run.Play(ToLobby + "show\nwait 12\nshow\nsend PopLevelUp\nwait 1\nshow\nsend ok\nwait 1\nsend Touch_ReviveButton\nwait 1\nshow\n" +
-					"send ok\nwait 1\naway 46\nsend MoveToHelp\nwait 2\nsend MoveToBack\nwait 3\nshow\n");
+					"send ok\nwait 1\naway 46\nsend MoveToHelp\nwait 2\nsend MoveToBack\nwait 3\nshow\nwait 120\nshow\n");
 				var lobby = run.Shown(0);
 				Assert.Equal("PageHeroLobby", lobby[0]);
 				Assert.Contains("PageHeroLobby/02_Text_HeroRank = 排行 3", lobby);
@@ -49,6 +50,9 @@ namespace Tests
 				Assert.Contains("PageHeroLobby/02_Text_HeroRank = 排行 2", run.Shown(4));
 				Assert.Contains("PageHeroLobby/03_Text_AttackDef = 攻 50 / 防 35", run.Shown(4));
 				Assert.Contains("PageDisplayHeroState/HeroLevel = 6", run.Shown(4));
+				Assert.Contains("PageDisplayHeroState/Text_NowHpPara = 92 / 120", run.Shown(4));
+				Assert.Contains("PageDisplayHeroState/Text_NowHpPara = 96 / 120", run.Shown(5));
+				Assert.Contains("PageBottomHeroMenu/Text_Mail_Num = 2", run.Shown(5));
 			}
 		}
 
