@@ -193,7 +193,7 @@ namespace Tests
 		[Fact]
 		public void QuestDropsASubHeroWhoIsTaken()
 		{
-			using (var run = GameRun.On("quest", QuestTests.Changed("quest", QuestTests.Pf, "\"qtemp\":[7001,2,\"t1\",7002,1,\"t2\"]", "\"qtemp\":[],\"htemp\":[801,\"55\"]")
+			using (var run = GameRun.On("quest", QuestTests.Changed("quest", QuestTests.Pf, "\"qtemp\":[7001,2,\"t1\",7002,1,\"t2\"],\"htemp\":[]", "\"qtemp\":[],\"htemp\":[801,\"55\"]")
 				.Concat(new[] { "do=party&cmd=hget:55&request=htemp.json", "{\"htemp\":[]}" }).ToArray()))
 			{
 				run.Play(QuestTests.ToQuests + QuestTests.Attack + "send ok\nwait 2\nshow\nsend Button_Get\nwait 2\nshow\n");

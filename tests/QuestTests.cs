@@ -27,6 +27,13 @@ namespace Tests
 		// The way in's hero with other start values.
 		static string[] Start(string from, string to) { return Changed("wayin", "do=start.json", from, to); }
 
+		// The same with another HP, which the quest list's and the inventory's replies (inEH, inH) hold too.
+		static string[] Hp(string from, string to, string hp)
+		{
+			return Start(from, to).Concat(Changed("quest", "do=quests&cmd=ls&request=inEH:psH.json", "80,100,40,30", hp + ",100,40,30"))
+				.Concat(Changed("quest", "request=inCH:inEH:inH:inS:r2.json", "80,100,40,30", hp + ",100,40,30")).ToArray();
+		}
+
 		// Job 31: a zone opens when the zone list holds it and the hero's level reaches it (else its
 		// entry level shows); the chosen zone lists its quests, a running one with its mobs' state.
 		[Fact]
@@ -110,7 +117,7 @@ namespace Tests
 		[Fact]
 		public void LackingHpIsHealedWithCrystals()
 		{
-			using (var run = GameRun.On("quest", Start(",80,100,", ",3,100,")))
+			using (var run = GameRun.On("quest", Hp(",80,100,", ",3,100,", "3")))
 			{
 				run.Play(ToQuests + "tap 07_AttackButton\nwait 1\nshow\ntap 04_Button\nwait 1\nshow\nsend Ok\nwait 2\nshow\n");
 				var lack = run.Shown(0);
@@ -217,7 +224,7 @@ namespace Tests
 		[Fact]
 		public void FallenHeroIsOfferedTheReviveAndTheTemple()
 		{
-			using (var run = GameRun.On("quest", Start(",80,100,3,40,30,[],0,1,0,", ",0,100,3,40,30,[],0,1,600,")))
+			using (var run = GameRun.On("quest", Hp(",80,100,3,40,30,[],0,1,0,", ",0,100,3,40,30,[],0,1,600,", "0")))
 			{
 				// HpClose has no caller: the popup's close message, sent by its buttons in the scene.
 				run.Play(ToQuests + "tap 07_AttackButton\nwait 1\nshow\ntap 04_Button\nwait 1\nshow\nsend close\nwait 1\n" +
@@ -237,7 +244,7 @@ namespace Tests
 		[Fact]
 		public void LackingHpLeadsToTheInventory()
 		{
-			using (var run = GameRun.On("quest", Start(",80,100,", ",3,100,")))
+			using (var run = GameRun.On("quest", Hp(",80,100,", ",3,100,", "3")))
 			{
 				run.Play(ToQuests + "tap 07_AttackButton\nwait 1\ntap 06_Button\nsend HpClose\nwait 3\nshow\n");
 				Assert.Equal("PageInventory", run.Shown()[0]);
