@@ -10,14 +10,14 @@ namespace Tests
 		const string ToLobby = GameRun.ToLobby;
 		const string Row = "PageDailyQuest/01_Quest_Scroll/DailyQuestRow(Clone)/";
 
-		// Job 52: the ally list shows ranks and the join cool-down; an empty name is refused;
+		// Job 52: the ally list (asked anew once the start's is 45 s old) shows ranks and the join cool-down; an empty name is refused;
 		// checked allies are removed, a typed name is invited, a row opens the hero's info.
 		[Fact]
 		public void AllyListRemovesInvitesAndOpensAHero()
 		{
 			using (var run = GameRun.On("alliance"))
 			{
-				run.Play(ToLobby + "send MoveToAlliance\nwait 2\nshow\nsend AddUser\nwait 1\nshow\nsend ok\nwait 1\n"
+				run.Play(ToLobby + "wait 45\nsend MoveToAlliance\nwait 2\nshow\nsend AddUser\nwait 1\nshow\nsend ok\nwait 1\n"
 					+ "tap 00_UserRow(Clone)/01_Button_CheckBox\nsend RemoveUser\nwait 1\nshow\n"
 					+ "tap 05_Button_Name\ntype Dan\nsend AddUser\nwait 1\nshow\nsend ok\nwait 1\ntap 00_UserRow/02_Button_User\nwait 1\n");
 				var list = run.Shown(0);
@@ -44,7 +44,7 @@ namespace Tests
 		{
 			using (var run = GameRun.On("alliance"))
 			{
-				run.Play(ToLobby + "send MoveToAlliance\nwait 2\ntap 01_Button_Enemy\nwait 1\nshow\n"
+				run.Play(ToLobby + "wait 45\nsend MoveToAlliance\nwait 2\ntap 01_Button_Enemy\nwait 1\nshow\n"
 					+ "tap 05_Button_Name\ntype Ann\nsend AddUser\nwait 1\nshow\nsend ok\nwait 1\nshow\n");
 				Assert.Contains("PageAlliance/00_UserRow/01_Text_Name = Eve", run.Shown(0));
 				Assert.Contains("PageAlliance/01_Button_Enemy/Text_Name = 敌对(1)", run.Shown(0));

@@ -177,15 +177,15 @@ namespace Tests
 			}
 		}
 
-		// Job 30: my and other troop movements; a marching troop is withdrawn, another's can't be.
+		// Job 30: my and other troop movements (asked anew once the start's are 30 s old); a marching troop is withdrawn, another's can't be.
 		// The battle info page opens from the top bar.
 		[Fact]
 		public void CombatReportListsMovementsAndWithdraws()
 		{
-			const string Withdrawn = "{\"bbI\":[[1,6,100,\"Bobton\",1,1,1,\"Evehold\",1,1,5,77,2,\"Eve\",\"Bob\"],[2,1,300,\"Evehold\",1,1,5,\"Bobton\",1,1,1,79,4,\"Bob\",\"Eve\"]]}";
+			const string Withdrawn = "{\"bbI\":[[1,6,100,\"Bobton\",1,1,1,\"Evehold\",1,1,5,77,2,\"Eve\",\"Bob\"],[2,1,300,\"Evehold\",1,1,5,\"Bobton\",1,1,1,79,4,\"Bob\",\"Eve\"]],\"r2\":[1000,500,20,0,5]}";
 			using (var run = GameRun.On("map", "do=map.json", Withdrawn))
 			{
-				run.Play(GameRun.ToLobby + "send MoveToBattleInfo\nwait 2\nshow\nsend MoveToHeroLobby\nwait 2\nsend MoveToCombatReport\nwait 3\nshow\n" +
+				run.Play(GameRun.ToLobby + "send MoveToBattleInfo\nwait 2\nshow\nsend MoveToHeroLobby\nwait 30\nsend MoveToCombatReport\nwait 3\nshow\n" +
 					"tap 00_CombatRow/04_Button_Back\nwait 1\nshow\nsend ok\nwait 3\nshow\ntap 06_Button_Other\nshow\n");
 				Assert.Equal("PageBattleInfo", run.Shown(0)[0]);
 				var mine = run.Shown(1);

@@ -270,7 +270,7 @@ namespace Tests
 				Assert.Contains("PageExchangeItemList/00_Text_ItemCost = 1,000", list);
 				Assert.Contains("PageExchangeItemList/09_Text_ItemName = 1日同盟BUFF", list);
 				var potion = run.Shown(1);
-				Assert.Contains("PopItem_WeaponAmor_Default/03_Text_Explanation_Top_2 = [FFFF00]价格 : 15积分[FFFFaa](出售时 : 0 金币)[-]\\n[FFFFFF]所需力量 : 0[-]", potion);
+				Assert.Contains("PopItem_WeaponAmor_Default/03_Text_Explanation_Top_2 = [FFFF00]价格 : 15积分[FFFFaa](出售时 : 0 金币)[-]\\n[00FF00]所需力量 : 0 (可穿戴)[-]", potion);
 				Assert.Contains("PopItem_WeaponAmor_Default/97_Button_BlockDivision [button]", potion);
 				Assert.DoesNotContain("PopItem_WeaponAmor_Default/09_Button_ItemBuy [button]", potion);
 				var reward = run.Posts("achievement_reward").Single();
