@@ -40,6 +40,9 @@ namespace Player
 				"03_Button_FirstBuffIcon", "BUTTON_25", "03_Button_SecondBuffIcon", "BUTTON_26", "03_Button_ThirdBuffIcon", "BUTTON_27", "04_Button_FirstBuffIcon", "BUTTON_28", "04_Button_SecondBuffIcon", "BUTTON_29", "04_Button_ThirdBuffIcon", "BUTTON_30" } },
 		};
 
+		// The city bar of PageCity and PageArmy: its number list, each city's images and numbers under its button.
+		static readonly string[] CityBar = { "CitySelectBar:CitySelectBar.m_CityNumberList", "", "", "CitySelectBar/{6}_CityButton/{6}_Image_City CitySelectBar/{6}_CityButton/{6}_Image_City_Select CitySelectBar/{6}_CityButton/{6}_Text_City_Number CitySelectBar/{6}_CityButton/{6}_Text_City_Number_Back" };
+
 		// Inspector fields that the code reads and never sets, per prefab: "[child:][Class.]field", value.
 		// The field is of the prefab's own class, or of Class; on the prefab, or on its child. The value of
 		// a string field is the string; of an object field, a child path ("{N}", each time, stands for 01..N; paths
@@ -95,7 +98,7 @@ namespace Player
 			{ "DailyAwardRow", new[] { "03_Button_Receive:tk2dButton.targetObject", "", "03_Button_Receive:tk2dButton.messageName", "clickButton",
 				"03_Button_Receive/Text:tk2dTextMesh.text", "" } },
 			{ "PageMap", new[] { "03_\u0010Txt_Continent_Number:tk2dTextMesh.text", "1", "03_\u0010Txt_Area_Number:tk2dTextMesh.text", "1" } },
-			{ "PageCity", new[] { "CitySelectBar:CitySelectBar.m_CityNumberList", "", "", "CitySelectBar/{6}_CityButton/{6}_Image_City CitySelectBar/{6}_CityButton/{6}_Image_City_Select CitySelectBar/{6}_CityButton/{6}_Text_City_Number CitySelectBar/{6}_CityButton/{6}_Text_City_Number_Back" } },
+			{ "PageCity", CityBar },
 			{ "CityBuilding", new[] { "09_Img_Building:tk2dButton.targetObject", "", "09_Img_Building:tk2dButton.messageName", "Pop_BuildingInformation",
 				"10_Button_ExecutionBuild:tk2dButton.targetObject", "", "10_Button_ExecutionBuild:tk2dButton.messageName", "Command_BuildStart",
 				"10_Button_ExecutionBuild_LackGold:tk2dButton.targetObject", "", "10_Button_ExecutionBuild_LackGold:tk2dButton.messageName", "Build_LackGold",
@@ -111,7 +114,7 @@ namespace Player
 				"m_Second_AllyBuff_Button", "{19}_AllianceHero/{19}02_Img_AllanceBuff_Second", "m_Second_AllyBuff_Sprite", "{19}_AllianceHero/{19}02_Img_AllanceBuff_Second",
 				"m_Third_AllyBuff_Button", "{19}_AllianceHero/{19}03_Img_AllanceBuff_Third", "m_Third_AllyBuff_Sprite", "{19}_AllianceHero/{19}03_Img_AllanceBuff_Third",
 				"m_Text_NoAllyBuff", "{19}_AllianceHero/03_Text_NoAllyBuff" } },
-			{ "PageArmy", new[] { "CitySelectBar:CitySelectBar.m_CityNumberList", "", "", "CitySelectBar/{6}_CityButton/{6}_Image_City CitySelectBar/{6}_CityButton/{6}_Image_City_Select CitySelectBar/{6}_CityButton/{6}_Text_City_Number CitySelectBar/{6}_CityButton/{6}_Text_City_Number_Back" } },
+			{ "PageArmy", CityBar },
 		};
 
 		public static int Main(string[] args)
