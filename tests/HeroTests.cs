@@ -70,14 +70,15 @@ namespace Tests
 		}
 
 		// Job 11: the alliance page lists the allies with their ranks and buffs (none for one); a buff
-		// of the hero's and one of an ally's show their own remaining times. The hero's own page needs
-		// no request: the start brought the allies.
+		// of the hero's and one of an ally's show their own remaining times, the page's counting down
+		// from the time left now, as the popup's. The hero's own page needs no request: the start
+		// brought the allies.
 		[Fact]
 		public void AllyBuffPageListsAlliesAndTheirBuffs()
 		{
 			using (var run = GameRun.On("hero"))
 			{
-				run.Play(ToAllyBuffs + "show\npress 0001_Img_AllanceBuff_First_Hero\nrelease\nwait 1\nshow\nsend close\nwait 1\n"
+				run.Play(ToAllyBuffs + "show\npress 0001_Img_AllanceBuff_First_Hero\nrelease\nwait 1\nshow\nsend close\nwait 1\nshow\n"
 					+ "press 01_AllianceHero/0102_Img_AllanceBuff_Second\nrelease\nwait 1\nshow\n");
 				var page = run.Shown(0);
 				Assert.Contains("PageSkillBuffAlly/02_Text_Alliance_Number = 同盟成员 : 2人", page);
@@ -89,7 +90,8 @@ namespace Tests
 				Assert.DoesNotContain(page, l => l.StartsWith("PageSkillBuffAlly/03_AllianceHero"));
 				Assert.Contains("PageSkillBuffAlly/0001_Img_AllanceBuff_First_Hero_Text = 1小时 0分 0秒", page);
 				Assert.Contains("PopSkillBuff/02_Text_Buff_Time = 剩余时间 : 59分 55秒", run.Shown(1));
-				var ally = run.Shown(2);
+				Assert.Contains("PageSkillBuffAlly/0001_Img_AllanceBuff_First_Hero_Text = 59分 55秒", run.Shown(2));
+				var ally = run.Shown(3);
 				Assert.Contains("PopSkillBuff/02_Text_Buff_Name = 财富祝福", ally);
 				Assert.Contains("PopSkillBuff/02_Text_Buff_Time = 剩余时间 : 9分 53秒", ally);
 				Assert.Empty(Requests(run));

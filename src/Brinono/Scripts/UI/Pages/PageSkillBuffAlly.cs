@@ -552,24 +552,24 @@ public class PageSkillBuffAlly : PageManager
 	}
 	private void Set_SkillTime()
 	{
-		this.m_SkillRemainTimeAlarm[0].time = HeroData.select_float(Util.StringBuild(new string[]
+		this.m_SkillRemainTimeAlarm[0].time = HeroData.select_time(Util.StringBuild(new string[]
 		{
 			"ally_buff/remain_time/",
 			this.m_HeroName,
 			"/0"
-		}), false);
-		this.m_SkillRemainTimeAlarm[1].time = HeroData.select_float(Util.StringBuild(new string[]
+		}), true, false);
+		this.m_SkillRemainTimeAlarm[1].time = HeroData.select_time(Util.StringBuild(new string[]
 		{
 			"ally_buff/remain_time/",
 			this.m_HeroName,
 			"/1"
-		}), false);
-		this.m_SkillRemainTimeAlarm[2].time = HeroData.select_float(Util.StringBuild(new string[]
+		}), true, false);
+		this.m_SkillRemainTimeAlarm[2].time = HeroData.select_time(Util.StringBuild(new string[]
 		{
 			"ally_buff/remain_time/",
 			this.m_HeroName,
 			"/2"
-		}), false);
+		}), true, false);
 	}
 	private void Init_Camera_Scroll()
 	{
