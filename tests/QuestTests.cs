@@ -178,6 +178,7 @@ namespace Tests
 				var full = run.Shown(0);
 				Assert.Contains("PopDropItemList/05_Text_Slot_Num = 背包 : 30/30", full);
 				Assert.Contains(Loot + "02_Text_Item_Name =  \\nFang", full);
+				Assert.Contains(full, l => l.StartsWith("PopDropItemList/") && l.EndsWith("/Text_Confirm = 自动贩卖"));
 				var post = run.Posts("inventory").Single();
 				Assert.Equal("autook", post.Get("cmd"));
 				Assert.Equal("t1:t2:", post.Get("temp"));

@@ -570,7 +570,7 @@ public class PopDropItemList : PopFlexible
 				{
 					row.IsEnableGetButton = bBlankExist;
 					
-					if(row.IsEnableGetButton)
+					if(!row.IsEnableGetButton)
 						iExistCount ++;
 				}
 
