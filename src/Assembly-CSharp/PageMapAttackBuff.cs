@@ -181,6 +181,7 @@ public class PageMapAttackBuff : PageManager
 				ci = "cmd_occupy";
 				return;
 			}
+			return;
 		}
 		if (PageMapCityInfo.TroopsKind.Equals("支援"))
 		{
