@@ -286,6 +286,7 @@ public class PageMapCityInfo : PageManager
 			}
 			else
 			{
+				((Component)Sprite_Flag).gameObject.SetActiveRecursively(true);
 				Sprite_Flag.spriteId = Sprite_Flag.GetSpriteIdByName(spriteName);
 			}
 			if (list[3].Equals("0"))
