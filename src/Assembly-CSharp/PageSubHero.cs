@@ -45,8 +45,6 @@ public class PageSubHero : PageManager
 	public override void willAppear()
 	{
 		int subHeroNumer = PlayerPrefs.GetInt("Call_SubHero_ByNum");
-
-		subHeroNumer = 90;
 		ulong ex_UpSubHeroExp = 1234567891uL;
 
 
