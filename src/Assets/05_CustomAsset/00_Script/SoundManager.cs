@@ -35,7 +35,7 @@ public class SoundManager : MonoBehaviour {
 			mSellItemTime -= Time.deltaTime;
 	}
 	
-	void Start ()
+	void Awake ()
 	{
 		s_Effect_Volume 		=  PlayerPrefs.GetInt(PageOption.SOUND_EFFECT_KEY)==0? 1:0;
 		s_Enviroment_SoundVolume=  PlayerPrefs.GetInt(PageOption.SOUND_ENVIR_KEY)==0? 1:0;
