@@ -346,7 +346,7 @@ public class PagePostRead : PageManager
 				HeroData.update_list(key, mSummary, true);
 			}
 			
-			if ( mSummary[ 9 ] != "0" )
+			if ( mSummary.Count > 9 && mSummary[ 9 ] != "0" )
 			{
 				mGroup_Item.RemoveGetButton(false);
 				Button_Delete_Mail.gameObject.SetActiveRecursively(false);
@@ -948,7 +948,7 @@ public class PagePostRead : PageManager
 			ret.Append ( detail[1] );			
 			ret.Append ( "\n" );
 			
-			if ( detail.Count > 6 )
+			if ( detail.Count > 7 )
 			{	            
 	            if ( mGroup_Resource.Set ( detail[6], detail[7], 1) )
 	            {
