@@ -63,6 +63,19 @@ namespace Tests
 			}
 		}
 
+		// Job 31: a zone with no running quest (no rqtL in the reply) lists its quests all the same.
+		[Fact]
+		public void AZoneWithNoRunningQuestListsItsQuests()
+		{
+			using (var run = GameRun.On("quest", Changed("quest", "do=quests&cmd=ls&request=inEH:psH.json", ",\"rqtL\":[101,1,0,20,30]", "")))
+			{
+				run.Play(ToQuests + "show\n");
+				var list = run.Shown(0);
+				Assert.Contains(Row + "02_Text_QuestName = Wolves", list);
+				Assert.Contains(Row + "02_Text_QuestName = Ogre", list);
+			}
+		}
+
 		// Job 31: a hero without a city gets the city-recapture quests from the bottom menu; clearing
 		// one (cmd=pfc, no zone) moves on to the city, whose request goes out.
 		[Fact]

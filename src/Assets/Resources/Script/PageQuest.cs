@@ -1028,7 +1028,7 @@ public class PageQuest : PageManager
 					
 					Util.DicAdd(mDicQuestRowIndexing, questID, i.ToString() );
 					
-					if (run_quest_list.Contains(questID))
+					if (run_quest_list != null && run_quest_list.Contains(questID))
 					{
 						//진행 형태의 물건 배달일 경우
 						List<string> runningStateList = HeroData.select_list("run_quest/" + questID);
