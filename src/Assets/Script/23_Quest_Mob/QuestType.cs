@@ -137,6 +137,9 @@ public class QuestType : MonoBehaviour
 			
 			for(int i=colum; i<=colum_max; i++)
 			{
+				if(Sprites_Mob[i] == null)
+					continue;
+				
 				// Set Row Direction for Action Sprite
 				if(questResult.Order > 0)
 					maAttackDirectionY[i] = (maAttackDirectionY[i]==0) ? 1: 0;
