@@ -14,14 +14,15 @@ namespace Tests
 		const string ToLevelGate = GameRun.ToLobby + "send MoveToLevelGate\nwait 4\n";
 
 		// Job 39: the daily-goods shop lists its stacks at the discounted price; a potion opens the
-		// count popup, the keypad's count is bought and the shop shows what is left.
+		// count popup, the keypad's count is bought and the shop shows what is left; so is an enhancement scroll's.
 		[Fact]
 		public void EtcShopSellsTheTypedCountOfAPotion()
 		{
-			using (var run = GameRun.On("shop"))
+			using (var run = GameRun.On("shop", QuestTests.Changed("shop", "do=shop&cmd=buy:etc:1:5000110:3&request=inS:sG:gold.json", "6000100", "6000103")))
 			{
 				run.Play(ToShopList + "send MoveToPageShopEtc\nwait 3\nshow\ntap 001_Button_ItemIcon\nwait 1\n" +
-					"send SummonKeyPad\nsend TouchNum03\nsend close\nwait 1\nshow\ntap 05_Button_ItemBuy\nwait 2\nshow\n");
+					"send SummonKeyPad\nsend TouchNum03\nsend close\nwait 1\nshow\ntap 05_Button_ItemBuy\nwait 2\nshow\n" +
+					"tap 002_Button_ItemIcon\nwait 1\nsend SummonKeyPad\nsend TouchNum02\nsend close\nwait 1\ntap 05_Button_ItemBuy\nwait 2\n");
 				var shop = run.Shown(0);
 				Assert.Contains("PageShop/001_Text_ItemName = 红药水", shop);
 				Assert.Contains("PageShop/001_Text_ItemCost = 45", shop);
@@ -32,11 +33,12 @@ namespace Tests
 				Assert.Contains("PopItemBuy_ItemPotion/Text_Item_Name = 红药水 (11个)", pop);
 				Assert.Contains("PopItemBuy_ItemPotion/Text_Item_BuyPrice = 价格 : 45 金币", pop);
 				Assert.Contains("PopItemBuy_ItemPotion/12_Text_Total_Price = 135", pop);
-				var buy = run.Posts("shop").Single();
+				var buy = run.Posts("shop")[0];
 				Assert.Equal("buy:etc:1:5000110:3", buy.Get("cmd"));
 				Assert.Equal("inS:sG:gold", buy.Get("request"));
 				Assert.Contains("PageShop/001_Text_ItemAmount = 8", run.Shown(2));
 				Assert.Contains("PageShop/01_Bag/Text_Count = 2", run.Shown(2));
+				Assert.Equal("buy:etc:2:6000103:2", run.Posts("shop")[1].Get("cmd"));
 			}
 		}
 

@@ -1853,7 +1853,7 @@ public class PageShop : PageManager
 			int itemBuyCount = 0;
 			string itemKind = TableData.select("item", currentShop_SlotInitializationItemNumber, "kind");
 
-			if(itemKind.Equals("药水") || itemKind.Contains("주문서")){
+			if(itemKind.Equals("药水") || itemKind.Contains("주문서") || itemKind.Contains("咒书")){
 				PopItemBuy_ItemPotion popItemBuy_ItemPotion = (PopItemBuy_ItemPotion)GMPop.Get("PopItemBuy_ItemPotion");
 				itemBuyCount = int.Parse(popItemBuy_ItemPotion.m_InputDate.text);
 			}else{
