@@ -2925,6 +2925,8 @@ public class PageInventory : PageManager
 	}
 	private void PopAnnouncement_Samll_LackStrengce()
 	{
+		gm.isLockAllButtons = false;
+		iOS_Splash.GetInstance().end_splash();
 		gm.ShowAlert("力量不足");
 	}
 	private void PopAnnouncement_Small_AllBagFull()
@@ -3420,6 +3422,8 @@ public class PageInventory : PageManager
 				}
 				
 				Set_Inventory_AllItemWindows();
+				gm.isLockAllButtons = false;
+				iOS_Splash.GetInstance().end_splash();
 				break;
 
 			case SeverComunicationList.Command_BuyBag:
