@@ -398,6 +398,7 @@ public class PageHeroInfo : PageManager
 
         PopSkillBuff p                      = GMPop.Get("PopSkillBuff") as PopSkillBuff;
         
+        allyBuff_Button.gameObject.SetActiveRecursively(true);
         allyBuff_Button.targetObject        = this.gameObject;
         allyBuff_Button.messageName         = "Popup_SkillBuff";
         allyBuff_Button.buttonUpSprite      = fileName;
