@@ -376,7 +376,7 @@ public class GM : MonoBehaviour
 				return ;
 			}
 			if(mPageStack.Count > 0){
-				while(true){
+				while(mPageStack.Count > 0){
 					string back = (string)mPageStack.Pop();
 					
 					if(!string.IsNullOrEmpty(back)){
