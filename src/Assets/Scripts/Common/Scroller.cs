@@ -7,7 +7,21 @@ public class Scroller : MonoBehaviour
 	private const float MOVED_DISTANCE = 10f;
 
 	public bool enable;
-	public GameObject touchArea;
+	// 넘겨받을 때 그 콜라이더의 화면 사각형을 기억한다 : 넘긴 쪽은 바로 지운다.
+	public GameObject touchArea
+	{
+		get { return mTouchArea; }
+		set
+		{
+			mTouchArea = value;
+			Collider area = value == null ? null : value.GetComponent<Collider>();
+			Camera cam = Camera.main;
+			if (area == null || cam == null) return;
+			Vector3 min = cam.WorldToScreenPoint(area.bounds.min);
+			Vector3 max = cam.WorldToScreenPoint(area.bounds.max);
+			touchAreaLocalRect = new Rect(min.x, min.y, max.x - min.x, max.y - min.y);
+		}
+	}
 	public Rect touchAreaLocalRect;
 	public PageManager Delegate;
 	public Void_Delegate Delegate_AnimationEnd;
@@ -17,6 +31,7 @@ public class Scroller : MonoBehaviour
 	public float mElapsed_y;
 	public bool isTouchMoved;
 
+	private GameObject mTouchArea;
 	private float mBaseY;
 	private bool mIsTouching;
 	private bool mIsMoved;
@@ -79,6 +94,13 @@ public class Scroller : MonoBehaviour
 		return true;
 	}
 
+	// 누른 곳이 끄는 영역 안인가 (영역을 모르면 어디서나).
+	private bool IsInTouchArea(Vector3 screenPos)
+	{
+		if (touchAreaLocalRect.width <= 0f || touchAreaLocalRect.height <= 0f) return true;
+		return touchAreaLocalRect.Contains(new Vector2(screenPos.x, screenPos.y));
+	}
+
 	private void Apply()
 	{
 		Vector3 v = transform.localPosition;
@@ -108,7 +130,7 @@ public class Scroller : MonoBehaviour
 		float mouseY = Input.mousePosition.y;
 		if (Input.GetMouseButtonDown(0))
 		{
-			mIsTouching = true;
+			mIsTouching = IsInTouchArea(Input.mousePosition);
 			mIsMoved = false;
 			mMovedDistance = 0f;
 			mLastMouseY = mouseY;
