@@ -237,7 +237,7 @@ public class PageNewHero : PageManager {
             gm.ShowAlert("请输入名称");
             return;
         }
-        var regex = new System.Text.RegularExpressions.Regex("[一-龥_a-zA-Z0-9_]{2,8}");
+        var regex = new System.Text.RegularExpressions.Regex("^[一-龥_a-zA-Z0-9_]{2,8}\\z");
         if (!regex.IsMatch(sendname) || sendname.Length > 8) {
             gm.ShowAlert("请正确输入英雄名称");
             return;
