@@ -85,6 +85,21 @@ namespace Tests
 			}
 		}
 
+		// Job 4: a list of more servers than the page's sixteen rows shows the first sixteen, and the top hero.
+		[Fact]
+		public void ServersBeyondTheSixteenRowsAreLeftOut()
+		{
+			var servers = Enumerable.Range(1, 17).Select(i => "\"" + i + "\",\"S" + i + "\",\"127.0.0.1\",\"\",\"Hero" + i + "/" + i + "\"");
+			using (var run = new GameRun("do=sL.json", "{\"server_list\":[" + string.Join(",", servers) + "]}"))
+			{
+				run.Play(SignIn + "show\n");
+				var list = run.Shown(0);
+				Assert.Contains(list, l => l.EndsWith("01_Text_SeverName_01 = S16"));
+				Assert.DoesNotContain(list, l => l.EndsWith(" = S17"));
+				Assert.Contains("PageServerList/04_Text_Total_LordSeverHeroName = 全服本周排名第一 : Hero16", list);
+			}
+		}
+
 		// A form the server can't answer is a network failure: the alert says so and the page stays.
 		[Fact]
 		public void UnansweredRequestShowsTheNetworkAlert()

@@ -158,7 +158,8 @@ public class PageServerList : PageManager
 			// 다섯 개 이상 되면 서버 로우를 생성한다.
 			if (++i > 4)
 			{
-				if (!string.IsNullOrEmpty(ip) && 
+				if (si < SERVER_COUNT &&
+					!string.IsNullOrEmpty(ip) && 
 					!string.IsNullOrEmpty(name)  &&  		
 					!ip.Equals("0") && name.Length > 0)
 				{
