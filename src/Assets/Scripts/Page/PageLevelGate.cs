@@ -1417,6 +1417,7 @@ public class PageLevelGate : PageManager
 
     void SellPopup(tk2dButton Tag_button,string Grade_Name)
     {
+        mBuyState = string.Empty;
         ci = Grade_Name;
         Button_Name = Tag_button;
 
