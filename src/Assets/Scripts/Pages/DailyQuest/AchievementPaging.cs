@@ -33,6 +33,7 @@ public class AchievementPaging : PageManager{
 			pos.transform.parent = this.transform;
 			pos.transform.localScale = new Vector3(1,1,1);
 			if(!AchievementManager.xxxx(nAID)) {
+				Destroy(achievementRow);
 				continue;
 			}
 			int ttt = int.Parse(pos.type);
