@@ -225,6 +225,7 @@ public class PageMapCityList : PageManager
 				if ( ++ccount > 4 )
 				{
 					CityRow row = LoadCityRow( row_count );
+					row.gameObject.SetActiveRecursively(true);
 					
 					Util.Text( row.Text_CityNum, city_numbr );
 					row.m_Text_Label.color = Color.blue;
