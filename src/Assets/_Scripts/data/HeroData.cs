@@ -519,13 +519,13 @@ public class HeroData
         string modify_Ally_Buff_deleted = select("delete_Ally_Buff", IS_CHECK_FILE);
         string modify_Battle_Log_deleted = select("delete_Battle_Log", IS_CHECK_FILE);
 
-        if (modify_mail_deleted != null || modify_Ally_Buff_deleted != null || modify_Battle_Log_deleted != null)
+        if (!string.IsNullOrEmpty(modify_mail_deleted) || !string.IsNullOrEmpty(modify_Ally_Buff_deleted) || !string.IsNullOrEmpty(modify_Battle_Log_deleted))
         {
             sIs_check_renew = true;
 
-            if (modify_mail_deleted == null) modify_mail_deleted = "0";
-            if (modify_Ally_Buff_deleted == null) modify_Ally_Buff_deleted = "0";
-            if (modify_Battle_Log_deleted == null) modify_Battle_Log_deleted = "0";
+            if (string.IsNullOrEmpty(modify_mail_deleted)) modify_mail_deleted = "0";
+            if (string.IsNullOrEmpty(modify_Ally_Buff_deleted)) modify_Ally_Buff_deleted = "0";
+            if (string.IsNullOrEmpty(modify_Battle_Log_deleted)) modify_Battle_Log_deleted = "0";
 
             StringBuilder Paramiters = Util.CleanStrBuilder();
             Paramiters.Append(modify_mail_deleted);
@@ -544,7 +544,7 @@ public class HeroData
         if (sIs_check_renew == true)
         {
             sIs_check_renew = false;
-            HeroData.delete("modify_mail", IS_CHECK_FILE);
+            HeroData.delete("delete_mail_list", IS_CHECK_FILE);
             HeroData.delete("delete_Ally_Buff", IS_CHECK_FILE);
             HeroData.delete("delete_Battle_Log", IS_CHECK_FILE);
         }
