@@ -443,8 +443,18 @@ public class PagePostList : PageManager
 
 	public override void success_Recv_Data_2()	{	ci = "none";	}
 	
-	public override void err_Recv_Data()	{	ci = "none";	}
-	public override void fail_Recv_Data()	{	ci = "none";	}
+	public override void err_Recv_Data()	{	Recv_Fail();	ci = "none";	}
+	public override void fail_Recv_Data()	{	Recv_Fail();	ci = "none";	}
+
+	private void Recv_Fail()
+	{
+		if (ci.Equals("Request_Mail_List") || ci.Equals("Request_Mail_Summary"))
+		{
+			mRequest_List_Count = 0;
+			mRequest_Summary_Count = 0;
+			mLayer_Touch_Lock.SetActiveRecursively(false);
+		}
+	}
 
 	//================================================================================
 	//	버튼 Delegate 메소드
