@@ -229,6 +229,7 @@ public class PageSkillBuffAlly : PageManager
 			}
 			else
 			{
+				gameObject.SetActiveRecursively(true);
 				this.mScrollHeight -= 90f;
 			}
 			num++;
@@ -366,6 +367,10 @@ public class PageSkillBuffAlly : PageManager
 		if (!string.IsNullOrEmpty(this.m_HeroBuff_First_Id))
 		{
 			this.m_Text_HeroBuff_Situation_Top.gameObject.SetActiveRecursively(false);
+			this.m_Img_AllanceBuff_First_Hero_Button.gameObject.SetActiveRecursively(true);
+			this.m_Img_AllanceBuff_Second_Hero_Button.gameObject.SetActiveRecursively(true);
+			this.m_Img_AllanceBuff_Third_Hero_Button.gameObject.SetActiveRecursively(true);
+			this.Check_UserHeroAndDisappearTimer();
 			this.Display_AllyBuff(this.m_Img_AllanceBuff_First_Hero_Button, this.m_Img_AllanceBuff_First_Hero_Sprite, this.m_HeroBuff_First_Id);
 			this.Display_AllyBuff(this.m_Img_AllanceBuff_Second_Hero_Button, this.m_Img_AllanceBuff_Second_Hero_Sprite, this.m_HeroBuff_Second_Id);
 			this.Display_AllyBuff(this.m_Img_AllanceBuff_Third_Hero_Button, this.m_Img_AllanceBuff_Third_Hero_Sprite, this.m_HeroBuff_Third_Id);
@@ -375,6 +380,7 @@ public class PageSkillBuffAlly : PageManager
 		}
 		else
 		{
+			this.m_Text_HeroBuff_Situation_Top.gameObject.SetActiveRecursively(true);
 			this.m_Img_AllanceBuff_First_Hero_Button.gameObject.SetActiveRecursively(false);
 			this.m_Img_AllanceBuff_Second_Hero_Button.gameObject.SetActiveRecursively(false);
 			this.m_Img_AllanceBuff_Third_Hero_Button.gameObject.SetActiveRecursively(false);
@@ -388,6 +394,7 @@ public class PageSkillBuffAlly : PageManager
 		allyBuff_Button.buttonUpSprite = text;
 		allyBuff_Button.buttonPressedSprite = text;
 		allyBuff_Button.buttonDownSprite = text;
+		allyBuff_Button.ButtonDownEvent -= new tk2dButton.ButtonHandlerDelegate(this.Extraction_SkillButtonNumber);
 		allyBuff_Button.ButtonDownEvent += new tk2dButton.ButtonHandlerDelegate(this.Extraction_SkillButtonNumber);
 		allyBuff_Button.UpdateSpriteIds();
 		allyBuff_Sprite.spriteId = allyBuff_Sprite.GetSpriteIdByName(text);
