@@ -95,8 +95,8 @@ public class EpicKeyPad : MonoBehaviour {
 		}
 		else
 		{
-			this.m_totalNumber = this.m_TargetTextMesh.text;
-			this.m_SaveKeylNumber = this.m_TargetTextMesh.text;
+			this.m_totalNumber = this.m_TargetTextMesh.text.Replace(System.Globalization.NumberFormatInfo.CurrentInfo.NumberGroupSeparator, string.Empty);
+			this.m_SaveKeylNumber = this.m_totalNumber;
 		}
 	
 		EventManager.Change_TextMesh(m_Display_Text , string.Format("{0:D}" , 0));
