@@ -466,6 +466,7 @@ public class PageAuction : PageManager
 		epicKeyPadController.CallKeyPad();
 
 		EventManager.Change_TextMesh(m_Text_AuctonSelectedItemCommition_Gold, "0");
+		m_AuctionItemPrice = 0;
 	}
 
 	private void Touch_Button_AuctionItemEnrollment()
@@ -847,7 +848,7 @@ public class PageAuction : PageManager
 		int emptySlot_BagNumber2 	= Return_Number_EmptySlot(m_Bag02_ItemNumberList);
 		int emptySlot_BagNumber3 	= Return_Number_EmptySlot(m_Bag03_ItemNumberList);
 		
-		int inventoryNumber		= m_Current_BagSelectedSlot_Number - 1;
+		int inventoryNumber		= m_Current_ActiveBagSlot_Number - 1;
 		int actionSlotNumber 	= m_Current_InventorySelectedSlot_Number -1;
 		
 		string divisionCommand_Inventory_ActionInventory = Util.StringBuild("s-", inventoryNumber.ToString(),"-", actionSlotNumber.ToString());
