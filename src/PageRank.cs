@@ -441,6 +441,7 @@ public class PageRank : PageManager
 
 	private void Touch_CityRankButton()
 	{
+		hiddenMyRank();
 		m_CurrentPageKind = "c";
 		mRewardPage.gameObject.SetActiveRecursively(false);
 		m_Sprite_Selected_WeekRank.gameObject.SetActiveRecursively(false);
