@@ -205,7 +205,7 @@ public class EventManager : MonoBehaviour {
 	public static void Page_Position_Save( GameObject targetObject )
 	{
 		// 한페이지에 하나의 Object.
-		dicPageObject_LocationInfo = new Dictionary<string, PageLocationData>();
+		if( dicPageObject_LocationInfo == null ) { dicPageObject_LocationInfo = new Dictionary<string, PageLocationData>(); }
 		
 		PageLocationData tempData = new PageLocationData();
 		
@@ -220,7 +220,7 @@ public class EventManager : MonoBehaviour {
 			index ++;
 		}
 		
-		dicPageObject_LocationInfo.Add(targetObject.name , tempData);
+		dicPageObject_LocationInfo[targetObject.name] = tempData;
 	}
 	
 	// 페이지 이동시 원래 위치로 되돌려받기 Load.
