@@ -108,6 +108,7 @@ public class PageArmySummary : PageManager {
 		mScroller.enable = false;
 		
 		Create_CityArmyInformation();
+		if (m_CityArmyInformationList == null) return;
 		EventManager.Change_TextMesh(m_Text_CityName, m_CityArmyInformationList[0]);
 
 		EventManager.Change_TextMesh(m_Text_Increase_ArmyPercent, Util.SB(m_CityArmyInformationList[19] , "%"));
