@@ -114,6 +114,7 @@ public class PagePostReadDetail : PageManager {
 			this.mScrollheight = 0;
 			for (int i = 0 ; i < count; i++) {
 				List<string> temp = Util.Explude(tempList[7+i],"&");
+				this.maRound[i].gameObject.SetActiveRecursively(true);
 				string roundTitle = Util.SB("战斗 ",(i+1).ToString()," / ",attackername);
 				Util.Text(this.maRound[i].Text_Round,roundTitle);
 				
