@@ -90,7 +90,7 @@ public class KeyboardControl : MonoBehaviour
 
             if (Delegate_KeyboardBegin != null) Delegate_KeyboardBegin();
 
-            mKeyBoard.text = " ";
+            if (maTextObj[mSelectIndex].text.Equals(maPlaceHolder[mSelectIndex])) mKeyBoard.text = " ";
         }
         #endregion
     }
