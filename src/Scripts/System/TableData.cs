@@ -250,7 +250,7 @@ public class TableData
     {
         string val = select(table_name, id, field_name);
         if (string.IsNullOrEmpty(val)) return 0;
-        else return float.Parse(val);
+        else return float.Parse(val, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public static string select(string table_name, int id, string field_name)

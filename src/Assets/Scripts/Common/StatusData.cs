@@ -124,7 +124,7 @@ public class StatusData
 	public static float select_float(string key)
 	{
 		string str = select(key);
-		return string.IsNullOrEmpty(str) ? 0f : float.Parse(str);
+		return string.IsNullOrEmpty(str) ? 0f : float.Parse(str, System.Globalization.CultureInfo.InvariantCulture);
 	}
 
 	// 남은 시간(초).

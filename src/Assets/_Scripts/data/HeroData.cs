@@ -382,7 +382,7 @@ public class HeroData
     {
         string str = select(key, is_from_file);
         if (!string.IsNullOrEmpty(str))
-            return float.Parse(str);
+            return float.Parse(str, System.Globalization.CultureInfo.InvariantCulture);
         return 0;
     }
 
