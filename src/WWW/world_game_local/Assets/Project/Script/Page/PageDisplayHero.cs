@@ -330,7 +330,7 @@ public class PageDisplayHeroState : PageManager {
         
         int exp_diff = 0;
         //업데이트 된 경우
-        if ( mNowHp != _hp ) {
+        if ( mNowHp != _hp || mMaxHp != _MaxHp ) {
             exp_diff = _hp - mNowHp;
             mNowHp = _hp;
             mMaxHp = _MaxHp;
