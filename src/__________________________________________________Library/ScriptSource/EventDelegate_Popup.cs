@@ -235,6 +235,7 @@ public class PopQuestInfo : PopAlert
 		if (this.mReward.Count == 3)
 		{
 			this.mReward[0].transform.localPosition = new Vector3(-150f, 3.12f, 5.421135f);
+			this.mReward[1].transform.localPosition = new Vector3(0f, 3.12f, 5.421135f);
 			this.mReward[2].transform.localPosition = new Vector3(150f, 3.12f, 5.421135f);
 			return;
 		}
