@@ -218,16 +218,18 @@ public class PartySlot : MonoBehaviour {
             
             SetBlueButton();
             Sprite_Hero.spriteId = Sprite_Hero.GetSpriteIdByName(TableData.select("subhero", subHeroId, "filename"));
+            mExp = -1;
+        }
 
-            if (mExp != exp)
-            {
-                mExp = exp;
-                long nowLevelExp = TableData.select_long("level_sub", level, "needExp");
-                long prevLevelExp = 0;
-                if (level != 1)
-                    prevLevelExp = TableData.select_long("level_sub", level - 1, "needExp");
-                Util.GageY(Sliced_Exp_Gage, (float)(exp - prevLevelExp) / (float)(nowLevelExp - prevLevelExp), MAX_FULL_SIZE, 0.0f);
-            }
+        if (mExp != exp)
+        {
+            mExp = exp;
+            int level = TableData.select_int("subhero", subHeroId, "level");
+            long nowLevelExp = TableData.select_long("level_sub", level, "needExp");
+            long prevLevelExp = 0;
+            if (level != 1)
+                prevLevelExp = TableData.select_long("level_sub", level - 1, "needExp");
+            Util.GageY(Sliced_Exp_Gage, (float)(exp - prevLevelExp) / (float)(nowLevelExp - prevLevelExp), MAX_FULL_SIZE, 0.0f);
         }
     }
 
