@@ -265,6 +265,10 @@ public class PageSkillBuff : PageManager
 		{
 			m_Text_HeroBuff_Situation_Top.gameObject.SetActiveRecursively(false);
 
+			m_Img_AllanceBuff_First_Hero_Button.gameObject.SetActiveRecursively(true);
+			m_Img_AllanceBuff_Second_Hero_Button.gameObject.SetActiveRecursively(true);
+			m_Img_AllanceBuff_Third_Hero_Button.gameObject.SetActiveRecursively(true);
+
 			Display_AllyBuff(m_Img_AllanceBuff_First_Hero_Button, m_Img_AllanceBuff_First_Hero_Sprite, m_HeroBuff_First_Id);
 			Display_AllyBuff(m_Img_AllanceBuff_Second_Hero_Button, m_Img_AllanceBuff_Second_Hero_Sprite, m_HeroBuff_Second_Id);
 			Display_AllyBuff(m_Img_AllanceBuff_Third_Hero_Button, m_Img_AllanceBuff_Third_Hero_Sprite, m_HeroBuff_Third_Id);
@@ -299,6 +303,7 @@ public class PageSkillBuff : PageManager
 		buff_Button.buttonPressedSprite = skillFileName;
 		buff_Button.buttonDownSprite = skillFileName;
 		
+		buff_Button.ButtonDownEvent -= new tk2dButton.ButtonHandlerDelegate(Extraction_SkillButtonNumber);
 		buff_Button.ButtonDownEvent += new tk2dButton.ButtonHandlerDelegate(Extraction_SkillButtonNumber);
 		
 		buff_Button.UpdateSpriteIds();
@@ -343,6 +348,7 @@ public class PageSkillBuff : PageManager
 		buff_Button.buttonPressedSprite = skillFileName;
 		buff_Button.buttonDownSprite = skillFileName;
 		
+		buff_Button.ButtonDownEvent -= new tk2dButton.ButtonHandlerDelegate(Extraction_SkillButtonNumber);
 		buff_Button.ButtonDownEvent += new tk2dButton.ButtonHandlerDelegate(Extraction_SkillButtonNumber);
 
 		buff_Button.UpdateSpriteIds();
@@ -448,6 +454,7 @@ public class PageSkillBuff : PageManager
 	{
 		for (int i=0; i < Buff_Count; i++ )
 		{
+			m_BuffObjects[i].gameObject.SetActiveRecursively(true);
 			Display_AllyBuff(i);
 			Skill_RemainTime(skillTextMeshs[i], i);
 		}
