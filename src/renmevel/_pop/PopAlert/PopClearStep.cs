@@ -88,7 +88,6 @@ public class PopClearStep : PopManager
 
 	public override void willAppear()
 	{
-		this.cancel();
 		if (this.mQuestId != null)
 		{
 			Util.Text(this.Text_QuestName_01, new string[]
