@@ -239,7 +239,7 @@ public class PageLoading : PageManager
             return true;
         }
 
-        if (gVer > float.Parse(StatusData.CLIENT_VER))
+        if (gVer > float.Parse(StatusData.CLIENT_VER, System.Globalization.CultureInfo.InvariantCulture))
         {
             return false;
         }
