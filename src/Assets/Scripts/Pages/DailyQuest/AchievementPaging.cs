@@ -32,22 +32,22 @@ public class AchievementPaging : PageManager{
 			pos.setContent(content, AchievementManager.select("achievement_a_work_" + nAID), AchievementManager.select("achievement_a_finish_" + nAID));
 			pos.transform.parent = this.transform;
 			pos.transform.localScale = new Vector3(1,1,1);
-			if(!AchievementManager.xxxx(nAID)) {
+			if(!AchievementManager.is_enable(nAID)) {
 				Destroy(achievementRow);
 				continue;
 			}
-			int ttt = int.Parse(pos.type);
-			if(ttt > 0 & ttt <= 8) {
+			int type = int.Parse(pos.type);
+			if(type > 0 & type <= 8) {
 				aIndividual.Add(pos);
-				typeIndexDic.Add(ttt, aIn);
+				typeIndexDic.Add(type, aIn);
 				aIn++;
-			}else if(ttt <= 15) {
+			}else if(type <= 15) {
 				aTown.Add(pos);
-				typeIndexDic.Add(ttt, aTw);
+				typeIndexDic.Add(type, aTw);
 				aTw++;
-			}else if(ttt <= 21) {
+			}else if(type <= 21) {
 				aPeculiar.Add(pos);
-				typeIndexDic.Add(ttt, aPec);
+				typeIndexDic.Add(type, aPec);
 				aPec++;
 			}
 		}
@@ -61,18 +61,18 @@ public class AchievementPaging : PageManager{
 		nAIDL = Util.Explude(AchievementManager.select("achievement_nAID"), "/");
 		foreach(string nAID in nAIDL) {
 			string content = AchievementManager.select("achievement_" + nAID);
-			List<string> lll = Util.Explude(content, "/");
+			List<string> fields = Util.Explude(content, "/");
 			AchievementRow pos = null;
-			if(!AchievementManager.xxxx(nAID)) {
+			if(!AchievementManager.is_enable(nAID)) {
 				continue;
 			}
-			int ttt = int.Parse(lll[4]);
-			if(ttt > 0 & ttt <= 8) {
-				pos = aIndividual[typeIndexDic[ttt]];
-			}else if(ttt <= 15) {
-				pos = aTown[typeIndexDic[ttt]];
-			}else if(ttt <= 21) {
-				pos = aPeculiar[typeIndexDic[ttt]];
+			int type = int.Parse(fields[4]);
+			if(type > 0 & type <= 8) {
+				pos = aIndividual[typeIndexDic[type]];
+			}else if(type <= 15) {
+				pos = aTown[typeIndexDic[type]];
+			}else if(type <= 21) {
+				pos = aPeculiar[typeIndexDic[type]];
 			}
 			pos.setContent(content, AchievementManager.select("achievement_a_work_" + nAID), AchievementManager.select("achievement_a_finish_" + nAID));
 		}

@@ -61,8 +61,8 @@ public class PageAchievement : PageManager {
 		
 		mTitle = Util.FindComponent<tk2dTextMesh>(this.gameObject, "02_Achievement_Type", false);
 		mCpointImg = Util.FindComponent<tk2dSprite>(this.gameObject, "02_Img_Gold", false);
-		List<string> lll = Util.Explude(PlayerPrefs.GetString("achievement_award_id"), "/");
-		for(int i = 0; i < lll.Count; i++) {
+		List<string> awardIds = Util.Explude(PlayerPrefs.GetString("achievement_award_id"), "/");
+		for(int i = 0; i < awardIds.Count; i++) {
 			AchAward pos = null;
 			GameObject dailyAward = (GameObject)Instantiate(Resources.Load("04_PagePrefab/DailyQuest/AchAward")) as GameObject;			
 			pos = dailyAward.AddComponent("AchAward") as AchAward;
@@ -74,18 +74,18 @@ public class PageAchievement : PageManager {
 	
 	private void resetData() {
 		awardState = false;
-		List<string> lll = Util.Explude(PlayerPrefs.GetString("achievement_aID"), "/");
-		for(int i = 0; i < lll.Count; i ++) {
+		List<string> aIds = Util.Explude(PlayerPrefs.GetString("achievement_aID"), "/");
+		for(int i = 0; i < aIds.Count; i ++) {
 			AchAward pos = mAchAward[i];
-			string name = AchievementManager.select("achievement_award_" + lll[i] + "name");
-			string condition = AchievementManager.select("achievement_award_" + lll[i] + "condition");
+			string name = AchievementManager.select("achievement_award_" + aIds[i] + "name");
+			string condition = AchievementManager.select("achievement_award_" + aIds[i] + "condition");
 			pos.mQuestName.text = name.Replace("x", condition);
-			pos.mQuestAward.text = AchievementManager.select("achievement_award_" + lll[i] + "desc");
-			pos.state = int.Parse(AchievementManager.select("a" + lll[i] + "_isfinsh"));
+			pos.mQuestAward.text = AchievementManager.select("achievement_award_" + aIds[i] + "desc");
+			pos.state = int.Parse(AchievementManager.select("a" + aIds[i] + "_isfinsh"));
 			if(pos.state == 1) {
 				awardState = true;
 			}
-			pos.id = int.Parse(lll[i]);
+			pos.id = int.Parse(aIds[i]);
 		}
 		if(!awardState) {
 			mAwardPagingSprite.spriteId = mAwardPagingSprite.GetSpriteIdByName("05_Ach_Button_rewardAll_black");
@@ -121,7 +121,6 @@ public class PageAchievement : PageManager {
 		back();
 		AchievementPoint.text = "当前成就点数：" + PlayerPrefs.GetString("sum_point");
 		AchievementSum.text = "成就总积分：" +	PlayerPrefs.GetString("sum_cpoint");
-		List<string> lll = Util.Explude(PlayerPrefs.GetString("achievement_award_id"), "/");
 		Init_Camera_Scroll(Daily_Scroller, Daily_Camera_Control, Daily_Dumy_TouchArea);
 		InitScrollHeight(Daily_Scroller, 0-0, 235);
 		
@@ -215,11 +214,11 @@ public class PageAchievement : PageManager {
 	}
 	
 	private void showAward() {
-		List<string> lll = Util.Explude(PlayerPrefs.GetString("achievement_award_id"), "/");
+		List<string> awardIds = Util.Explude(PlayerPrefs.GetString("achievement_award_id"), "/");
 		Vector3 show = AwardPaging.transform.localPosition;
 		show.x = 0;
 		AwardPaging.transform.localPosition = show;
-		InitScrollHeight(Daily_Scroller, -Award_Interval * lll.Count + 70, 280);
+		InitScrollHeight(Daily_Scroller, -Award_Interval * awardIds.Count + 70, 280);
 		Vector3 hide = Menu.transform.localPosition;
 		hide.x = 3000;
 		Menu.transform.localPosition = hide;

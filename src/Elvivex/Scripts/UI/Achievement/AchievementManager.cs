@@ -50,8 +50,8 @@ public class AchievementManager : MonoBehaviour {
 		
 		return float.Parse(AchievementManager.select(key));
 	}
-	public static bool xxxx(string x){
-		if ((select("achievement_enable_" + x)).Equals("0")) {
+	public static bool is_enable(string aid){
+		if ((select("achievement_enable_" + aid)).Equals("0")) {
 			return false;
 		}
 		return true;
