@@ -104,7 +104,7 @@ public class PagePostReadDetail : PageManager {
 		int count = 0;
 		if (!string.IsNullOrEmpty(mail_combat)) {
 			List<string> tempList = Util.Explude(mail_combat,"$");
-			string attackername =  tempList[0];
+			string totalRound =  tempList[0];
 			count = int.Parse(tempList[0]);
 			int available = Mathf.Min(MAX_ROUND, tempList.Count - 7);
 			count = Mathf.Clamp(count, 0, Mathf.Max(available, 0));
@@ -115,7 +115,7 @@ public class PagePostReadDetail : PageManager {
 			for (int i = 0 ; i < count; i++) {
 				List<string> temp = Util.Explude(tempList[7+i],"&");
 				this.maRound[i].gameObject.SetActiveRecursively(true);
-				string roundTitle = Util.SB("战斗 ",(i+1).ToString()," / ",attackername);
+				string roundTitle = Util.SB("战斗 ",(i+1).ToString()," / ",totalRound);
 				Util.Text(this.maRound[i].Text_Round,roundTitle);
 				
 				this.maRound[i].ReportAttacker.Parse(temp[0],str_color_ally,"攻击者");
