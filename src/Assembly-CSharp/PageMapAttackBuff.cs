@@ -32,10 +32,10 @@ public class PageMapAttackBuff : PageManager
 		}
 		for (int i = 1; i < PageMapAttackBuff.BUFF_MAX; i++)
 		{
-			Vector3 localPosition = ((Component)maBuffRow[0]).transform.localPosition;
+			Vector3 localPosition = maBuffRow[0].transform.localPosition;
 			localPosition.y -= PageMapAttackBuff.ROW_INTERVAL * (float)i;
-			GameObject val = (GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)((Component)maBuffRow[0]).gameObject);
-			val.transform.parent = ((Component)maBuffRow[0]).transform.parent;
+			GameObject val = (GameObject)UnityEngine.Object.Instantiate(maBuffRow[0].gameObject);
+			val.transform.parent = maBuffRow[0].transform.parent;
 			val.transform.localPosition = localPosition;
 			val.transform.localScale = new Vector3(1f, 1f, 1f);
 			maBuffRow[i] = val.GetComponent<BuffRow>();

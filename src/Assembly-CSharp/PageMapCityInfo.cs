@@ -282,20 +282,20 @@ public class PageMapCityInfo : PageManager
 			}
 			if (spriteName == null)
 			{
-				((Component)Sprite_Flag).gameObject.SetActiveRecursively(false);
+				Sprite_Flag.gameObject.SetActiveRecursively(false);
 			}
 			else
 			{
-				((Component)Sprite_Flag).gameObject.SetActiveRecursively(true);
+				Sprite_Flag.gameObject.SetActiveRecursively(true);
 				Sprite_Flag.spriteId = Sprite_Flag.GetSpriteIdByName(spriteName);
 			}
 			if (list[3].Equals("0"))
 			{
 				mIsMasterless = true;
 				HeroName = null;
-				((Component)Text_Total_Rank).gameObject.SetActiveRecursively(false);
-				((Component)Text_City_Rank).gameObject.SetActiveRecursively(false);
-				((Component)m_Text_Label).transform.localPosition = new Vector3(0f, -41.03618f, 0f);
+				Text_Total_Rank.gameObject.SetActiveRecursively(false);
+				Text_City_Rank.gameObject.SetActiveRecursively(false);
+				m_Text_Label.transform.localPosition = new Vector3(0f, -41.03618f, 0f);
 				m_Text_Label.color = Color.black;
 				m_Text_Label.text = "无主之城";
 			}
@@ -303,9 +303,9 @@ public class PageMapCityInfo : PageManager
 			{
 				mIsMasterless = false;
 				HeroName = list[4];
-				((Component)Text_Total_Rank).gameObject.SetActiveRecursively(true);
-				((Component)Text_City_Rank).gameObject.SetActiveRecursively(true);
-				((Component)m_Text_Label).transform.localPosition = Vector3.zero;
+				Text_Total_Rank.gameObject.SetActiveRecursively(true);
+				Text_City_Rank.gameObject.SetActiveRecursively(true);
+				m_Text_Label.transform.localPosition = Vector3.zero;
 				m_Text_Label.color = Color.blue;
 				m_Text_Label.text = Util.SB(new string[4] { list[4], " (Lv. ", list[3], ")" });
 				Util.Text(Text_Total_Rank, Util.SB(new string[2] { "总排行 : ", list[5] }));

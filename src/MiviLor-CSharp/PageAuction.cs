@@ -194,7 +194,7 @@ public class PageAuction : PageManager
 
 		tk2dButton InputItemName_Button		= FindComponent<tk2dButton>("02_InputItemName_Button");
 		mKeyboardControl = gameObject.AddComponent("KeyboardControl") as KeyboardControl;
-		mKeyboardControl.SetReceiver ((Object)m_Text_Input_ItemName,InputItemName_Button,m_Text_Input_ItemName.color,string.Empty);
+		mKeyboardControl.SetReceiver (m_Text_Input_ItemName,InputItemName_Button,m_Text_Input_ItemName.color,string.Empty);
 	}
 
 	void Start()
