@@ -10,10 +10,8 @@ public class Scroller : MonoBehaviour
 	// 넘겨받을 때 그 콜라이더의 화면 사각형을 기억한다 : 넘긴 쪽은 바로 지운다.
 	public GameObject touchArea
 	{
-		get { return mTouchArea; }
 		set
 		{
-			mTouchArea = value;
 			Collider area = value == null ? null : value.GetComponent<Collider>();
 			Camera cam = Camera.main;
 			if (area == null || cam == null) return;
@@ -31,7 +29,6 @@ public class Scroller : MonoBehaviour
 	public float mElapsed_y;
 	public bool isTouchMoved;
 
-	private GameObject mTouchArea;
 	private float mBaseY;
 	private bool mIsTouching;
 	private bool mIsMoved;
