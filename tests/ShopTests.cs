@@ -42,6 +42,18 @@ namespace Tests
 			}
 		}
 
+		// Job 39: a potion in the daily-goods catalogue opens the potion's info, not the equipment's.
+		[Fact]
+		public void EtcCatalogueItemOpensThePotionInfo()
+		{
+			using (var run = GameRun.On("shop"))
+			{
+				run.Play(ToShopList + "send MoveToPageShopEtc\nwait 3\nsend Touch_ItemListButton\nwait 2\ntap 01_Img_ItemIcon\nwait 1\nshow\n");
+				Assert.Contains("PopItemNormal/Text_Item_BuyPrice = 价格 : 32 金币", run.Shown(0));
+				Assert.DoesNotContain(run.Shown(0), l => l.StartsWith("PopItem_WeaponAmor_Default"));
+			}
+		}
+
 		// Job 39: a sword dearer than the hero's gold shows only the grey button; the other is
 		// bought; the catalogue page lists the shop's goods by page.
 		[Fact]

@@ -877,6 +877,13 @@ public class PageItemList : PageManager
         SoundManager.SoundPlay_ByName("button_Touch");
 
         string showPopUp = EventManager.Item_InventoryKind(m_ItemKind);
+        if (showPopUp.Equals("일반아이템"))
+        {
+            PopItemNormal popItemNormal = (PopItemNormal)GMPop.Get("PopItemNormal");
+            popItemNormal.m_ItemNum = int.Parse(m_ItemNum);
+            gm.ShowPopUp("PopItemNormal", false, null);
+            return;
+        }
 
         PopItem_WeaponAmor_Default popItem = (PopItem_WeaponAmor_Default)GMPop.Get("PopItem_WeaponAmor_Default");
 
