@@ -315,6 +315,7 @@ public class CitySelectBar : MonoBehaviour {
 		
 		else
 		{
+			m_Current_CityPageNumber = 1;
 			buttonNumber = CityButtonNumber;
 		}
 		
@@ -322,6 +323,7 @@ public class CitySelectBar : MonoBehaviour {
 	}
 	public void FirCityTouch()
 	{
+		m_Current_CityPageNumber = 1;
 		TouchDownEvent ( m_Button_Citys[0] );
 	}
 
