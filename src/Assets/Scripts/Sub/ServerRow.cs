@@ -35,6 +35,7 @@ public class ServerRow : MonoBehaviour
 		Text_SeverName		= Util.FindComponent<UILabel>( gameObject, "01_Text_SeverName_01" );
 		Text_HeroName		= Util.FindComponent<UILabel>( gameObject, "02_Text_HeroName_01" );
 		Button_Enter		= Util.FindComponent<tk2dButton>( gameObject, "03_Button_Enter_01" );
+		Text_SeverSituation	= Util.FindComponent<tk2dTextMesh>( gameObject, "04_Text_SeverSituation_01" );
 
 		Button_Enter.ButtonUpEvent += new tk2dButton.ButtonHandlerDelegate( ButtonUp );
 	}
